@@ -1,0 +1,43 @@
+using System.Text;
+using Wup.Jce;
+
+namespace LORREVIA
+{
+	/// <summary>
+	/// 获取好友申请列表 请求
+	/// </summary>
+	public sealed class GetFriendRequestListReq : JceStruct
+	{
+		/// <summary>
+		/// Default constructor.
+		/// </summary>
+		public GetFriendRequestListReq()
+		{
+		}
+
+		/// <summary>
+		/// 操作用户信息
+		/// </summary>
+		public UserId tId { get; set; }
+
+		/// <summary>
+		/// The request carries only the user under tag 0.
+		/// </summary>
+		public override void WriteTo(JceOutputStream _os)
+		{
+			_os.Write(tId, 0);
+		}
+
+		public override void ReadFrom(JceInputStream _is)
+		{
+			// tId stays null when absent.
+			tId = (UserId)_is.Read(tId, 0, false);
+		}
+
+		public override void Display(StringBuilder _os, int _level)
+		{
+			JceDisplayer _ds = new JceDisplayer(_os, _level);
+			_ds.Display(tId, "tId");
+		}
+	}
+}

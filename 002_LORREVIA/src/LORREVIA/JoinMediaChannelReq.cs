@@ -1,0 +1,71 @@
+using System.Text;
+namespace LORREVIA
+{
+    /// <summary>
+    /// RPC接口，都会有请求以及相应发生频率控制时的返回值，常用的错误码如下，可按需处理： KErrCodeReqSucc = 0，请求成功 KErrCodeReqBeLimit = 2001, 请求超过频控 KErrCodeReqContinue = 2004, 请求处理中（请通过长连推送接收处理结果）
+    /// </summary>
+    public sealed class JoinMediaChannelReq : Wup.Jce.JceStruct
+    {
+        /// <summary>
+        /// Per the class summary, callers should treat code 2001 as rate limited and 2004 as still
+        /// pending, with the result arriving by push.
+        /// </summary>
+        public UserId tId { get;set; }            /// <summary>
+/// 房间ID
+/// </summary>
+        private long _lRoomId;
+        public long lRoomId
+        {
+            get
+            {
+                return this._lRoomId;
+            }
+            set
+            {
+                this._lRoomId = value;
+            }
+        }
+        /// <summary>
+/// 语音频道ID
+/// </summary>
+        private long _lChannelId;
+        /// <summary>
+        /// Tag 2. Together with lRoomId, it selects the voice channel to join.
+        /// </summary>
+        public long lChannelId
+        {
+            get
+            {
+                return this._lChannelId;
+            }
+            set
+            {
+                this._lChannelId = value;
+            }
+        }
+        public override void WriteTo(Wup.Jce.JceOutputStream _os)
+        {
+            // The write order follows tags 0, 1, 2, matching ReadFrom.
+            _os.Write(this.tId, 0);
+            _os.Write(this.lRoomId, 1);
+            _os.Write(this.lChannelId, 2);
+
+        }
+        public override void ReadFrom(Wup.Jce.JceInputStream _is)
+        {
+            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.lRoomId = (long)_is.Read(this.lRoomId, 1, false);
+            this.lChannelId = (long)_is.Read(this.lChannelId, 2, false);
+
+        }
+        public override void Display(StringBuilder _os, int _level)
+        {
+            Wup.Jce.JceDisplayer _ds = new Wup.Jce.JceDisplayer(_os, _level);
+            _ds.Display(this.tId, "tId");
+            _ds.Display(this.lRoomId, "lRoomId");
+            _ds.Display(this.lChannelId, "lChannelId");
+
+        }
+    }
+
+}

@@ -1,0 +1,72 @@
+using System;
+
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Interop;
+using Zenterix.UpdatePlugin.ViewModel;
+
+namespace Zenterix.UpdatePlugin.Update.View
+{
+    /// <summary>
+    /// UpdateWnd.xaml 的交互逻辑
+    /// </summary>
+    public partial class UpdateWnd : Window
+    {
+        /// <summary>
+        /// These are the Win32 WM_SYSCOMMAND message and its SC_CLOSE command value.
+        /// </summary>
+        const int WM_SYSCOMMAN = 0x0112;
+        const int SC_CLOSE = 0xF060;
+        public UpdateWnd()
+        {
+            this.DataContext = UpdateVM.ins;
+            InitializeComponent();
+            // The HWND exists only from SourceInitialized on, so the hook cannot be added earlier
+            // in the constructor.
+            SourceInitialized += (s, e) =>
+            {
+                IntPtr handle = (new WindowInteropHelper(this)).Handle;
+                HwndSource.FromHwnd(handle).AddHook(new HwndSourceHook(WpfHandleWinowMsg));
+            };
+        }
+        public IntPtr WpfHandleWinowMsg(IntPtr hwnd,int msg,IntPtr wParam,IntPtr lParam,ref bool handled) 
+        {
+            switch (msg)
+            {
+                case WM_SYSCOMMAN:
+                    switch((int)wParam)
+                    {
+                        // Marking SC_CLOSE as handled drops the system close request, so the title
+                        // bar close, the system menu and Alt+F4 do nothing.
+                        case SC_CLOSE:
+                            handled = true;
+                            break;
+                        default:
+                            break;
+                    }
+                    break;
+                default:
+                    break;
+            }
+            return IntPtr.Zero;
+        }
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+
+            // DragMove throws if the left button is not down, hence the check.
+            if (e.ButtonState == MouseButtonState.Pressed)
+            {
+                DragMove();
+            }
+        }
+    }
+}

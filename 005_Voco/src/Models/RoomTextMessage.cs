@@ -1,0 +1,17 @@
+using UICore;
+
+namespace Voco.Models
+{
+    /// <summary>
+    /// A text message; sContent starts as an empty string.
+    /// </summary>
+    public class RoomTextMessage : RoomMessageBase
+    {
+        private string _sContent = "";
+        public string sContent
+        {
+            get => _sContent;
+            set => SetProperty(ref _sContent, value);
+        }
+    }
+}
