@@ -3,6 +3,7 @@ namespace ZENTERIX
     using System.Text;
     using System.Collections.Generic;
     using Wup.Jce;
+    using UserId = LORREVIA.UserId;
 
     /// <summary>
     /// 指标数据

@@ -656,7 +656,7 @@ namespace PelreDor
 
 
                 //解析出cmdid
-                byte[] buffer = Convert.FromBase64String(Data);
+                byte[] buffer = System.Convert.FromBase64String(Data);
                 var upkg = new Wup.UniPacket();
                 upkg.Decode(buffer, 0);
 
@@ -689,7 +689,7 @@ namespace PelreDor
                 string UrlGet = "";
 
                 // The SDK gives the URL as base64 of UTF-8 text.
-                byte[] buffer = Convert.FromBase64String(url);
+                byte[] buffer = System.Convert.FromBase64String(url);
                 UrlGet = Encoding.GetEncoding("utf-8").GetString(buffer);
 
                 // Runs asynchronously, so the log line below is written before the verify window

@@ -58,6 +58,14 @@ namespace DalraTra
         }
 
         /// <summary>
+        /// Websocket and HTTP addresses given from outside, scheme included (ws://127.0.0.1:port,
+        /// http://127.0.0.1:port). Set them, or the VOCO_WS_URL and VOCO_HTTP_URL environment
+        /// variables, before NetworkServer is created; then only they are used.
+        /// </summary>
+        public static string sWsUrl { get; set; } = Environment.GetEnvironmentVariable("VOCO_WS_URL");
+        public static string sHttpUrl { get; set; } = Environment.GetEnvironmentVariable("VOCO_HTTP_URL");
+
+        /// <summary>
         /// The dev environment uses only the test host. Otherwise the caller's hosts come first, so
         /// they are tried before the fixed hosts. Addresses are appended, so calling this twice
         /// duplicates entries.
@@ -66,7 +74,12 @@ namespace DalraTra
         {
             try
             {
-                if (bDevEnv)
+                if (!string.IsNullOrEmpty(sWsUrl))
+                {
+                    m_vWSIPs.Add(sWsUrl);
+                    m_vWupIps.Add(sHttpUrl);
+                }
+                else if (bDevEnv)
                 {
                     m_vWSIPs.Add("wss://test.ws.example");
                     m_vWupIps.Add("https://test.ws.example");

@@ -323,13 +323,13 @@ namespace DalraTra
                         break;
                     // The kick notices are not decoded here. The handler receives the uri and the
                     // raw byte list and decodes them itself.
-                    case EVocoSecPackType.kSecPackTypeHYUDBKickBan:
+                    case EVocoSecPackType.kSecPackTypeELNOTIXKickBan:
                         OnRecvHYUDBKickBanNotice?.Invoke(msg.iUri, msg.sMsg);
                         break;
-                    case EVocoSecPackType.kSecPackTypeHYUDBKickPasswordChange:
+                    case EVocoSecPackType.kSecPackTypeELNOTIXKickPasswordChange:
                         OnRecvHYUDBKickPasswordChangeNotice?.Invoke(msg.iUri, msg.sMsg);
                         break;
-                    case EVocoSecPackType.kSecPackTypeHYUDBNotify:
+                    case EVocoSecPackType.kSecPackTypeELNOTIXNotify:
                         {
                             ZenteRixUdbNotify noti = WupHelper.ByteToResp<ZenteRixUdbNotify>(msg.sMsg.ToArray());
                             // This handler gets only the sMsg string from the decoded notify. It

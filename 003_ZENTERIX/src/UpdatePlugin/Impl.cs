@@ -31,6 +31,7 @@ namespace Zenterix.UpdatePlugin
             {
                 LogUtils.LogError("start param is null,or param is invalid", "Update");
                 ViewModel.UpdateVM.ins.finish(0);
+                return;
             }
 
             ViewModel.UpdateVM.ins.start();

@@ -46,6 +46,8 @@ namespace PelbeZa
             {
                 this.Title = startup.wndInfo.sTittle;
             }
+            PlayerModule.Instance.SetPlayList(startup.vPlayFile, false);
+            PipeModule.Instance.Connect(startup.sPipeName);
         }
 
         #region api

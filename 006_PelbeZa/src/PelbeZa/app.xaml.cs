@@ -47,7 +47,7 @@ namespace PelbeZa
                 {
                     // The first argument is Base64 text of a serialized StartupEx. Malformed
                     // Base64 or data throws and ends in the catch below, which exits with code 0.
-                    StartupEx startup = WupHelper.ByteToResp<StartupEx>(Convert.FromBase64String(e.Args[0]));
+                    StartupEx startup = WupHelper.ByteToResp<StartupEx>(System.Convert.FromBase64String(e.Args[0]));
                     if (startup == null)
                     {
                         Trace.WriteLine("pelbeza:startup param invalid");

@@ -1,4 +1,3 @@
-using LoginWrapperCLI;
 using System.Text.Json;
 using System.Windows;
 using System.Windows.Input;

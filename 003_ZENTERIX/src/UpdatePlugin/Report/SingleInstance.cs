@@ -175,6 +175,21 @@ namespace Zenterix.UpdatePlugin.Report
         }
 
 
+        public enum UpdateResult { Success, DownloadFaild, SetupSuccess, SetupFaild }
+
+        private static SingleInstance _updateReporter;
+
+        /// <summary>
+        /// 上报更新结果: one event named by the result, carrying the rule, environment and user.
+        /// </summary>
+        public static void ReportUpdateResult(UpdateResult eResult, int iRuleId, int iIsTestEnv, string sZenterixUA, string sGuid, long lUid)
+        {
+            if (_updateReporter == null)
+                _updateReporter = new SingleInstance();
+            _updateReporter.NormalEvent(string.Format("{0}&ruleid={1}&test={2}&ua={3}&guid={4}&uid={5}", eResult, iRuleId, iIsTestEnv, Uri.EscapeDataString(sZenterixUA ?? ""), sGuid, lUid));
+        }
+
+
         /// <summary>
         /// Sends the same event to two endpoints, one after the other, and each request can block
         /// the caller for up to its 3-second timeout. sEventKey is appended without URL encoding.

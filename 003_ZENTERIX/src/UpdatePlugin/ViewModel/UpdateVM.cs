@@ -18,6 +18,7 @@ using System.Windows.Threading;
 
 namespace Zenterix.UpdatePlugin.ViewModel
 {
+    using Report = Zenterix.UpdatePlugin.Report.SingleInstance;
     public class UpdateVM : INotifyPropertyChanged
     {
         public enum UpdateStep { UPDATE_STEP_INIT = 0, UPDATE_STEP_DOWNLOAD, UPDATE_STEP_UNCOMPRESS, UPDATE_STEP_SUCCESSED, UPDATE_STEP_FAILED, UPDATE_STEP_NOUPDATE, UPDATE_STEP_HASNEW_VERION }
@@ -491,7 +492,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
                                 , _param.bIsUserClick, _param.vPackeageDate.iIsUpdateType, _param.srcVersion, _param.vPackeageDate.sNewVersion), "Update");
                                 foreach (string startModule in _param.vStartModule)
                                 {
-                                    if (startModule.ToLower().EndsWith("huyaclient.exe"))
+                                    if (startModule.ToLower().EndsWith("zenterixclient.exe"))
                                     {
                                         tools.updateShotcutFileInfo(_param.sSavePath + "\\" + startModule, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Microsoft\Internet Explorer\Quick Launch\User Pinned\TaskBar");
                                     }

@@ -55,7 +55,34 @@ namespace Zenterix.UpdatePlugin.Update.View
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            // curStep changes on the update thread; the step view is switched on the window's.
+            UpdateVM.ins.PropertyChanged += (s, a) => { if (a.PropertyName == "curStep") Dispatcher.InvokeAsync(ShowStep); };
+            ShowStep();
+        }
 
+        private void ShowStep()
+        {
+            switch (UpdateVM.ins.curStep)
+            {
+                case UpdateVM.UpdateStep.UPDATE_STEP_INIT:
+                    StepView.Content = new Prepare();
+                    break;
+                case UpdateVM.UpdateStep.UPDATE_STEP_DOWNLOAD:
+                case UpdateVM.UpdateStep.UPDATE_STEP_UNCOMPRESS:
+                    if (!(StepView.Content is UnCompress))
+                        StepView.Content = new UnCompress();
+                    break;
+                case UpdateVM.UpdateStep.UPDATE_STEP_SUCCESSED:
+                case UpdateVM.UpdateStep.UPDATE_STEP_HASNEW_VERION:
+                    StepView.Content = new HasNewVersion();
+                    break;
+                case UpdateVM.UpdateStep.UPDATE_STEP_FAILED:
+                    StepView.Content = new Retry();
+                    break;
+                case UpdateVM.UpdateStep.UPDATE_STEP_NOUPDATE:
+                    StepView.Content = new NoNeedUpdate();
+                    break;
+            }
         }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)

@@ -1,0 +1,470 @@
+// A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the functions.
+// Each function name NetworkServer sends is answered with the response struct its caller decodes, filled
+// from the request where they share fields, with ids handed out here; rooms, channels and messages are kept
+// in memory, and sending a room, temporary or IM message pushes the matching notice.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DalraTra;
+using DOMI;
+using LORREVIA;
+using Wup;
+using Wup.Jce;
+using ZENTERIX;
+
+namespace VocoServer
+{
+    public class Room
+    {
+        public RoomBaseInfo Info;
+        public List<ChannelBaseInfo> vChannel = new List<ChannelBaseInfo>();
+        public Dictionary<long, string> mpPassword = new Dictionary<long, string>();
+        public HashSet<long> vMember = new HashSet<long>();
+        public Dictionary<long, List<MessageData>> mpMsg = new Dictionary<long, List<MessageData>>();
+    }
+
+    public partial class Server
+    {
+        /// <summary>
+        /// Function name to (request, response) type, as NetworkServer builds and decodes them. A null
+        /// response type is a call whose reply the client ignores.
+        /// </summary>
+        private static readonly Dictionary<string, (Type req, Type rsp)> Functions = new Dictionary<string, (Type, Type)>
+        {
+            ["onUserOnlineEvent"] = (typeof(OnUserOnlineEventReq), null),
+            ["queryHttpDns"] = (typeof(QueryHttpDnsReq), typeof(QueryHttpDnsRsp)),
+            ["wsLaunch"] = (typeof(WSLaunchReq), typeof(WSLaunchRsp)),
+            ["createRoom"] = (typeof(CreateRoomReq), typeof(CreateRoomRsp)),
+            ["editRoom"] = (typeof(EditRoomReq), typeof(LORREVIA.EditRoomRsp)),
+            ["dismissRoom"] = (typeof(DismissRoomReq), typeof(DismissRoomRsp)),
+            ["createChannel"] = (typeof(CreateChannelReq), typeof(LORREVIA.CreateChannelRsp)),
+            ["deleteChannel"] = (typeof(DeleteChannelReq), typeof(DeleteChannelRsp)),
+            ["setDefaultChannel"] = (typeof(SetDefaultChannelReq), typeof(SetDefaultChannelRsp)),
+            ["getRoomBaseInfo"] = (typeof(GetRoomBaseInfoReq), typeof(GetRoomBaseInfoRsp)),
+            ["getChannelBaseInfo"] = (typeof(GetChannelBaseInfoReq), typeof(GetChannelBaseInfoRsp)),
+            ["getChannelList"] = (typeof(GetChannelListReq), typeof(GetChannelListRsp)),
+            ["getRoomTicket"] = (typeof(GetRoomTicketReq), typeof(GetRoomTicketRsp)),
+            ["getRoomTicketByShareCode"] = (typeof(GetRoomTicketByShareCodeReq), typeof(GetRoomTicketByShareCodeRsp)),
+            ["checkChannelPassword"] = (typeof(CheckChannelPasswordReq), typeof(CheckChannelPasswordRsp)),
+            ["joinRoom"] = (typeof(JoinRoomReq), typeof(JoinRoomRsp)),
+            ["exitRoom"] = (typeof(ExitRoomReq), typeof(ExitRoomRsp)),
+            ["transferRoomOwner"] = (typeof(TransferRoomOwnerReq), typeof(TransferRoomOwnerRsp)),
+            ["manageRoomAdmin"] = (typeof(ManageRoomAdminReq), typeof(ManageRoomAdminRsp)),
+            ["removeMember"] = (typeof(RemoveMemberReq), typeof(RemoveMemberRsp)),
+            ["addBlackListBatch"] = (typeof(AddBlackListBatchReq), typeof(AddBlackListBatchRsp)),
+            ["releaseBlackListBatch"] = (typeof(ReleaseBlackListBatchReq), typeof(ReleaseBlackListBatchRsp)),
+            ["getRoomMemberList"] = (typeof(GetRoomMemberListReq), typeof(GetRoomMemberListRsp)),
+            ["getUserRole"] = (typeof(GetUserRoleReq), typeof(GetUserRoleRsp)),
+            ["getUserRoomList"] = (typeof(GetUserRoomListReq), typeof(GetUserRoomListRsp)),
+            ["getUserPrivilege"] = (typeof(GetUserPrivilegeReq), typeof(GetUserPrivilegeRsp)),
+            ["getRoomBlackListUser"] = (typeof(GetRoomBlackListUserReq), typeof(GetRoomBlackListUserRsp)),
+            ["getRoomList"] = (typeof(GetRoomListReq), typeof(LORREVIA.GetRoomListRsp)),
+            ["getRoomLabelList"] = (typeof(GetRoomLabelListReq), typeof(GetRoomLabelListRsp)),
+            ["searchRoom"] = (typeof(SearchRoomReq), typeof(SearchRoomRsp)),
+            ["judgeChannelAudioVx"] = (typeof(JudgeChannelAudioVxReq), typeof(JudgeChannelAudioVxRsp)),
+            ["sendRoomMessage"] = (typeof(SendRoomMessageReq), typeof(SendRoomMessageRsp)),
+            ["sendTemporaryMessage"] = (typeof(SendTemporaryMessageReq), typeof(SendTemporaryMessageRsp)),
+            ["withdrawRoomMessage"] = (typeof(WithdrawRoomMessageReq), typeof(WithdrawRoomMessageRsp)),
+            ["queryRoomMessage"] = (typeof(QueryRoomMessageReq), typeof(QueryRoomMessageRsp)),
+            ["markRoomMessageRead"] = (typeof(MarkRoomMessageReadReq), typeof(MarkRoomMessageReadRsp)),
+            ["editChannel"] = (typeof(EditChannelReq), typeof(EditChannelRsp)),
+            ["getChannelMsgInfo"] = (typeof(GetChannelMsgInfoReq), typeof(GetChannelMsgInfoRsp)),
+            ["getFriendList"] = (typeof(GetFriendListReq), typeof(GetFriendListRsp)),
+            ["getFriendRequestList"] = (typeof(GetFriendRequestListReq), typeof(GetFriendRequestListRsp)),
+            ["getUserBlacklist"] = (typeof(GetUserBlacklistReq), typeof(GetUserBlacklistRsp)),
+            ["settleUserRelation"] = (typeof(SettleUserRelationReq), typeof(SettleUserRelationRsp)),
+            ["withdrawMessage"] = (typeof(WithdrawMessageReq), typeof(WithdrawMessageRsp)),
+            ["getSessionList"] = (typeof(GetSessionListReq), typeof(GetSessionListRsp)),
+            ["sendMessage"] = (typeof(SendMessageReq), typeof(SendMessageRsp)),
+            ["queryMessage"] = (typeof(QueryMessageReq), typeof(LORREVIA.QueryMessageRsp)),
+            ["markMessageRead"] = (typeof(MarkMessageReadReq), typeof(MarkMessageReadRsp)),
+            ["sendPost"] = (typeof(SendPostReq), typeof(SendPostRsp)),
+            ["deletePost"] = (typeof(DeletePostReq), typeof(DeletePostRsp)),
+            ["sendComment"] = (typeof(SendCommentReq), typeof(SendCommentRsp)),
+            ["deleteComment"] = (typeof(DeleteCommentReq), typeof(DeleteCommentRsp)),
+            ["sendLike"] = (typeof(SendLikeReq), typeof(SendLikeRsp)),
+            ["queryPost"] = (typeof(QueryPostReq), typeof(QueryPostRsp)),
+            ["queryComment"] = (typeof(QueryCommentReq), typeof(QueryCommentRsp)),
+            ["getOssToken"] = (typeof(GetOssTokenReq), typeof(GetOssTokenRsp)),
+            ["getUserInformation"] = (typeof(GetUserInformationReq), typeof(GetUserInformationRsp)),
+            ["getUserSetting"] = (typeof(GetUserSettingReq), typeof(GetUserSettingRsp)),
+            ["setUserSetting"] = (typeof(SetUserSettngReq), typeof(SetUserSettngRsp)),
+            ["getUserCardInfo"] = (typeof(GetUserCardInfoReq), typeof(GetUserCardInfoRsp)),
+            ["joinMediaChannel"] = (typeof(JoinMediaChannelReq), typeof(JoinMediaChannelRsp)),
+            ["exitMediaChannel"] = (typeof(ExitMediaChannelReq), typeof(ExitMediaChannelRsp)),
+            ["switchMediaChannel"] = (typeof(SwitchMediaChannelReq), typeof(SwitchMediaChannelRsp)),
+            ["onMediaChannelHeartbeat"] = (typeof(OnMediaChannelHeartbeatReq), typeof(OnMediaChannelHeartbeatRsq)),
+            ["getReportReason"] = (typeof(GetReportReasonReq), typeof(GetReportReasonRsp)),
+            ["reportContent"] = (typeof(ReportContentReq), typeof(ReportContentRsp)),
+            ["collectMessage"] = (typeof(CollectMessageReq), typeof(CollectMessageRsp)),
+            ["cancelCollectMessage"] = (typeof(CancelCollectMessageReq), typeof(CancelCollectMessageRsp)),
+            ["getCollectMessage"] = (typeof(GetCollectMessageReq), typeof(GetCollectMessageRsp)),
+            ["queryBadgeInfoList"] = (typeof(BadgeInfoListReq), typeof(BadgeInfoListRsp)),
+            ["getConfig"] = (typeof(GetConfigReq), typeof(GetConfigRsp)),
+        };
+
+        private readonly Dictionary<string, Action<long, JceStruct, JceStruct>> m_mpHandler;
+        private readonly object m_stateLock = new object();
+        private readonly Dictionary<long, Room> m_mpRoom = new Dictionary<long, Room>();
+        private readonly Dictionary<string, List<ChatMessageData>> m_mpChat = new Dictionary<string, List<ChatMessageData>>();
+        private readonly Dictionary<string, (long lRoomId, long lChannelId)> m_mpShareCode = new Dictionary<string, (long, long)>();
+
+        public Server()
+        {
+            m_mpHandler = new Dictionary<string, Action<long, JceStruct, JceStruct>>
+            {
+                ["createRoom"] = On<CreateRoomReq, CreateRoomRsp>(CreateRoom),
+                ["editRoom"] = On<EditRoomReq, LORREVIA.EditRoomRsp>(EditRoom),
+                ["dismissRoom"] = On<DismissRoomReq, DismissRoomRsp>((uid, q, r) => { if (FindRoom(q.lRoomId, r) != null) m_mpRoom.Remove(q.lRoomId); }),
+                ["joinRoom"] = On<JoinRoomReq, JoinRoomRsp>((uid, q, r) => FindRoom(q.lRoomId, r)?.vMember.Add(uid)),
+                ["exitRoom"] = On<ExitRoomReq, ExitRoomRsp>((uid, q, r) => FindRoom(q.lRoomId, r)?.vMember.Remove(uid)),
+                ["getRoomBaseInfo"] = On<GetRoomBaseInfoReq, GetRoomBaseInfoRsp>((uid, q, r) => r.tInfo = FindRoom(q.lRoomId, r)?.Info),
+                ["getUserRoomList"] = On<GetUserRoomListReq, GetUserRoomListRsp>((uid, q, r) =>
+                    r.vUserRoom = m_mpRoom.Values.Where(x => x.vMember.Contains(uid)).Select(x => new UserRoomInfo { tBaseInfo = x.Info }).ToList()),
+                ["getRoomList"] = On<GetRoomListReq, LORREVIA.GetRoomListRsp>((uid, q, r) => r.vRoom = RoomDetails(x => true)),
+                ["searchRoom"] = On<SearchRoomReq, SearchRoomRsp>((uid, q, r) => r.vRoom = RoomDetails(x => x.Info.sRoomName.Contains(q.sSearch ?? ""))),
+                ["createChannel"] = On<CreateChannelReq, LORREVIA.CreateChannelRsp>(CreateChannel),
+                ["deleteChannel"] = On<DeleteChannelReq, DeleteChannelRsp>((uid, q, r) => FindRoom(q.lRoomId, r)?.vChannel.RemoveAll(x => x.lChannelId == q.lChannelId)),
+                ["editChannel"] = On<EditChannelReq, EditChannelRsp>(EditChannel),
+                ["setDefaultChannel"] = On<SetDefaultChannelReq, SetDefaultChannelRsp>((uid, q, r) => { var room = FindRoom(q.lRoomId, r); if (room != null) room.Info.lDefaultChannelId = q.lChannelId; }),
+                ["getChannelBaseInfo"] = On<GetChannelBaseInfoReq, GetChannelBaseInfoRsp>((uid, q, r) => r.tInfo = FindRoom(q.lRoomId, r)?.vChannel.FirstOrDefault(x => x.lChannelId == q.lChannelId)),
+                ["getChannelList"] = On<GetChannelListReq, GetChannelListRsp>((uid, q, r) =>
+                    r.vChannel = FindRoom(q.lRoomId, r)?.vChannel.Select(x => new UserChannelInfo { tBaseInfo = x, tMsgInfo = new ChannelMsgInfo() }).ToList() ?? new List<UserChannelInfo>()),
+                ["checkChannelPassword"] = On<CheckChannelPasswordReq, CheckChannelPasswordRsp>(CheckChannelPassword),
+                ["getRoomTicket"] = On<GetRoomTicketReq, GetRoomTicketRsp>(GetRoomTicket),
+                ["getRoomTicketByShareCode"] = On<GetRoomTicketByShareCodeReq, GetRoomTicketByShareCodeRsp>((uid, q, r) =>
+                    r.tTicketInfo = m_mpShareCode.TryGetValue(q.sShareCode ?? "", out var t) ? Ticket(q.sShareCode, t.lRoomId, t.lChannelId) : null),
+                ["sendRoomMessage"] = On<SendRoomMessageReq, SendRoomMessageRsp>(SendRoomMessage),
+                ["withdrawRoomMessage"] = On<WithdrawRoomMessageReq, WithdrawRoomMessageRsp>(WithdrawRoomMessage),
+                ["queryRoomMessage"] = On<QueryRoomMessageReq, QueryRoomMessageRsp>(QueryRoomMessage),
+                ["sendTemporaryMessage"] = On<SendTemporaryMessageReq, SendTemporaryMessageRsp>(SendTemporaryMessage),
+                ["sendMessage"] = On<SendMessageReq, SendMessageRsp>(SendMessage),
+                ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>((uid, q, r) => Chat(uid, q.lToUid).RemoveAll(x => x.lMsgId == q.lMsgId)),
+                ["queryMessage"] = On<QueryMessageReq, LORREVIA.QueryMessageRsp>(QueryMessage),
+                ["getSessionList"] = On<GetSessionListReq, GetSessionListRsp>(GetSessionList),
+            };
+        }
+
+        private static Action<long, JceStruct, JceStruct> On<TReq, TRsp>(Action<long, TReq, TRsp> handler) where TReq : JceStruct where TRsp : JceStruct
+        {
+            return (uid, q, r) => handler(uid, (TReq)q, (TRsp)r);
+        }
+
+        /// <summary>
+        /// Answers one packet: the reply keeps the request id and function name, holds the return code
+        /// under "" and the response under "tRsp" (what WupHelper.PacketToResp reads).
+        /// </summary>
+        public UniPacket Dispatch(UniPacket pack, string via)
+        {
+            var rspPack = new UniPacket { RequestId = pack.RequestId, ServantName = pack.ServantName, FuncName = pack.FuncName };
+            if (!Functions.TryGetValue(pack.FuncName, out var f))
+            {
+                Log($"{via} {pack.FuncName} #{pack.RequestId} unknown function");
+                rspPack.Put("", -1);
+                return rspPack;
+            }
+            JceStruct req = pack.Get<JceStruct>(WupHelper.REQ_NAME, (JceStruct)Activator.CreateInstance(f.req));
+            JceStruct rsp = f.rsp == null ? null : (JceStruct)Activator.CreateInstance(f.rsp);
+            if (rsp != null)
+            {
+                Fill(req, rsp);
+            }
+            lock (m_stateLock)
+            {
+                if (m_mpHandler.TryGetValue(pack.FuncName, out var handler))
+                {
+                    handler(UidOf(req), req, rsp);
+                }
+            }
+            Log($"{via} {pack.FuncName} #{pack.RequestId}");
+            rspPack.Put("", 0);
+            if (rsp != null)
+            {
+                rspPack.Put(WupHelper.RSP_NAME, rsp);
+            }
+            return rspPack;
+        }
+
+        private static long UidOf(JceStruct req)
+        {
+            var id = (req.GetType().GetProperty("tId") ?? req.GetType().GetProperty("tUserId"))?.GetValue(req) as UserId;
+            return id?.lUid ?? 0;
+        }
+
+        /// <summary>
+        /// Copies the fields the request shares with the response, gives a fresh id to each l...Id field
+        /// still 0, and puts empty lists and maps where the caller would walk a null one.
+        /// </summary>
+        private void Fill(JceStruct req, JceStruct rsp)
+        {
+            foreach (var p in rsp.GetType().GetProperties().Where(x => x.CanWrite))
+            {
+                var q = req.GetType().GetProperty(p.Name);
+                object value = q != null && p.PropertyType.IsAssignableFrom(q.PropertyType) ? q.GetValue(req) : null;
+                if (value != null)
+                {
+                    p.SetValue(rsp, value);
+                }
+                else if (p.PropertyType == typeof(long) && p.Name.StartsWith("l") && p.Name.EndsWith("Id") && (long)p.GetValue(rsp) == 0)
+                {
+                    p.SetValue(rsp, NextId());
+                }
+                else if (p.GetValue(rsp) == null && (typeof(IList).IsAssignableFrom(p.PropertyType) || typeof(IDictionary).IsAssignableFrom(p.PropertyType)))
+                {
+                    p.SetValue(rsp, Activator.CreateInstance(p.PropertyType));
+                }
+            }
+        }
+
+        private static void Fail(JceStruct rsp, string sErrMsg)
+        {
+            rsp.GetType().GetProperty("iRetCode")?.SetValue(rsp, -1);
+            rsp.GetType().GetProperty("sErrMsg")?.SetValue(rsp, sErrMsg);
+        }
+
+        private static long Now()
+        {
+            return DateTimeOffset.Now.ToUnixTimeSeconds();
+        }
+
+        #region rooms and channels
+
+        private Room FindRoom(long lRoomId, JceStruct rsp)
+        {
+            if (m_mpRoom.TryGetValue(lRoomId, out var room))
+            {
+                return room;
+            }
+            Fail(rsp, "no such room");
+            return null;
+        }
+
+        private List<RoomDetailInfo> RoomDetails(Func<Room, bool> match)
+        {
+            return m_mpRoom.Values.Where(match).Select(x => new RoomDetailInfo { lTotalMember = x.vMember.Count, tBaseInfo = x.Info }).ToList();
+        }
+
+        private void CreateRoom(long uid, CreateRoomReq q, CreateRoomRsp r)
+        {
+            var channel = new ChannelBaseInfo { lChannelId = r.lDefaultChannelId, iChannelType = (int)EChannelType.CHANNEL_TYPE_TEXT, sChannelName = q.sRoomName };
+            var room = new Room
+            {
+                Info = new RoomBaseInfo
+                {
+                    lRoomId = r.lRoomId,
+                    sRoomName = q.sRoomName,
+                    sRoomImage = q.sRoomImage,
+                    iAccessType = q.iAccessType,
+                    lDefaultChannelId = channel.lChannelId,
+                    sDesc = q.sDesc,
+                    tLabel = new RoomLabel { iType = q.iLabelType },
+                    lOwnerUid = uid
+                }
+            };
+            room.vChannel.Add(channel);
+            room.vMember.Add(uid);
+            m_mpRoom[r.lRoomId] = room;
+            r.vChannel = room.vChannel.ToList();
+        }
+
+        private void EditRoom(long uid, EditRoomReq q, LORREVIA.EditRoomRsp r)
+        {
+            var room = FindRoom(q.lRoomId, r);
+            if (room == null)
+            {
+                return;
+            }
+            room.Info.sRoomName = q.sRoomName;
+            room.Info.sRoomImage = q.sRoomImage;
+            room.Info.sBackgroundImage = q.sBackgroundImage;
+            room.Info.sDesc = q.sDesc;
+        }
+
+        private void CreateChannel(long uid, CreateChannelReq q, LORREVIA.CreateChannelRsp r)
+        {
+            var room = FindRoom(q.lRoomId, r);
+            if (room == null)
+            {
+                return;
+            }
+            room.vChannel.Add(new ChannelBaseInfo
+            {
+                lChannelId = r.lChannelId,
+                iChannelType = q.iChannelType,
+                sChannelName = q.sChannelName,
+                iNeedPassword = string.IsNullOrEmpty(q.sPassword) ? 0 : 1
+            });
+            room.mpPassword[r.lChannelId] = q.sPassword ?? "";
+        }
+
+        private void EditChannel(long uid, EditChannelReq q, EditChannelRsp r)
+        {
+            var channel = FindRoom(q.lRoomId, r)?.vChannel.FirstOrDefault(x => x.lChannelId == q.lChannelId);
+            if (channel == null)
+            {
+                Fail(r, "no such channel");
+                return;
+            }
+            channel.sChannelName = q.sChannelName;
+            channel.iChatForbidden = q.iChatForbidden;
+        }
+
+        private void CheckChannelPassword(long uid, CheckChannelPasswordReq q, CheckChannelPasswordRsp r)
+        {
+            var room = FindRoom(q.lRoomId, r);
+            if (room != null && room.mpPassword.TryGetValue(q.lChannelId, out var pwd) && pwd != (q.sPassword ?? ""))
+            {
+                Fail(r, "wrong password");
+            }
+        }
+
+        private RoomTicketInfo Ticket(string code, long lRoomId, long lChannelId)
+        {
+            if (!m_mpRoom.TryGetValue(lRoomId, out var room))
+            {
+                return null;
+            }
+            return new RoomTicketInfo
+            {
+                sShareCode = code,
+                tRoomInfo = new RoomDetailInfo { lTotalMember = room.vMember.Count, tBaseInfo = room.Info },
+                tChannelInfo = room.vChannel.FirstOrDefault(x => x.lChannelId == lChannelId)
+            };
+        }
+
+        private void GetRoomTicket(long uid, GetRoomTicketReq q, GetRoomTicketRsp r)
+        {
+            if (FindRoom(q.lRoomId, r) == null)
+            {
+                return;
+            }
+            string code = NextId().ToString();
+            m_mpShareCode[code] = (q.lRoomId, q.lChannelId);
+            r.tTicketInfo = Ticket(code, q.lRoomId, q.lChannelId);
+        }
+
+        #endregion
+
+        #region messages
+
+        private List<MessageData> RoomMessages(long lRoomId, long lChannelId, JceStruct rsp)
+        {
+            var room = FindRoom(lRoomId, rsp);
+            if (room == null)
+            {
+                return null;
+            }
+            if (!room.mpMsg.TryGetValue(lChannelId, out var v))
+            {
+                room.mpMsg[lChannelId] = v = new List<MessageData>();
+            }
+            return v;
+        }
+
+        private void SendRoomMessage(long uid, SendRoomMessageReq q, SendRoomMessageRsp r)
+        {
+            var v = RoomMessages(q.lRoomId, q.lChannelId, r);
+            if (v == null)
+            {
+                return;
+            }
+            r.lSendTime = Now();
+            var msg = new MessageData { lMsgId = r.lMsgId, iMsgType = q.iMsgType, vContent = q.vContent, lSendUid = uid, lSendTime = r.lSendTime, lReplyMsgId = q.lReplyMsgId };
+            v.Add(msg);
+            Push(EVocoSecPackType.kSecPackTypeNewRoomMessageNotice, new RoomMessageNotice
+            {
+                lRoomId = q.lRoomId,
+                lChannelId = q.lChannelId,
+                tMsg = msg,
+                vMentionUid = q.vMentionUid,
+                tReplyMsg = v.FirstOrDefault(x => x.lMsgId == q.lReplyMsgId && q.lReplyMsgId != 0)
+            });
+        }
+
+        private void WithdrawRoomMessage(long uid, WithdrawRoomMessageReq q, WithdrawRoomMessageRsp r)
+        {
+            RoomMessages(q.lRoomId, q.lChannelId, r)?.RemoveAll(x => x.lMsgId == q.lMsgId);
+        }
+
+        /// <summary>
+        /// Pages back from the cursor (0 is the newest end); the new cursor is the oldest id returned.
+        /// </summary>
+        private static List<T> Page<T>(List<T> v, Func<T, long> id, long lCursor, long lCount, out long lNewCursor, out int iEndFlag)
+        {
+            var older = v.Where(x => lCursor == 0 || id(x) < lCursor).ToList();
+            var page = older.Skip(Math.Max(0, older.Count - (int)lCount)).ToList();
+            lNewCursor = page.Count > 0 ? id(page[0]) : lCursor;
+            iEndFlag = page.Count == older.Count ? 1 : 0;
+            return page;
+        }
+
+        private void QueryRoomMessage(long uid, QueryRoomMessageReq q, QueryRoomMessageRsp r)
+        {
+            var v = RoomMessages(q.lRoomId, q.lChannelId, r);
+            if (v == null)
+            {
+                return;
+            }
+            r.vMsg = Page(v, x => x.lMsgId, q.lMsgCursor, q.lPageCount, out long cursor, out int end);
+            r.lMsgCursor = cursor;
+            r.iEndFlag = end;
+            r.tMsgInfo = new ChannelMsgInfo { lReadMsgId = v.Count > 0 ? v[v.Count - 1].lMsgId : 0 };
+        }
+
+        private void SendTemporaryMessage(long uid, SendTemporaryMessageReq q, SendTemporaryMessageRsp r)
+        {
+            if (FindRoom(q.lRoomId, r) == null)
+            {
+                return;
+            }
+            r.lSendTime = Now();
+            Push(EVocoSecPackType.kSecPackTypeTemporaryMessageNotice, new TemporaryMessageNotice
+            {
+                lRoomId = q.lRoomId,
+                lChannelId = q.lChannelId,
+                tMsg = new MessageData { lMsgId = r.lMsgId, iMsgType = q.iMsgType, vContent = q.vContent, lSendUid = uid, lSendTime = r.lSendTime }
+            });
+        }
+
+        private List<ChatMessageData> Chat(long uid, long lToUid)
+        {
+            string key = Math.Min(uid, lToUid) + ":" + Math.Max(uid, lToUid);
+            if (!m_mpChat.TryGetValue(key, out var v))
+            {
+                m_mpChat[key] = v = new List<ChatMessageData>();
+            }
+            return v;
+        }
+
+        private void SendMessage(long uid, SendMessageReq q, SendMessageRsp r)
+        {
+            r.lSendTime = Now();
+            var msg = new ChatMessageData { lSendUid = uid, lMsgId = r.lMsgId, iMsgType = q.iMsgType, vContent = q.vContent, lSendTime = r.lSendTime, lReplyMsgId = q.lReplyMsgId };
+            Chat(uid, q.lToUid).Add(msg);
+            Push(EVocoSecPackType.kSecPackTypeNewChatMessageNotice, new ChatMessageNotice { lFromUid = uid, lToUid = q.lToUid, tMsg = msg });
+        }
+
+        private void QueryMessage(long uid, QueryMessageReq q, LORREVIA.QueryMessageRsp r)
+        {
+            r.vMsg = Page(Chat(uid, q.lToUid), x => x.lMsgId, q.lMsgCursor, q.lPageCount, out long cursor, out int end);
+            r.lMsgCursor = cursor;
+            r.iEndFlag = end;
+        }
+
+        private void GetSessionList(long uid, GetSessionListReq q, GetSessionListRsp r)
+        {
+            foreach (var item in m_mpChat.Where(x => x.Value.Count > 0))
+            {
+                var ids = item.Key.Split(':').Select(long.Parse).ToList();
+                if (ids.Contains(uid))
+                {
+                    r.vSession.Add(new SessionInfo { lUid = ids[0] == uid ? ids[1] : ids[0], tRecentMsg = item.Value[item.Value.Count - 1] });
+                }
+            }
+            r.iEndFlag = 1;
+        }
+
+        #endregion
+    }
+}
