@@ -1,7 +1,8 @@
 // A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the functions.
 // Each function name NetworkServer sends is answered with the response struct its caller decodes, filled
 // from the request where they share fields, with ids handed out here; rooms, channels and messages are kept
-// in memory, and sending a room, temporary or IM message pushes the matching notice.
+// in memory, and sending a room, temporary or IM message pushes the matching notice. getOssToken points
+// uploads at this server's own file storage (see Server.ServeFile).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,6 +105,9 @@ namespace VocoServer
             ["getConfig"] = (typeof(GetConfigReq), typeof(GetConfigRsp)),
         };
 
+        private const string OssPath = "/oss/";
+        private const string OssBucket = "voco";
+
         private readonly Dictionary<string, Action<long, JceStruct, JceStruct>> m_mpHandler;
         private readonly object m_stateLock = new object();
         private readonly Dictionary<long, Room> m_mpRoom = new Dictionary<long, Room>();
@@ -143,6 +147,15 @@ namespace VocoServer
                 ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>((uid, q, r) => Chat(uid, q.lToUid).RemoveAll(x => x.lMsgId == q.lMsgId)),
                 ["queryMessage"] = On<QueryMessageReq, LORREVIA.QueryMessageRsp>(QueryMessage),
                 ["getSessionList"] = On<GetSessionListReq, GetSessionListRsp>(GetSessionList),
+                ["getOssToken"] = On<GetOssTokenReq, GetOssTokenRsp>((uid, q, r) =>
+                {
+                    r.sEndpoint = $"http://127.0.0.1:{m_iPort}{OssPath.TrimEnd('/')}";
+                    r.sBucket = OssBucket;
+                    r.sAccessKeyId = uid.ToString();
+                    r.sAccessKeySecret = NextId().ToString();
+                    r.sSecurityToken = NextId().ToString();
+                    r.iExpireSecond = 3600;
+                }),
             };
         }
 

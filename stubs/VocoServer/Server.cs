@@ -33,6 +33,8 @@ namespace VocoServer
         private HttpListener m_listener;
         private readonly List<Client> m_vClients = new List<Client>();
         private long m_lLastId = 1000;
+        private int m_iPort;
+        private readonly Dictionary<string, byte[]> m_mpFile = new Dictionary<string, byte[]>();
 
         public Action<string> LogFunc { get; set; }
 
@@ -58,6 +60,7 @@ namespace VocoServer
 
         public void Start(int port)
         {
+            m_iPort = port;
             m_listener = new HttpListener();
             m_listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             m_listener.Start();
@@ -127,6 +130,12 @@ namespace VocoServer
                     await ReceiveLoop(client);
                     return;
                 }
+                string path = ctx.Request.Url.AbsolutePath;
+                if (path.StartsWith(OssPath))
+                {
+                    await ServeFile(ctx, path);
+                    return;
+                }
                 if (ctx.Request.HttpMethod == "POST")
                 {
                     var body = new MemoryStream();
@@ -150,6 +159,40 @@ namespace VocoServer
                 }
                 catch { }
             }
+        }
+
+        /// <summary>
+        /// File storage behind the getOssToken answer: a PUT or POST of a body to
+        /// {sEndpoint}/{sBucket}/{name} stores it, and a GET of the same URL serves it back.
+        /// </summary>
+        private async Task ServeFile(HttpListenerContext ctx, string path)
+        {
+            if (ctx.Request.HttpMethod == "PUT" || ctx.Request.HttpMethod == "POST")
+            {
+                var body = new MemoryStream();
+                await ctx.Request.InputStream.CopyToAsync(body);
+                lock (m_mpFile)
+                {
+                    m_mpFile[path] = body.ToArray();
+                }
+                Log($"file stored {path} ({body.Length} bytes)");
+                ctx.Response.Close();
+                return;
+            }
+            byte[] data;
+            lock (m_mpFile)
+            {
+                m_mpFile.TryGetValue(path, out data);
+            }
+            if (data == null)
+            {
+                ctx.Response.StatusCode = 404;
+                ctx.Response.Close();
+                return;
+            }
+            ctx.Response.ContentType = "application/octet-stream";
+            await ctx.Response.OutputStream.WriteAsync(data, 0, data.Length);
+            ctx.Response.Close();
         }
 
         private async Task ReceiveLoop(Client client)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using Mpv.NET.Player;
 using PelbeZa.module.Pipe;
 
@@ -365,6 +366,10 @@ namespace PelbeZa.module
             UpdateToolWinProcess();
         }
 
+        /// <summary>
+        /// Kept apart so that the list rules do not load the window types.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateToolWinProcess()
         {
             toolWin?.UpdateProcess(lPosition);

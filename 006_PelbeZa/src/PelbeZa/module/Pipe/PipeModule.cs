@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Pipes;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Wup;
 
@@ -99,13 +100,22 @@ namespace PelbeZa.module.Pipe
                         if (files != null)
                         {
                             PlayerModule.Instance.SetPlayList(files.vPlayFile, files.isAddToList == 1);
-                            MainWindow.SetWindowToForegroundWithAttachThreadInput();
+                            ShowWindow();
                         }
                     }
                     break;
                 default:
                     break;
             }
+        }
+
+        /// <summary>
+        /// Kept apart so that handling commands does not load the window types until a window is shown.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ShowWindow()
+        {
+            MainWindow.SetWindowToForegroundWithAttachThreadInput();
         }
 
         /// <summary>
