@@ -26,6 +26,9 @@ namespace UICore
         /// </summary>
         public async Task<ImageSource> ReqCacheImageAsync(string url, int decodeWidth)
         {
+            // A local path or file URI needs no download.
+            if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && uri.IsFile)
+                return await ReqFileImageAsync(uri.LocalPath, decodeWidth);
             try
             {
                 string file = Path.Combine(cacheDir, Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(url))));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using UICore;
-using Voco.Comm;
 
 namespace Voco.Models {
     /// <summary>

@@ -7,9 +7,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Channels;
-using Voco.AppServer;
-using Voco.AppServer.Internaling;
-using Voco.Extension;
 using Voco.Models;
 using LORREVIA;
 

@@ -1,5 +1,4 @@
 using Emoji.Wpf;
-using LowLevelHooking;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +17,6 @@ using Voco.Models;
 using Voco.Pages.Helper;
 using Voco.Pages.Jubao;
 using Voco.ViewModel;
-using Voco.ViewModel.GameVM;
 using Wup;
 using TextBlock = System.Windows.Controls.TextBlock;
 

@@ -6,8 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using Voco.MiscComponents;
-using Voco.UpdateFile;
 using Voco.ViewModel;
 using LORREVIA;
 using UICore;

@@ -1,6 +1,4 @@
 using FXPipeWrapper;
-using FXPipeWrapper.IO;
-using ZenterixFX.Tool.Utils;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Voco.Models;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Voco.Tool.HttpClient;
 using System.Net.Http;
 using System.Text.Json;
 using System.Windows.Forms;

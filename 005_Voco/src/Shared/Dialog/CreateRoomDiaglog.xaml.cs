@@ -8,7 +8,6 @@ using System.Windows.Media;
 using UICore;
 using Voco.Models;
 using Voco.ViewModel;
-using Voco.ViewModel.DataVM;
 using Voco.Shared.UIComponent;
 using System.IO;
 using System.Text.RegularExpressions;

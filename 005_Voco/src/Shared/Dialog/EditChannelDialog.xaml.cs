@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using Voco.ViewModel;
 using UICore;
-using Voco.Network;
 
 namespace Voco.Shared.Dialog
 {

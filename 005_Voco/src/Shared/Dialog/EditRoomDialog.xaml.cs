@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Voco.ViewModel;
 using System.Windows.Media.Imaging;
 using UICore;
-using Voco.Network;
 
 namespace Voco.Shared.Dialog
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using Voco.ViewModel;
 using UICore;
-using Voco.Network;
 
 namespace Voco.Shared.Dialog
 {
