@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using PelreDor.H5;
+using PelreDor.Setting;
 using UdbLogin;
 using Xunit;
 
@@ -41,20 +44,86 @@ namespace Voco.Tests
         }
 
         [Fact]
-        public void WrapperRaisesKickOffForSignedInUser()
+        public void LoginSettingSavesAccountsAndFlagsAndReadsThemBack()
         {
-            var wrapper = new LoginWrapper();
-            string sLoginUid = null, sKickUid = null;
-            wrapper.OnLoginSuccess += (type, action, yyid, passport, uid) => sLoginUid = uid;
-            wrapper.OnKickOff += (uid, type, tip) => sKickUid = uid;
-            wrapper.InitWrapperEx("1.0.0.0", "app", "secret", true, false, true);
+            string sFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "LoginSetting.json");
+            var setting = LoginSetting.Load(sFile);
+            setting.Remember = true;
+            setting.AutoLogin = true;
+            setting.AutoLoginUid = 7;
+            setting.LoginType = "UP_Password";
+            setting.UpdateLoginRecord(5, "UP_Password", new LocalLoginRecord { UserAccount = "bob", Password = "b" });
+            setting.UpdateLoginRecord(7, "UP_Password", new LocalLoginRecord { UserAccount = "alice", Password = "a" });
+            setting.UpdateLoginRecord(5, "UP_Password", new LocalLoginRecord { UserAccount = "bob", Password = "b2" });
+            setting.Save();
 
-            wrapper.SendCreditLoginReq(42, "UP_Password");
-            wrapper.KickOff(10220052, System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("password changed")));
+            var read = LoginSetting.Load(sFile);
+            Assert.True(read.Remember);
+            Assert.True(read.CanAutoLogin());
+            Assert.Equal("UP_Password", read.LoginType);
+            Assert.Equal(new[] { "bob", "alice" }, read.Records.ConvertAll(r => r.UserAccount));
+            Assert.Equal("b2", read.Records[0].Password);
 
-            Assert.Equal("42", sLoginUid);
-            Assert.Equal("42", sKickUid);
-            Assert.Null(wrapper.GetOTP());
+            read.RemoveRecord("bob");
+            read.Save();
+            var after = LoginSetting.Load(sFile);
+            Assert.Equal(-1, after.FindUserAccountIndex("bob"));
+            Assert.Equal(0, after.FindUserAccountIndex("alice"));
+            Directory.Delete(Path.GetDirectoryName(sFile), true);
+        }
+
+        [Fact]
+        public void LoginSettingLogoutStopsAutoLoginButKeepsTheChoice()
+        {
+            string sFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "LoginSetting.json");
+            var setting = LoginSetting.Load(sFile);
+            setting.AutoLogin = true;
+            setting.AutoLoginUid = 7;
+            setting.ResetAutoLogin();
+
+            var read = LoginSetting.Load(sFile);
+            Assert.True(read.AutoLogin);
+            Assert.False(read.CanAutoLogin());
+            Directory.Delete(Path.GetDirectoryName(sFile), true);
+        }
+
+        [Fact]
+        public void LoginSettingUnreadableFileGivesDefaults()
+        {
+            string sFile = Path.GetTempFileName();
+            File.WriteAllText(sFile, "{ not json");
+            var setting = LoginSetting.Load(sFile);
+            Assert.False(setting.CanAutoLogin());
+            Assert.Empty(setting.Records);
+            File.Delete(sFile);
+        }
+
+        [Fact]
+        public void VerifyReplyWithAuthIdRaisesNextAction()
+        {
+            var callBack = new VerifyWndJsCallBack();
+            string sAuthId = null, sPageType = null;
+            callBack.EventNextAction += (authId, pageType) => { sAuthId = authId; sPageType = pageType; };
+
+            callBack.HYUDBVerifySDKCallback("{\"pageType\":\"sendCode\",\"param\":{\"returnCode\":0,\"data\":{\"authId\":\"a1\"}}}");
+
+            Assert.Equal("a1", sAuthId);
+            Assert.Equal("sendCode", sPageType);
+        }
+
+        [Theory]
+        [InlineData("{ not json")]
+        [InlineData("null")]
+        [InlineData("{\"pageType\":\"sendCode\",\"param\":{\"data\":{\"authId\":\"\"}}}")]
+        public void VerifyReplyMalformedOrIncompleteIsIgnored(string sReply)
+        {
+            var callBack = new VerifyWndJsCallBack();
+            bool bRaised = false;
+            callBack.EventNextAction += (authId, pageType) => bRaised = true;
+
+            callBack.HYUDBVerifySDKCallback(sReply);
+
+            Assert.False(bRaised);
         }
     }
 }

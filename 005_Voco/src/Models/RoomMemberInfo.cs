@@ -6,7 +6,7 @@ namespace Voco.Models
     /// One room member. Every field starts at zero or empty, so a fresh instance has uid 0, role 0
     /// and iOnline 0.
     /// </summary>
-    public class RoomMemberInfo : ViewModelBase
+    public class TRoomUser : ViewModelBase
     {
         long _lUid = 0;
         int _iRole = 0;

@@ -16,7 +16,7 @@ namespace Voco.Models
         private string _sNick = "";
         private string _sAvatar;
         private bool _isDone = true;
-        private RoomMemberInfo _MemberInfo;
+        private TRoomUser _MemberInfo;
         private string _sErrMsg;
 
         public long lMsgId
@@ -58,7 +58,7 @@ namespace Voco.Models
             set => SetProperty(ref _sAvatar, value);
         }
 
-        public RoomMemberInfo MemberInfo
+        public TRoomUser MemberInfo
         {
             get => _MemberInfo;
             set => SetProperty(ref _MemberInfo, value);

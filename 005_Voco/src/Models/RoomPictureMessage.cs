@@ -3,10 +3,10 @@ using UICore;
 namespace Voco.Models
 {
     /// <summary>
-    /// A picture message. dOpacity starts at 1, while RoomVideoMessage starts it at 0. iProgress is
+    /// A picture message. dOpacity starts at 1, while TMsgVideo starts it at 0. iProgress is
     /// a double and starts at 0.
     /// </summary>
-    public class RoomPictureMessage : RoomMessageBase
+    public class TMsgImage : RoomMessageBase
     {
         private string _sPicture = "";
         private string _sThumb = "";

@@ -5,7 +5,7 @@ namespace Voco.Models
     /// <summary>
     /// A text message; sContent starts as an empty string.
     /// </summary>
-    public class RoomTextMessage : RoomMessageBase
+    public class TMsgText : RoomMessageBase
     {
         private string _sContent = "";
         public string sContent

@@ -3,9 +3,9 @@ using UICore;
 namespace Voco.Models
 {
     /// <summary>
-    /// A video message. dOpacity starts at 0 here, not at 1 as in RoomPictureMessage.
+    /// A video message. dOpacity starts at 0 here, not at 1 as in TMsgImage.
     /// </summary>
-    public class RoomVideoMessage : RoomMessageBase
+    public class TMsgVideo : RoomMessageBase
     {
         private string _sVideo = "";
         private string _sThumb = "";

@@ -51,6 +51,11 @@ namespace DalnoVio.UI
             get { return m_type; }
         }
 
+        public string URL
+        {
+            get { return System.Runtime.InteropServices.Marshal.PtrToStringUni(MBApi.wkeGetStringW(m_url)); }
+        }
+
         /// <summary>
         /// Set by a handler to stop the navigation; false unless it is changed.
         /// </summary>
@@ -71,6 +76,11 @@ namespace DalnoVio.UI
         public TitleChangeEventArgs(System.IntPtr title)
         {
             this.m_title = title;
+        }
+
+        public string Title
+        {
+            get { return System.Runtime.InteropServices.Marshal.PtrToStringUni(MBApi.wkeGetStringW(m_title)); }
         }
     }
 

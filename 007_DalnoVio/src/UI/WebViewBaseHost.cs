@@ -1,6 +1,5 @@
 using EvneVik.WebView.Args;
 using EvneVik.WebView.Enums;
-using EvneVik.WebView.Js.Providers;
 using EvneVik.WebView.Jce;
 using EvneVik.WebView.Rpc;
 using EvneVik.WebView.Rpc.EventHandlers;

@@ -10,6 +10,7 @@ using Voco.ViewModel;
 using UICore;
 using Voco.Shared;
 using Voco.Shared.Log;
+using Log = Voco.Shared.Log;
 
 namespace Voco.Pages.Title
 {

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 
 namespace Voco.Shared.Log
 {
@@ -30,29 +31,35 @@ namespace Voco.Shared.Log
                 // Set before the first line, so getLogPath is known at once (the same layout the
                 // shared log uses when no folder is given).
                 string sDir = string.Format(@"LorreviaPc\Log\{0}\Time{1}_Pid{2}", DateTime.Now.ToString("yyyy_MM_dd"), DateTime.Now.ToString("HHmmss"), Process.GetCurrentProcess().Id);
-                Lorrevia.Shared.Log.Utils.init(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), sDir));
+                string sPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), sDir);
+                Directory.CreateDirectory(sPath);
+                Lorrevia.Shared.Log.Utils.init(sPath);
             }
             catch { }
         }
 
         /// <summary>
-        /// iSatck 2 records the caller of this method.
+        /// iSatck 2 records the caller of this method (never inlined, so that frame is there).
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Info(string sModel, string sLog, int iSatck = 2)
         {
             Lorrevia.Shared.Log.Utils.Info(sModel, sLog, iSatck);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Info(string sModel, string sLog, LogCategory eCategory)
         {
             Lorrevia.Shared.Log.Utils.Info(sModel, sLog, 2);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Error(string sModel, string sLog, int iSatck = 2)
         {
             Lorrevia.Shared.Log.Utils.Error(sModel, sLog, iSatck);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Error(string sModel, string sLog, LogCategory eCategory)
         {
             Lorrevia.Shared.Log.Utils.Error(sModel, sLog, 2);

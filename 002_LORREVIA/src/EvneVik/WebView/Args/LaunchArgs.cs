@@ -26,6 +26,11 @@ namespace EvneVik.WebView.Args
 
 		public int MainProcessId { get; set; }
 
+		/// <summary>
+		/// The host needs a page to open, the launch guid that names its pipe and the main process to watch.
+		/// </summary>
+		public bool IsValid => !string.IsNullOrEmpty(Url) && !string.IsNullOrEmpty(LaunchGuid) && MainProcessId > 0;
+
 
 		public override void WriteTo(JceOutputStream outputStream)
 		{
