@@ -103,6 +103,7 @@ namespace VocoServer
             ["getCollectMessage"] = (typeof(GetCollectMessageReq), typeof(GetCollectMessageRsp)),
             ["queryBadgeInfoList"] = (typeof(BadgeInfoListReq), typeof(BadgeInfoListRsp)),
             ["getConfig"] = (typeof(GetConfigReq), typeof(GetConfigRsp)),
+            ["getMobileUpdateInfo"] = (typeof(GetMobileUpdateInfoReq), typeof(GetMobileUpdateInfoRsp)),
         };
 
         private const string OssPath = "/oss/";
@@ -147,6 +148,9 @@ namespace VocoServer
                 ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>((uid, q, r) => Chat(uid, q.lToUid).RemoveAll(x => x.lMsgId == q.lMsgId)),
                 ["queryMessage"] = On<QueryMessageReq, LORREVIA.QueryMessageRsp>(QueryMessage),
                 ["getSessionList"] = On<GetSessionListReq, GetSessionListRsp>(GetSessionList),
+                ["collectMessage"] = On<CollectMessageReq, CollectMessageRsp>(CollectMessage),
+                ["cancelCollectMessage"] = On<CancelCollectMessageReq, CancelCollectMessageRsp>((uid, q, r) => Collection(uid).RemoveAll(x => x.lCollectionId == q.lCollectionId)),
+                ["getCollectMessage"] = On<GetCollectMessageReq, GetCollectMessageRsp>((uid, q, r) => r.vMsg = Collection(uid).ToList()),
                 ["getOssToken"] = On<GetOssTokenReq, GetOssTokenRsp>((uid, q, r) =>
                 {
                     r.sEndpoint = $"http://127.0.0.1:{m_iPort}{OssPath.TrimEnd('/')}";

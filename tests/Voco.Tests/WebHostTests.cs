@@ -13,7 +13,7 @@ namespace Voco.Tests
     /// </summary>
     public class WebHostTests
     {
-        private static LaunchArgs SentArgs(string url)
+        private static LaunchArgs SentArgs(string url, string launchGuid)
         {
             // What the proxies pass on the command line: the Base64 JCE of the LaunchArgs
             var argument = JceSerializer.ToString(new LaunchArgs
@@ -22,7 +22,7 @@ namespace Voco.Tests
                 Width = 800,
                 Height = 600,
                 EnableOffScreen = true,
-                LaunchGuid = Guid.NewGuid().ToString(),
+                LaunchGuid = launchGuid,
                 MainProcessId = Environment.ProcessId
             });
             return JceSerializer.FromString<LaunchArgs>(argument);
@@ -31,13 +31,14 @@ namespace Voco.Tests
         [Fact]
         public void LaunchArgsFromTheProxiesAreAccepted()
         {
-            Assert.True(SentArgs("http://127.0.0.1/page.html").IsValid);
+            Assert.True(SentArgs("http://127.0.0.1/page.html", Guid.NewGuid().ToString("N")).IsValid);
         }
 
         [Fact]
-        public void LaunchArgsWithoutUrlAreRefused()
+        public void LaunchArgsWithoutUrlOrLaunchGuidAreRefused()
         {
-            Assert.False(SentArgs(null).IsValid);
+            Assert.False(SentArgs(null, Guid.NewGuid().ToString("N")).IsValid);
+            Assert.False(SentArgs("http://127.0.0.1/page.html", null).IsValid);
         }
 
         private static Process StartSleep(string seconds)

@@ -71,10 +71,6 @@ namespace Voco.Models
         /// </summary>
         private long lFirstJumpChannel = 0;
 
-        public TRoomData()
-        {
-        }
-
         public void Init(MainVM m, long roomid)
         {
             vm = m;

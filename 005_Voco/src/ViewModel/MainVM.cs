@@ -81,6 +81,7 @@ namespace Voco.ViewModel
             NetworkServer.OnRecvHYUDBKickPasswordChangeNotice = (uri, data) => LoginDLL.KickOff(uri, System.Convert.ToBase64String(data.ToArray()));
             NetworkServer.OnCallUploadLogNotice = Utils.UploadLog;
             InitData();
+            InitIM();
 
             metric = new Metric(this);
             metric.UsingMetric();
@@ -152,6 +153,7 @@ namespace Voco.ViewModel
                         sUserIcon = "";
                     }
                     OnUserInit(lLoginUid);
+                    OnUserInitIM(lLoginUid);
                 });
             }
             catch { }
@@ -177,6 +179,17 @@ namespace Voco.ViewModel
         }
 
         public void MessageBox(string sText, string sCaption)
+        {
+            try
+            {
+                ShowMessageBox(sText, sCaption);
+            }
+            catch { }
+        }
+
+        // Kept apart so that a failure to load the window types is caught by MessageBox.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ShowMessageBox(string sText, string sCaption)
         {
             SharedServer.MessageBox(sText, sCaption, MainWnd);
         }

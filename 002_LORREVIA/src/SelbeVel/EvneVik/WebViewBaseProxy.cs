@@ -74,7 +74,7 @@ namespace EvneVik.WebView
 
 			var launchArgs = new LaunchArgs
 			{
-				Url = url,
+				Url = string.IsNullOrEmpty(url) ? "about:blank" : url,
 				ParentWindow = null == owner ? IntPtr.Zero : new WindowInteropHelper(owner).Handle,
 				Width = width,
 				Height = height,

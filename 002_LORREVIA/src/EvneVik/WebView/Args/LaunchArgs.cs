@@ -27,7 +27,8 @@ namespace EvneVik.WebView.Args
 		public int MainProcessId { get; set; }
 
 		/// <summary>
-		/// The host needs a page to open, the launch guid that names its pipe and the main process to watch.
+		/// The host needs a url to open, the launch guid that names its pipe and the main process to
+		/// watch. A view created before it has a page is launched with about:blank by the proxy.
 		/// </summary>
 		public bool IsValid => !string.IsNullOrEmpty(Url) && !string.IsNullOrEmpty(LaunchGuid) && MainProcessId > 0;
 

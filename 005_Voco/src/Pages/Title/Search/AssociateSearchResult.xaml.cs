@@ -50,7 +50,7 @@ namespace Voco.Pages.Title.Search
                 searchVM.mainVM.iViewMode = 1;
                 searchVM.mainVM.DataVM.EnterRoom(roomInfo.lRoomId, roomInfo.sRoomName, roomInfo.sRoomImage, roomInfo.sBackgroundImage
                     , roomInfo.lDefaultChannelId, roomInfo.lOwnerUid, roomInfo.tLabel.iType);
-                searchVM.mainVM.DataVM.JumpToChannel(roomInfo.lRoomId, roomInfo.lDefaultChannelId);
+                searchVM.mainVM.DataVM.JumpRoomChannel(roomInfo.lDefaultChannelId);
 
                 searchVM.SetSearchBoxContentAct?.Invoke("");
             }
