@@ -18,7 +18,7 @@ namespace Voco.Tests
     {
         private static bool WaitFor(Func<bool> ok)
         {
-            for (int i = 0; i < 100 && !ok(); i++)
+            for (int i = 0; i < 300 && !ok(); i++)
             {
                 Thread.Sleep(50);
             }

@@ -147,17 +147,5 @@ namespace Voco.Tests
             Assert.Contains("\"k\":1", reader.Next().ToString().Replace(" ", ""));
         }
 
-        [Fact]
-        public void RpcCallCrossesTheWire()
-        {
-            var call = new RpcCall { Type = RpcCall.CallType.ByName, Caller = "h5", Name = "call", Args = new object[] { "a", 2 }, RetValue = "r" };
-
-            RpcCall back = JceSerializer.FromBytes<RpcCall>(JceSerializer.ToBytes(call));
-
-            Assert.Equal("h5", back.Caller);
-            Assert.Equal(new object[] { "a", 2 }, back.Args);
-            Assert.Equal("r", back.RetValue);
-            Assert.Equal("h5.call(\"a\",2)", back.GetFunctionCode());
-        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using NorleVio;
 using Xunit;
@@ -36,6 +37,11 @@ namespace Voco.Tests
             sc.Save();
             Assert.Null(sc.Arguments);
             Assert.Null(sc.Description);
+
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lnk");
+            Assert.True(sc.Load(path));
+            Assert.NotEqual("--room 42", sc.Arguments);
+            Assert.False(File.Exists(path));
         }
     }
 }

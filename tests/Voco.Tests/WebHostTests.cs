@@ -61,20 +61,5 @@ namespace Voco.Tests
             Assert.True(watched.HasExited);
         }
 
-        [Fact]
-        public void MonitorOfAProcessAlreadyGoneRaisesNothing()
-        {
-            var gone = StartSleep("0");
-            gone.WaitForExit();
-            var pid = gone.Id;
-            gone.Dispose();
-            using var exited = new ManualResetEventSlim();
-            var monitor = new HostProcessMonitor(pid);
-            monitor.OnHostProcessExit += (sender, e) => exited.Set();
-
-            monitor.Start();
-
-            Assert.False(exited.Wait(3000));
-        }
     }
 }

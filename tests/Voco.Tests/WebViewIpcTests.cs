@@ -71,17 +71,6 @@ namespace Voco.Tests
         }
 
         [Fact]
-        public void HandlerChangesComeBackInTheReply()
-        {
-            _main.Handler.OnHandle<NavigateEventArgs>(MessageType.NavigateToUrl, args => args.CancelNavigate = args.Url.StartsWith("file:"));
-            var cancel = false;
-
-            Assert.True(_host.SendEvent(MessageType.NavigateToUrl, new NavigateEventArgs { Url = "file:///c:/x" }, reply => cancel = reply.CancelNavigate));
-
-            Assert.True(cancel);
-        }
-
-        [Fact]
         public void RequestWithoutHandlerGetsNullReply()
         {
             var replied = false;

@@ -91,6 +91,8 @@ namespace Voco.ViewModel
             LoginDLL.SetFuncLogInfo((sModule, sLog) => Utils.Info(sModule, sLog));
             LoginDLL.SetFuncSendToServer(OnLoginSendToServer);
             LoginDLL.SetFuncLogin(OnLogin);
+            // Still signed in here, so the server is told the user leaves the voice channel.
+            LoginDLL.SetFuncPreLogout(() => TChannelVoice.ExitMediaChannel(this, false));
             LoginDLL.SetKickOffCallBack(OnKickOff);
             LoginDLL.Init(sVersion, bIsDevEnv);
 

@@ -89,7 +89,11 @@ namespace EvneVik.WebView
 			{
 				var hostPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HostProgramName);
 				Logging.Info($"Start Web Host. path=>{hostPath}, args=>{launchArgs}");
-				Process.Start(new ProcessStartInfo(hostPath, JceSerializer.ToString(launchArgs)) { UseShellExecute = false });
+				var host = Process.Start(new ProcessStartInfo(hostPath, JceSerializer.ToString(launchArgs)) { UseShellExecute = false });
+				// A host that ends before it connects never closes the pipe: report it as the pipe's end.
+				var pipe = _pipe;
+				host.EnableRaisingEvents = true;
+				host.Exited += (sender, e) => { if (!pipe.IsConnected) OnHandlePipeClosed(pipe, EventArgs.Empty); };
 
 				return true;
 			}

@@ -198,9 +198,7 @@ namespace Wup.Jce
                     return;
                 case bool b: Write(b, tag); return;
                 case byte b: Write(b, tag); return;
-                case sbyte b: Write((byte)b, tag); return;
                 case short s: Write(s, tag); return;
-                case ushort s: Write((int)s, tag); return;
                 case int i: Write(i, tag); return;
                 case uint u: Write(u, tag); return;
                 case long l: Write(l, tag); return;

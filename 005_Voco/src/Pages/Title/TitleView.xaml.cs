@@ -266,6 +266,30 @@ namespace Voco.Pages.Title
             catch { }
         }
 
+        /// <summary>
+        /// A chosen radio is written back and saved; OnOpened checking the current one saves the
+        /// same value again.
+        /// </summary>
+        private void MinShowRadio_Checked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                vm.appSetting.MinShowMode = sender == this.MinTrayRadio ? 1 : 0;
+                vm.appSetting.Save();
+            }
+            catch { }
+        }
+
+        private void CloseShowRadio_Checked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                vm.appSetting.CloseShowMode = sender == this.CloseTrayRadio ? 1 : 0;
+                vm.appSetting.Save();
+            }
+            catch { }
+        }
+
         private void SettingItemCtrl_Click(object sender, RoutedEventArgs e)
         {
             try
