@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using UICore;
+using Voco.Models;
 using Voco.ViewModel;
 
 namespace Voco
@@ -19,7 +21,29 @@ namespace Voco
         {
             InitializeComponent();
             DataContext = vm = mainvm;
+            TextView.ActionShowPopup = VoiceView.ActionShowPopup = ShowUserPopup;
             StateChanged += MainWindow_StateChanged;
+        }
+
+        /// <summary>
+        /// The member menu for a message's sender (sender is the avatar button): the room's member
+        /// when the member list holds it, otherwise one made from the message.
+        /// </summary>
+        private void ShowUserPopup(object sender, RoutedEventArgs e)
+        {
+            var msg = (TRoomMsg)((FrameworkElement)sender).DataContext;
+            UserPopup.Tag = vm.DataVM.CurRoom.vRoomUser.FirstOrDefault(x => x.lUid == msg.lUid)
+                ?? new TRoomUser() { lUid = msg.lUid, sNick = msg.sNick, sAvatar = msg.sAvatar };
+            UserPopup.PlacementTarget = (UIElement)sender;
+            UserPopup.IsOpen = true;
+        }
+
+        /// <summary>
+        /// A channel of the room's list: opens it (a voice channel is joined).
+        /// </summary>
+        private void OnChannelClick(object sender, RoutedEventArgs e)
+        {
+            vm.DataVM.JumpRoomChannel(((TChannelData)((FrameworkElement)sender).DataContext).lChannelId);
         }
 
         private void MainWindow_StateChanged(object sender, EventArgs e)

@@ -1,9 +1,14 @@
 // A stand-in for the Mpv.NET player (a wrapper of libmpv, mpv-1.dll), used by 006_PelbeZa (PlayerModule)
 // and 005_Voco (Shared/Dialog/ThumeDialog.cs). It decodes and draws nothing: it keeps the loaded file,
 // the play/pause/stop state, volume, speed and a position clock that runs while playing, and raises
-// the player events on its own thread as the real player does. The length of a file is unknown
-// without decoding, so Duration stays zero and the clock runs until stopped.
+// the player events on its own thread as the real player does. The length of a file is read from an
+// mp4's movie header ('mvhd'), a local file or an http URL, without decoding; the clock stops there and
+// raises MediaFinished. Other files (pictures) have no length: Duration stays zero and the clock runs
+// until stopped.
 using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -65,10 +70,12 @@ namespace Mpv.NET.Player
                 loadedPath = path;
                 PlaylistIndex = 0;
                 Position = TimeSpan.Zero;
+                Duration = TimeSpan.Zero;
                 SetPlaying(AutoPlay);
             }
             Raise(() =>
             {
+                Duration = TimeSpan.FromSeconds(ReadLength(path));
                 MediaLoaded?.Invoke(this, EventArgs.Empty);
                 MediaEndedBuffering?.Invoke(this, EventArgs.Empty);
             });
@@ -158,6 +165,7 @@ namespace Mpv.NET.Player
         private void OnClock(object state)
         {
             TimeSpan newPosition;
+            bool finished = false;
             lock (sync)
             {
                 if (!IsPlaying)
@@ -167,9 +175,69 @@ namespace Mpv.NET.Player
                 DateTime now = DateTime.Now;
                 Position += TimeSpan.FromTicks((long)((now - lastTick).Ticks * Speed));
                 lastTick = now;
+                if (Duration > TimeSpan.Zero && Position >= Duration)
+                {
+                    Position = Duration;
+                    SetPlaying(false);
+                    finished = true;
+                }
                 newPosition = Position;
             }
             PositionChanged?.Invoke(this, new MpvPlayerPositionChangedEventArgs(newPosition));
+            if (finished)
+            {
+                MediaFinished?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// The length in seconds an mp4 file's 'mvhd' box gives (timescale and duration); 0 for any
+        /// other file.
+        /// </summary>
+        private static double ReadLength(string path)
+        {
+            try
+            {
+                using (var http = new HttpClient())
+                using (var reader = new BinaryReader(path.StartsWith("http", StringComparison.OrdinalIgnoreCase) ? new MemoryStream(http.GetByteArrayAsync(path).Result) : File.OpenRead(path)))
+                {
+                    long end = reader.BaseStream.Length;
+                    while (reader.BaseStream.Position + 8 <= end)
+                    {
+                        long start = reader.BaseStream.Position;
+                        long size = ReadUInt32(reader);
+                        string type = Encoding.ASCII.GetString(reader.ReadBytes(4));
+                        if (type == "moov")
+                        {
+                            end = start + size;
+                            continue;
+                        }
+                        if (type == "mvhd")
+                        {
+                            int version = reader.ReadByte();
+                            reader.ReadBytes(version == 1 ? 19 : 11);
+                            double timeScale = ReadUInt32(reader);
+                            double duration = version == 1 ? (double)((ulong)ReadUInt32(reader) << 32 | ReadUInt32(reader)) : ReadUInt32(reader);
+                            return timeScale == 0 ? 0 : duration / timeScale;
+                        }
+                        if (size < 8)
+                        {
+                            break;
+                        }
+                        reader.BaseStream.Position = start + size;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return 0;
+        }
+
+        private static uint ReadUInt32(BinaryReader reader)
+        {
+            byte[] b = reader.ReadBytes(4);
+            return (uint)(b[0] << 24 | b[1] << 16 | b[2] << 8 | b[3]);
         }
 
         private static void Raise(Action events)

@@ -26,7 +26,6 @@ namespace VocoAudio
         private static int iVolume = 100;
         private static int iMicVolume = 100;
         private static bool bMicOpen;
-        private static bool bMicMuted;
         private static bool bAutoGain, bDenoise, bEchoCancellation;
 
         public static int Main(string[] args)
@@ -100,7 +99,8 @@ namespace VocoAudio
                     SendMicLevel();
                     break;
                 case ServiceMsgType.kMuteMic:
-                    bMicMuted = iData != 0;
+                    // The client sends MuteMic(true) to open the mic and MuteMic(false) to close it.
+                    bMicOpen = iData != 0;
                     SendMicLevel();
                     break;
                 case ServiceMsgType.kSetAutoGain:
@@ -113,15 +113,15 @@ namespace VocoAudio
                     bEchoCancellation = iData != 0;
                     break;
             }
-            Log($"msg {(ServiceMsgType)msg.iMsgType} data={iData} volume={iVolume} mic={iMicVolume} open={bMicOpen} muted={bMicMuted} gain={bAutoGain} denoise={bDenoise} echo={bEchoCancellation}");
+            Log($"msg {(ServiceMsgType)msg.iMsgType} data={iData} volume={iVolume} mic={iMicVolume} open={bMicOpen} gain={bAutoGain} denoise={bDenoise} echo={bEchoCancellation}");
         }
 
         /// <summary>
-        /// The mic's level as the engine applies it: 0 while the mic is closed or muted.
+        /// The mic's level as the engine applies it: 0 while the mic is closed.
         /// </summary>
         private static void SendMicLevel()
         {
-            SendState(ClientMsgType.kMicVolume, bMicOpen && !bMicMuted ? iMicVolume : 0);
+            SendState(ClientMsgType.kMicVolume, bMicOpen ? iMicVolume : 0);
         }
 
         private static void SendState(ClientMsgType type, int iData)

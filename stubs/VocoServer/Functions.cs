@@ -1,8 +1,9 @@
 // A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the functions.
 // Each function name NetworkServer sends is answered with the response struct its caller decodes, filled
 // from the request where they share fields, with ids handed out here; rooms, channels and messages are kept
-// in memory, and sending a room, temporary or IM message pushes the matching notice. getOssToken points
-// uploads at this server's own file storage (see Server.ServeFile).
+// in memory; sending a room, temporary or IM message, withdrawing a room or IM message and asking to be friends push
+// the matching notice (IM notices only to their parties). getOssToken points uploads at this server's own file
+// storage (see Server.ServeFile); getMobileUpdateInfo offers the package given to SetUpdatePackage.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -145,12 +146,35 @@ namespace VocoServer
                 ["queryRoomMessage"] = On<QueryRoomMessageReq, QueryRoomMessageRsp>(QueryRoomMessage),
                 ["sendTemporaryMessage"] = On<SendTemporaryMessageReq, SendTemporaryMessageRsp>(SendTemporaryMessage),
                 ["sendMessage"] = On<SendMessageReq, SendMessageRsp>(SendMessage),
-                ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>((uid, q, r) => Chat(uid, q.lToUid).RemoveAll(x => x.lMsgId == q.lMsgId)),
+                ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>(WithdrawMessage),
                 ["queryMessage"] = On<QueryMessageReq, LORREVIA.QueryMessageRsp>(QueryMessage),
                 ["getSessionList"] = On<GetSessionListReq, GetSessionListRsp>(GetSessionList),
+                ["settleUserRelation"] = On<SettleUserRelationReq, SettleUserRelationRsp>((uid, q, r) =>
+                {
+                    if (q.iSettleType == (int)ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND)
+                        Push(EVocoSecPackType.kSecPackTypeNewFriendRequestNotice, new FriendRequestNotice { lFromUid = uid, lToUid = q.lToUid, sMessage = q.sMessage, sNickname = "user" + uid }, q.lToUid);
+                }),
+                ["getUserInformation"] = On<GetUserInformationReq, GetUserInformationRsp>((uid, q, r) => r.tInfo = new UserInformation { lUid = uid, sNickname = "user" + uid }),
+                ["getUserRole"] = On<GetUserRoleReq, GetUserRoleRsp>((uid, q, r) => r.iRole = RoleOf(FindRoom(q.lRoomId, r), uid)),
+                ["getRoomMemberList"] = On<GetRoomMemberListReq, GetRoomMemberListRsp>((uid, q, r) =>
+                {
+                    var room = FindRoom(q.lRoomId, r);
+                    r.vMember = room?.vMember.Select(x => new RoomMemberInfo { lUid = x, iRole = RoleOf(room, x), sNickname = "user" + x }).ToList() ?? new List<RoomMemberInfo>();
+                    r.iEndFlag = 1;
+                }),
                 ["collectMessage"] = On<CollectMessageReq, CollectMessageRsp>(CollectMessage),
                 ["cancelCollectMessage"] = On<CancelCollectMessageReq, CancelCollectMessageRsp>((uid, q, r) => Collection(uid).RemoveAll(x => x.lCollectionId == q.lCollectionId)),
                 ["getCollectMessage"] = On<GetCollectMessageReq, GetCollectMessageRsp>((uid, q, r) => r.vMsg = Collection(uid).ToList()),
+                ["getMobileUpdateInfo"] = On<GetMobileUpdateInfoReq, GetMobileUpdateInfoRsp>((uid, q, r) =>
+                {
+                    if (m_update == null)
+                        return;
+                    r.iIsUpdate = 1;
+                    r.iIsUpdateType = 1;
+                    r.sNewVersion = m_update.sNewVersion;
+                    r.sAppUrl = m_update.sAppUrl;
+                    r.sFileMd5 = m_update.sFileMd5;
+                }),
                 ["getOssToken"] = On<GetOssTokenReq, GetOssTokenRsp>((uid, q, r) =>
                 {
                     r.sEndpoint = $"http://127.0.0.1:{m_iPort}{OssPath.TrimEnd('/')}";
@@ -160,6 +184,27 @@ namespace VocoServer
                     r.sSecurityToken = NextId().ToString();
                     r.iExpireSecond = 3600;
                 }),
+            };
+        }
+
+        private GetMobileUpdateInfoRsp m_update;
+
+        /// <summary>
+        /// Offers the package as version sVersion to every getMobileUpdateInfo, served from the file storage.
+        /// </summary>
+        public void SetUpdatePackage(string sPath, string sVersion)
+        {
+            byte[] data = System.IO.File.ReadAllBytes(sPath);
+            string path = OssPath + "update/" + System.IO.Path.GetFileName(sPath);
+            lock (m_mpFile)
+            {
+                m_mpFile[path] = data;
+            }
+            m_update = new GetMobileUpdateInfoRsp
+            {
+                sNewVersion = sVersion,
+                sAppUrl = $"http://127.0.0.1:{m_iPort}{path}",
+                sFileMd5 = Convert.ToHexString(System.Security.Cryptography.MD5.HashData(data)).ToLower()
             };
         }
 
@@ -255,6 +300,13 @@ namespace VocoServer
             }
             Fail(rsp, "no such room");
             return null;
+        }
+
+        private static int RoleOf(Room room, long uid)
+        {
+            if (room == null || !room.vMember.Contains(uid))
+                return (int)EMemberRoleType.MEMBER_ROLE_VISITOR;
+            return (int)(room.Info.lOwnerUid == uid ? EMemberRoleType.MEMBER_ROLE_OWNER : EMemberRoleType.MEMBER_ROLE_ORDINARY);
         }
 
         private List<RoomDetailInfo> RoomDetails(Func<Room, bool> match)
@@ -402,6 +454,7 @@ namespace VocoServer
         private void WithdrawRoomMessage(long uid, WithdrawRoomMessageReq q, WithdrawRoomMessageRsp r)
         {
             RoomMessages(q.lRoomId, q.lChannelId, r)?.RemoveAll(x => x.lMsgId == q.lMsgId);
+            Push(EVocoSecPackType.kSecPackTypeRoomMessageWithdrawNotice, new RoomMessageWithdrawNotice { lRoomId = q.lRoomId, lChannelId = q.lChannelId, lMsgId = q.lMsgId });
         }
 
         /// <summary>
@@ -459,7 +512,13 @@ namespace VocoServer
             r.lSendTime = Now();
             var msg = new ChatMessageData { lSendUid = uid, lMsgId = r.lMsgId, iMsgType = q.iMsgType, vContent = q.vContent, lSendTime = r.lSendTime, lReplyMsgId = q.lReplyMsgId };
             Chat(uid, q.lToUid).Add(msg);
-            Push(EVocoSecPackType.kSecPackTypeNewChatMessageNotice, new ChatMessageNotice { lFromUid = uid, lToUid = q.lToUid, tMsg = msg });
+            Push(EVocoSecPackType.kSecPackTypeNewChatMessageNotice, new ChatMessageNotice { lFromUid = uid, lToUid = q.lToUid, tMsg = msg }, uid, q.lToUid);
+        }
+
+        private void WithdrawMessage(long uid, WithdrawMessageReq q, WithdrawMessageRsp r)
+        {
+            Chat(uid, q.lToUid).RemoveAll(x => x.lMsgId == q.lMsgId);
+            Push(EVocoSecPackType.kSecPackTypeMessageWithdrawNotice, new MessageWithdrawNotice { lFromUid = uid, lToUid = q.lToUid, lMsgId = q.lMsgId }, uid, q.lToUid);
         }
 
         private void QueryMessage(long uid, QueryMessageReq q, LORREVIA.QueryMessageRsp r)

@@ -1,5 +1,5 @@
 // A stand-in for the product's backend (websocket + HTTP WUP service), used by DalraTra.NetworkServer
-// in the main client (005) and by tests/Voco.Tests/BackendTests.cs. Start: VocoServer <port>
+// in the main client (005) and by tests/Voco.Tests/BackendTests.cs. Start: VocoServer <port> [<update package> <its version>]
 using System;
 using System.Threading;
 
@@ -13,6 +13,10 @@ namespace VocoServer
             using var server = new Server();
             server.LogFunc = Console.WriteLine;
             server.Start(port);
+            if (args.Length > 2)
+            {
+                server.SetUpdatePackage(args[1], args[2]);
+            }
             Console.WriteLine($"VocoServer on ws://127.0.0.1:{port}/ and http://127.0.0.1:{port}/ (Ctrl+C stops)");
             var stop = new ManualResetEventSlim();
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

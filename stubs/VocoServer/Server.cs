@@ -191,6 +191,7 @@ namespace VocoServer
                 return;
             }
             ctx.Response.ContentType = "application/octet-stream";
+            ctx.Response.ContentLength64 = data.Length;
             await ctx.Response.OutputStream.WriteAsync(data, 0, data.Length);
             ctx.Response.Close();
         }
@@ -310,10 +311,11 @@ namespace VocoServer
         }
 
         /// <summary>
-        /// Pushes a notice to every connected client as NetworkServer.OnPush reads it: a WSPushMessage
-        /// whose iUri is the EVocoSecPackType and whose sMsg is the JCE of the notice.
+        /// Pushes a notice to every connected client, or only to those verified as one of vToUid, as
+        /// NetworkServer.OnPush reads it: a WSPushMessage whose iUri is the EVocoSecPackType and whose
+        /// sMsg is the JCE of the notice.
         /// </summary>
-        public void Push(EVocoSecPackType type, JceStruct notice)
+        public void Push(EVocoSecPackType type, JceStruct notice, params long[] vToUid)
         {
             var msg = new WSPushMessage
             {
@@ -325,7 +327,7 @@ namespace VocoServer
             List<Client> clients;
             lock (m_vClients)
             {
-                clients = m_vClients.ToList();
+                clients = m_vClients.Where(x => vToUid.Length == 0 || vToUid.Contains(x.lUid)).ToList();
             }
             Log($"push {type} to {clients.Count} client(s)");
             foreach (var c in clients)

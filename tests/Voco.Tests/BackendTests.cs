@@ -13,8 +13,17 @@ using Xunit;
 namespace Voco.Tests
 {
     /// <summary>
-    /// One stand-in backend on a free loopback port and one NetworkServer pointed at it (NetHelper is
-    /// process-wide, so there is only one); the backend stops when the tests end.
+    /// Every test class that uses the network joins this collection: NetHelper is process-wide, so
+    /// they share one backend and one NetworkServer and run alone, after the parallel tests.
+    /// </summary>
+    [CollectionDefinition("Network", DisableParallelization = true)]
+    public class NetworkCollection : ICollectionFixture<BackendFixture>
+    {
+    }
+
+    /// <summary>
+    /// One stand-in backend on a free loopback port and one NetworkServer pointed at it, signed in
+    /// as 10001 on each connect; the backend stops when the tests end.
     /// </summary>
     public class BackendFixture : IDisposable
     {
@@ -35,7 +44,14 @@ namespace Voco.Tests
             NetHelper.sWsUrl = $"ws://127.0.0.1:{port}/";
             NetHelper.sHttpUrl = $"http://127.0.0.1:{port}/";
             Net = new NetworkServer("pc_voco", "5.7.0.0", "test", "guid-1", false, null);
-            Net.OnCallWsConnected = b => bWsUp = b;
+            Net.OnCallWsConnected = b =>
+            {
+                if (b)
+                {
+                    Net.VerifyToken(10001, 1, "token");
+                }
+                bWsUp = b;
+            };
             WaitUntil(() => Server.ClientCount > 0);
             Thread.Sleep(300);
             bWsUp = true;
@@ -70,7 +86,8 @@ namespace Voco.Tests
         }
     }
 
-    public class BackendTests : IClassFixture<BackendFixture>
+    [Collection("Network")]
+    public class BackendTests
     {
         private readonly BackendFixture fx;
 
@@ -148,6 +165,20 @@ namespace Voco.Tests
             Assert.Equal(sent.lMsgId, msg.lMsgId);
             Assert.Equal(10001, msg.lSendUid);
             Assert.Equal("hello", Encoding.Default.GetString(msg.vContent.ToArray()));
+        }
+
+        [Fact]
+        public void FriendRequestReachesOnlyTheUserAsked()
+        {
+            fx.EnsureWs();
+            var notices = new ConcurrentQueue<FriendRequestNotice>();
+            fx.Net.OnCallFriendRequestNotice = n => notices.Enqueue(n);
+
+            Call<SettleUserRelationRsp>(cb => fx.Net.ReqIMAction(20002, "to bob", ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND, cb));
+            Call<SettleUserRelationRsp>(cb => fx.Net.ReqIMAction(10001, "to me", ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND, cb));
+
+            BackendFixture.WaitUntil(() => notices.Count > 0);
+            Assert.Equal("to me", Assert.Single(notices).sMessage);
         }
     }
 }

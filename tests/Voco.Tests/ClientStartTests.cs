@@ -14,6 +14,8 @@ namespace Voco.Tests
     /// <summary>
     /// The main client's start parts that run without WPF: its log and its settings file.
     /// </summary>
+    // Both classes set the shared log folder: never in parallel.
+    [Collection("SharedLog")]
     public class ClientStartTests
     {
         private static bool WaitFor(Func<bool> ok)
@@ -41,7 +43,7 @@ namespace Voco.Tests
             Utils.Info("ClientStartTest", sLine);
 
             string sDir = Utils.getLogPath();
-            string sDay = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"LorreviaPc\Log\" + DateTime.Now.ToString("yyyy_MM_dd") + @"\Time");
+            string sDay = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"VocoPc\Log\" + DateTime.Now.ToString("yyyy_MM_dd") + @"\Time");
             Assert.StartsWith(sDay, sDir);
             Assert.EndsWith("_Pid" + Environment.ProcessId, sDir);
 

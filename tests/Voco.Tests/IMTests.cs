@@ -12,19 +12,10 @@ using Xunit;
 namespace Voco.Tests
 {
     /// <summary>
-    /// NetHelper is process-wide, so these run alone, after the parallel tests, against one
-    /// stand-in backend (the client signed in as 10001).
-    /// </summary>
-    [CollectionDefinition("IM", DisableParallelization = true)]
-    public class IMCollection : ICollectionFixture<BackendFixture>
-    {
-    }
-
-    /// <summary>
     /// 005's private chat and favourites without WPF: the view models' UI-thread work runs in
-    /// place, the network goes to the VocoServer stand-in.
+    /// place, the network goes to the shared VocoServer stand-in (the client signed in as 10001).
     /// </summary>
-    [Collection("IM")]
+    [Collection("Network")]
     public class IMTests
     {
         private readonly BackendFixture fx;

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading;
 using System.Threading.Tasks;
 using DalraTra;
 using DalraTra.Pipe.Audio;
@@ -18,17 +15,16 @@ using Xunit;
 
 namespace Voco.Tests
 {
-    /// <summary>
-    /// NetHelper is process-wide, so these run alone, after the parallel tests.
-    /// </summary>
-    [CollectionDefinition("Media", DisableParallelization = true)]
-    public class MediaCollection
-    {
-    }
-
-    [Collection("Media")]
+    [Collection("Network")]
     public class MediaTests
     {
+        private readonly BackendFixture fx;
+
+        public MediaTests(BackendFixture fixture)
+        {
+            fx = fixture;
+        }
+
         private static string TempFile(string sExt, byte[] data)
         {
             string sPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + sExt);
@@ -39,39 +35,26 @@ namespace Voco.Tests
         [Fact]
         public void UploadedPictureIsServedBackAtItsUrl()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using (var server = new VocoServer.Server())
+            fx.EnsureWs();
+            UploadFile.NetworkServer = fx.Net;
+
+            var data = new byte[300 * 1024];
+            new Random(7).NextBytes(data);
+            string sPath = TempFile(".png", data);
+            Assert.True(UploadFile.CheckUploadFileIsOk(sPath, "Image"));
+            var done = new TaskCompletionSource<OssHelper.FileInfo>();
+            int iLastPercent = -1;
+            UploadFile.Upload(new List<OssHelper.FileInfo>() { new OssHelper.FileInfo() { FilePath = sPath, Type = "Image" } }, null,
+                (result) => done.TrySetResult(result), (index, max, percent, inc, sent, total) => iLastPercent = percent, false);
+
+            Assert.True(done.Task.Wait(TimeSpan.FromSeconds(20)));
+            var file = done.Task.Result;
+            Assert.True(file.result.bResult);
+            Assert.StartsWith(NetHelper.sHttpUrl + "oss/voco/image/", file.result.Url);
+            Assert.Equal(100, iLastPercent);
+            using (var http = new HttpClient())
             {
-                server.Start(port);
-                NetHelper.sWsUrl = $"ws://127.0.0.1:{port}/";
-                NetHelper.sHttpUrl = $"http://127.0.0.1:{port}/";
-                UploadFile.NetworkServer = new NetworkServer("pc_voco", "5.7.0.0", "test", "guid-1", false, null);
-                for (int i = 0; i < 100 && server.ClientCount == 0; i++)
-                {
-                    Thread.Sleep(100);
-                }
-
-                var data = new byte[300 * 1024];
-                new Random(7).NextBytes(data);
-                string sPath = TempFile(".png", data);
-                Assert.True(UploadFile.CheckUploadFileIsOk(sPath, "Image"));
-                var done = new TaskCompletionSource<OssHelper.FileInfo>();
-                int iLastPercent = -1;
-                UploadFile.Upload(new List<OssHelper.FileInfo>() { new OssHelper.FileInfo() { FilePath = sPath, Type = "Image" } }, null,
-                    (result) => done.TrySetResult(result), (index, max, percent, inc, sent, total) => iLastPercent = percent, false);
-
-                Assert.True(done.Task.Wait(TimeSpan.FromSeconds(20)));
-                var file = done.Task.Result;
-                Assert.True(file.result.bResult);
-                Assert.StartsWith($"http://127.0.0.1:{port}/oss/voco/image/", file.result.Url);
-                Assert.Equal(100, iLastPercent);
-                using (var http = new HttpClient())
-                {
-                    Assert.Equal(data, http.GetByteArrayAsync(file.result.Url).Result);
-                }
+                Assert.Equal(data, http.GetByteArrayAsync(file.result.Url).Result);
             }
         }
 
@@ -122,11 +105,11 @@ namespace Voco.Tests
                     Assert.True(states.TryTake(out var state, TimeSpan.FromSeconds(20)));
                     Assert.Equal(StateType.kInitOk, state.state);
 
-                    AudioService.Instance.OpenMic(true);
+                    AudioService.Instance.MuteMic(true);
                     Assert.True(states.TryTake(out state, TimeSpan.FromSeconds(10)));
                     Assert.Equal(StateType.KVolume, state.state);
                     Assert.Equal(100, state.data);
-                    AudioService.Instance.MuteMic(true);
+                    AudioService.Instance.MuteMic(false);
                     Assert.True(states.TryTake(out state, TimeSpan.FromSeconds(10)));
                     Assert.Equal(0, state.data);
                 }

@@ -14,6 +14,8 @@ namespace Voco.Tests
     /// 006_PelbeZa without a window: the start argument, the play list rules and the pipe.
     /// All tests share the PlayerModule singleton, so they stay in this one class (run one at a time).
     /// </summary>
+    // Both classes set the shared log folder: never in parallel.
+    [Collection("SharedLog")]
     public class ViewerTests
     {
         private static List<MediaInfo> List(params string[] urls)

@@ -309,6 +309,12 @@ namespace DalraTra
                             OnCallCommunityLikeNotice?.Invoke(noti);
                         }
                         break;
+                    case EVocoSecPackType.kSecPackTypeNewFriendRequestNotice: //新的好友请求
+                        {
+                            LORREVIA.FriendRequestNotice noti = WupHelper.ByteToResp<LORREVIA.FriendRequestNotice>(msg.sMsg.ToArray());
+                            OnCallFriendRequestNotice?.Invoke(noti);
+                        }
+                        break;
                     case EVocoSecPackType.kSecPackTypeFriendRequestChangeNotice: //好友请求变动通知
                         {
                             LORREVIA.FriendRequestChangeNotice noti = WupHelper.ByteToResp<LORREVIA.FriendRequestChangeNotice>(msg.sMsg.ToArray());

@@ -9,6 +9,7 @@ namespace Voco.ViewModel
     {
         NoneView = 0,
         RoomView = 1,
+        IMView = 2,
     }
 
     /// <summary>

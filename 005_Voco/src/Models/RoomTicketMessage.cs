@@ -4,7 +4,9 @@ namespace Voco.Models
 {
     /// <summary>
     /// Carries room and channel details inside a message. All are plain auto-properties that bypass
-    /// SetProperty. A JCE struct, with the fields at tags 0 to 10 in the order below.
+    /// SetProperty.
+    /// A JCE struct (a reported ticket message is sent as its bytes), with the fields at tags 0 to
+    /// 10 in the order below.
     /// </summary>
     public class TMsgTicket : Wup.Jce.JceStruct
     {

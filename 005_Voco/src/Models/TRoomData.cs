@@ -61,9 +61,11 @@ namespace Voco.Models
         public ObservableCollection<TRoomUser> vRoomUser { get => _vRoomUser; set => SetProperty(ref _vRoomUser, value); }
 
         /// <summary>
-        /// The channels by id, filled by ReqChannel and the channel notices.
+        /// The channels by id, filled by ReqChannel and the channel notices; a change puts in a new
+        /// dictionary, so the channel list bound to it is redrawn.
         /// </summary>
-        public Dictionary<long, TChannelData> MapChannel { get; set; } = new Dictionary<long, TChannelData>();
+        public Dictionary<long, TChannelData> MapChannel { get => _MapChannel; set => SetProperty(ref _MapChannel, value); }
+        private Dictionary<long, TChannelData> _MapChannel = new Dictionary<long, TChannelData>();
 
         /// <summary>
         /// A channel to open once the channel list has come (FirstJumpChannel before ReqChannel's
@@ -330,7 +332,7 @@ namespace Voco.Models
                     return;
                 TChannelData channel = MakeChannel(notice.tChannelInfo);
                 SetChannel(channel, notice.tChannelInfo);
-                MapChannel.Add(channel.lChannelId, channel);
+                MapChannel = new Dictionary<long, TChannelData>(MapChannel) { { channel.lChannelId, channel } };
             }
             catch { }
         }
@@ -352,7 +354,7 @@ namespace Voco.Models
         {
             try
             {
-                MapChannel.Remove(notice.lChannelId);
+                MapChannel = MapChannel.Where(x => x.Key != notice.lChannelId).ToDictionary(x => x.Key, x => x.Value);
                 if (lCurChannelId == notice.lChannelId)
                 {
                     CurChannel = new TChannelData();

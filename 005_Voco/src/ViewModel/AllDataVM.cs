@@ -90,6 +90,7 @@ namespace Voco.ViewModel
             vm.NetworkServer.OnCallCreateChannelNotice = OnCallCreateChannelNotice;
             vm.NetworkServer.OnCallDeleteChannelNotice = OnCallDeleteChannelNotice;
             vm.NetworkServer.OnCallUpdateChannelNotice = OnCallUpdateChannelNotice;
+            vm.NetworkServer.OnCallChannelNotice = OnCallChannelNotice;
             vm.NetworkServer.OnCallRoomMessageNotice = OnCallRoomMessageNotice;
             vm.NetworkServer.OnCallRoomMessageWithdrawNotice = OnCallRoomMessageWithdrawNotice;
             vm.NetworkServer.OnCallJoinRoomNotice = OnCallJoinRoomNotice;
@@ -571,6 +572,25 @@ namespace Voco.ViewModel
                     if (MapRoomData.ContainsKey(notice.lRoomId))
                     {
                         MapRoomData[notice.lRoomId].HandleUpdateChannelNotice(notice);
+                    }
+                });
+            }
+            catch
+            { }
+        }
+
+        /// <summary>
+        /// 房间频道内容更新通知：重新拉取该房间的频道列表
+        /// </summary>
+        private void OnCallChannelNotice(ChannelUpdateNotice notice)
+        {
+            try
+            {
+                UIHelper.InvokeOnUIAsync(() =>
+                {
+                    if (MapRoomData.ContainsKey(notice.lRoomId))
+                    {
+                        MapRoomData[notice.lRoomId].ReqChannel();
                     }
                 });
             }

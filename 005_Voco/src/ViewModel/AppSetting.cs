@@ -9,7 +9,7 @@ namespace Voco.ViewModel
     /// </summary>
     public class AppSetting
     {
-        public static string sDefaultPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LorreviaPc", "Voco", "setting.ini");
+        public static string sDefaultPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VocoPc", "Voco", "setting.ini");
 
         public string sPath { get; private set; }
 

@@ -75,7 +75,6 @@ namespace Voco.ViewModel
                 else
                     Utils.Error("Network", sLog);
             });
-            NetworkServer.OnCallWsConnected = LoginDLL.WSConnectStateChagne;
             // Kick notices are decoded by the login SDK.
             NetworkServer.OnRecvHYUDBKickBanNotice = (uri, data) => LoginDLL.KickOff(uri, System.Convert.ToBase64String(data.ToArray()));
             NetworkServer.OnRecvHYUDBKickPasswordChangeNotice = (uri, data) => LoginDLL.KickOff(uri, System.Convert.ToBase64String(data.ToArray()));
@@ -95,6 +94,7 @@ namespace Voco.ViewModel
             LoginDLL.SetFuncPreLogout(() => TChannelVoice.ExitMediaChannel(this, false));
             LoginDLL.SetKickOffCallBack(OnKickOff);
             LoginDLL.Init(sVersion, bIsDevEnv);
+            NetworkServer.OnCallWsConnected = LoginDLL.WSConnectStateChagne;
 
             UpdateVM.ReqUpdateInfo(false);
         }

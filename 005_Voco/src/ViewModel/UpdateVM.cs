@@ -21,7 +21,7 @@ namespace Voco.ViewModel
         private MainVM vm;
 
         public static string sUpdateToolPath = Path.Combine(AppContext.BaseDirectory, "UpdateTool.exe");
-        public static string sVersionCfgPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LorreviaPc", "Voco", "version.cfg");
+        public static string sVersionCfgPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VocoPc", "Voco", "version.cfg");
 
         /// <summary>
         /// A new version was found: the red points on the setting menu item and on the title's
@@ -80,14 +80,17 @@ namespace Voco.ViewModel
         }
 
         /// <summary>
-        /// The new version is unpacked over this client's folder and Voco.exe started from it.
+        /// Each version has its folder in the install folder (C:\Voco\2.0.0): the new version is
+        /// unpacked into its own (C:\Voco\2.0.1), this client's folder is closed and Voco.exe
+        /// started from the new one.
         /// </summary>
         public UpdateParam MakeUpdateParam(GetMobileUpdateInfoRsp rsp, bool bUserClick)
         {
-            string sSetupPath = AppContext.BaseDirectory.TrimEnd('\\', '/');
+            string sClientPath = AppContext.BaseDirectory.TrimEnd('\\', '/');
+            string sSetupPath = Path.GetDirectoryName(sClientPath);
             return new UpdateParam()
             {
-                sSavePath = Hex(sSetupPath),
+                sSavePath = Hex(Path.Combine(sSetupPath, rsp.sNewVersion)),
                 configSavePath = Hex(sVersionCfgPath),
                 srcVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString(),
                 iIsTestEnv = vm.bIsDevEnv ? 1 : 0,
@@ -99,7 +102,7 @@ namespace Voco.ViewModel
                 sProjectCode = "VocoPc",
                 bIsUserClick = bUserClick,
                 lUid = vm.lLoginUid,
-                vWillExitContentForder = new List<string>() { Hex(sSetupPath) },
+                vWillExitContentForder = new List<string>() { Hex(sClientPath) },
                 sSetupPath = Hex(sSetupPath)
             };
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -16,8 +15,8 @@ namespace VocoOss
     public delegate void UploadProgress(int index, int maxIndex, int percentDone, long incrementTransferred, long transferredBytes, long totalBytes);
 
     /// <summary>
-    /// The object storage client: puts a file into the bucket the storage token names, signed with
-    /// the token's key, and reads a video's length.
+    /// The object storage client: puts a file into the bucket the storage token names, and reads
+    /// a video's length.
     /// </summary>
     public class OssHelper
     {
@@ -48,25 +47,13 @@ namespace VocoOss
             var result = new UploadResult();
             string sObject = $"{(string.IsNullOrEmpty(file.Type) ? "file" : file.Type.ToLower())}/{DateTime.Now:yyyyMMdd}/{Guid.NewGuid():N}{Path.GetExtension(file.FilePath).ToLower()}";
             string sUrl = $"{token.sEndpoint.TrimEnd('/')}/{token.sBucket}/{sObject}";
-            string sDate = DateTime.UtcNow.ToString("r");
             string sContentType = "application/octet-stream";
-
-            // OSS header signature: verb, MD5 (none), type, date, the oss headers and the resource.
-            string sToSign = $"PUT\n\n{sContentType}\n{sDate}\nx-oss-security-token:{token.sSecurityToken}\n/{token.sBucket}/{sObject}";
-            string sSignature;
-            using (var hmac = new HMACSHA1(Encoding.UTF8.GetBytes(token.sAccessKeySecret ?? "")))
-            {
-                sSignature = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(sToSign)));
-            }
 
             using (var stream = File.OpenRead(file.FilePath))
             {
                 var request = new HttpRequestMessage(HttpMethod.Put, sUrl);
                 request.Content = new ProgressContent(stream, progress);
                 request.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(sContentType);
-                request.Headers.TryAddWithoutValidation("Date", sDate);
-                request.Headers.TryAddWithoutValidation("x-oss-security-token", token.sSecurityToken ?? "");
-                request.Headers.TryAddWithoutValidation("Authorization", $"OSS {token.sAccessKeyId}:{sSignature}");
                 using (var response = httpClient.Send(request))
                 {
                     result.bResult = response.StatusCode == HttpStatusCode.OK;

@@ -145,7 +145,10 @@ namespace PelreDor.ViewModel
                 sErrorMsg = "验证码不能为空!";
                 return;
             }
-            LoginService.Instance.LoginMobileAsync(MobileView.GetFullMobileNumber(), sMobileSmsCode, "");
+            // The sign-in is saved under the mobile number, with no password.
+            sAccount = MobileView.GetFullMobileNumber();
+            sLastAccountPwd = "";
+            LoginService.Instance.LoginMobileAsync(sAccount, sMobileSmsCode, "");
         }
 
         /// <summary>
@@ -174,7 +177,9 @@ namespace PelreDor.ViewModel
                 sErrorMsg = "请先同意用户协议!";
                 return;
             }
-            LoginService.Instance.Register(RegView.GetFullMobileNumber(), RegView.SmsCodeInput.Text, RegView.txPassword.Password);
+            sAccount = RegView.GetFullMobileNumber();
+            sLastAccountPwd = RegView.txPassword.Password;
+            LoginService.Instance.Register(sAccount, RegView.SmsCodeInput.Text, sLastAccountPwd);
         }
 
         public void StartMobileCountDownTimer()

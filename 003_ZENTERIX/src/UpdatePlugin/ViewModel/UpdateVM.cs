@@ -492,7 +492,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
                                 , _param.bIsUserClick, _param.vPackeageDate.iIsUpdateType, _param.srcVersion, _param.vPackeageDate.sNewVersion), "Update");
                                 foreach (string startModule in _param.vStartModule)
                                 {
-                                    if (startModule.ToLower().EndsWith("zenterixclient.exe"))
+                                    if (startModule.ToLower().EndsWith("voco.exe"))
                                     {
                                         tools.updateShotcutFileInfo(_param.sSavePath + "\\" + startModule, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Microsoft\Internet Explorer\Quick Launch\User Pinned\TaskBar");
                                     }

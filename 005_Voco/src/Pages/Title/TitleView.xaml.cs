@@ -231,6 +231,7 @@ namespace Voco.Pages.Title
             try
             {
                 vm.ReportEvent("usr/click/top_mess", "点击顶部导航/消息");
+                vm.iViewMode = (int)ViewModeType.IMView;
             }
             catch { }
             

@@ -10,7 +10,7 @@ namespace Voco.Shared.Log
     /// <summary>
     /// The client's log: hands each line on to Lorrevia.Shared.Log.Utils (one file per module,
     /// written by its background thread) in this process's folder
-    /// ApplicationData\LorreviaPc\Log\yyyy_MM_dd\TimeHHmmss_Pid{pid}.
+    /// ApplicationData\VocoPc\Log\yyyy_MM_dd\TimeHHmmss_Pid{pid}.
     /// </summary>
     public class Utils
     {
@@ -28,9 +28,9 @@ namespace Voco.Shared.Log
         {
             try
             {
-                // Set before the first line, so getLogPath is known at once (the same layout the
-                // shared log uses when no folder is given).
-                string sDir = string.Format(@"LorreviaPc\Log\{0}\Time{1}_Pid{2}", DateTime.Now.ToString("yyyy_MM_dd"), DateTime.Now.ToString("HHmmss"), Process.GetCurrentProcess().Id);
+                // Set before the first line, so getLogPath is known at once (the layout the shared
+                // log uses when no folder is given, in the client's VocoPc).
+                string sDir = string.Format(@"VocoPc\Log\{0}\Time{1}_Pid{2}", DateTime.Now.ToString("yyyy_MM_dd"), DateTime.Now.ToString("HHmmss"), Process.GetCurrentProcess().Id);
                 string sPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), sDir);
                 Directory.CreateDirectory(sPath);
                 Lorrevia.Shared.Log.Utils.init(sPath);
