@@ -332,6 +332,8 @@ namespace VocoServer
                 }
             };
             room.vChannel.Add(channel);
+            // and a voice channel beside it, so a new room can also be talked in
+            room.vChannel.Add(new ChannelBaseInfo { lChannelId = NextId(), iChannelType = (int)EChannelType.CHANNEL_TYPE_VOICE, sChannelName = q.sRoomName });
             room.vMember.Add(uid);
             m_mpRoom[r.lRoomId] = room;
             r.vChannel = room.vChannel.ToList();
