@@ -37,7 +37,8 @@ namespace Voco.ViewModel
 
         private MainVM vm;
 
-        public IMContactVM IMContact { get; private set; }
+        private IMContactVM _IMContact;
+        public IMContactVM IMContact { get => _IMContact; private set => SetProperty(ref _IMContact, value); }
 
         /// <summary>
         /// Sessions shown (those whose nick holds sIMFilter), newest first; vAllSession holds
@@ -306,7 +307,8 @@ namespace Voco.ViewModel
         {
             try
             {
-                if (notice == null)
+                // the user's own withdrawal is removed by the view that asked for it
+                if (notice == null || notice.lFromUid == vm.lLoginUid)
                     return;
                 TIMSession session = FindSession(notice.lFromUid == vm.lLoginUid ? notice.lToUid : notice.lFromUid);
                 if (session == null || !session.SessionMsg.MapTextMsg.TryGetValue(notice.lMsgId, out TRoomMsg msg))

@@ -193,7 +193,12 @@ namespace Voco.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowMessageBox(string sText, string sCaption)
         {
-            SharedServer.MessageBox(sText, sCaption, MainWnd);
+            // Server replies arrive off the UI thread: the box is shown on it.
+            var dispatcher = System.Windows.Application.Current.Dispatcher;
+            if (dispatcher.CheckAccess())
+                SharedServer.MessageBox(sText, sCaption, MainWnd);
+            else
+                dispatcher.InvokeAsync(() => SharedServer.MessageBox(sText, sCaption, MainWnd));
         }
 
         public void ReportEvent(string sEventId, string sDesc)

@@ -103,6 +103,9 @@ namespace PelreDor.ViewModel
             CmdThirdLogin = new DelegateCommand(p =>
             {
                 sErrorMsg = "";
+                // a third-party sign-in has no account of its own: keep it off the saved accounts
+                sAccount = "";
+                sLastAccountPwd = "";
                 LoginService.Instance.ShowThirdLoginWindow((LoginService.ThirdType)Enum.Parse(typeof(LoginService.ThirdType), p as string));
             });
             ResetAccount();

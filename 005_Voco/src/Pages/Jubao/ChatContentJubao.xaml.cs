@@ -153,7 +153,7 @@ namespace Voco.Pages.Jubao
                           }
                           else
                           {
-                              App.Ins.g_vm.SharedServer.MessageBox("举报已提交", "提示", System.Windows.Application.Current.MainWindow);
+                              System.Windows.Application.Current.Dispatcher.InvokeAsync(() => App.Ins.g_vm.SharedServer.MessageBox("举报已提交", "提示", System.Windows.Application.Current.MainWindow));
                           }
                       });
                 // The dialog closes as soon as the request is sent, without waiting for the

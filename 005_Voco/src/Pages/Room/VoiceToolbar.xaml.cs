@@ -258,8 +258,8 @@ namespace Voco.Pages.Room
                     }
                     else
                     {
-                        // The callback runs without a dispatcher hop here; a null response leaves
-                        // the page unchanged.
+                        // The callback runs off the UI thread: the room is entered on it. A null
+                        // response leaves the page unchanged.
                         this.vm.NetworkServer.GetRoomBaseInfo(lRoomId, (rsp) =>
                         {
                             if (rsp == null)
@@ -271,9 +271,12 @@ namespace Voco.Pages.Room
                             String sRoomImg = rsp.tInfo.sRoomImage;
                             Int64 lDefaultChannelId = rsp.tInfo.lDefaultChannelId;
 
+                            this.Dispatcher.InvokeAsync(() =>
+                            {
                             this.vm.DataVM.EnterRoom(lRoomId, sRoomName, sRoomImg, rsp.tInfo.sBackgroundImage, lDefaultChannelId, rsp.tInfo.lOwnerUid, rsp.tInfo.tLabel.iType);
 
                             this.vm.DataVM.JumpRoomChannel(lChannelId);
+                            });
                         });
                     }
                 }
