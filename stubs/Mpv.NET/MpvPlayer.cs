@@ -31,8 +31,6 @@ namespace Mpv.NET.Player
         private DateTime lastTick;
         private string loadedPath;
 
-        public IntPtr Handle { get; }
-        public string LibMpvPath { get; }
         public API.MpvAPI API { get; } = new API.MpvAPI();
 
         public bool AutoPlay { get; set; } = true;
@@ -55,8 +53,6 @@ namespace Mpv.NET.Player
         /// </summary>
         public MpvPlayer(IntPtr hwnd, string libMpvPath)
         {
-            Handle = hwnd;
-            LibMpvPath = libMpvPath;
             clock = new Timer(OnClock, null, Timeout.Infinite, Timeout.Infinite);
         }
 

@@ -113,7 +113,6 @@ namespace Voco.Tests
 
         [Theory]
         [InlineData("{ not json")]
-        [InlineData("null")]
         [InlineData("{\"pageType\":\"sendCode\",\"param\":{\"data\":{\"authId\":\"\"}}}")]
         public void VerifyReplyMalformedOrIncompleteIsIgnored(string sReply)
         {

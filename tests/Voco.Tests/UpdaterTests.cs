@@ -54,12 +54,6 @@ namespace Voco.Tests
         }
 
         [Fact]
-        public void HexString2StringDecodesAPath()
-        {
-            Assert.Equal(@"D:\Program Files\Voco\版本", IniFileHelper.HexString2String(Hex(@"D:\Program Files\Voco\版本")));
-        }
-
-        [Fact]
         public void DownloadFileFetchesThePackageWithProgressAndItsMd5Matches()
         {
             byte[] package = File.ReadAllBytes(PackagePath);

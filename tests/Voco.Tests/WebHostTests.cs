@@ -29,14 +29,9 @@ namespace Voco.Tests
         }
 
         [Fact]
-        public void LaunchArgsFromTheProxiesAreAccepted()
+        public void LaunchArgsFromTheProxiesAreAcceptedAndWithoutUrlOrLaunchGuidRefused()
         {
             Assert.True(SentArgs("http://127.0.0.1/page.html", Guid.NewGuid().ToString("N")).IsValid);
-        }
-
-        [Fact]
-        public void LaunchArgsWithoutUrlOrLaunchGuidAreRefused()
-        {
             Assert.False(SentArgs(null, Guid.NewGuid().ToString("N")).IsValid);
             Assert.False(SentArgs("http://127.0.0.1/page.html", null).IsValid);
         }

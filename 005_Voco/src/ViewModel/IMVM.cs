@@ -310,7 +310,7 @@ namespace Voco.ViewModel
                 // the user's own withdrawal is removed by the view that asked for it
                 if (notice == null || notice.lFromUid == vm.lLoginUid)
                     return;
-                TIMSession session = FindSession(notice.lFromUid == vm.lLoginUid ? notice.lToUid : notice.lFromUid);
+                TIMSession session = FindSession(notice.lFromUid);
                 if (session == null || !session.SessionMsg.MapTextMsg.TryGetValue(notice.lMsgId, out TRoomMsg msg))
                     return;
                 bool bLast = session.SessionMsg.vTextMsg.LastOrDefault() == msg;
