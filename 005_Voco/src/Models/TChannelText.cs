@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using LORREVIA;
 using UICore;
@@ -9,11 +8,9 @@ using Voco.ViewModel;
 namespace Voco.Models
 {
     /// <summary>
-    /// Messages of a text channel. vTextMsg (oldest first, as shown) and MapTextMsg (by server
-    /// message id) hold the same messages; a message the user sends is in vTextMsg at once and in
-    /// MapTextMsg once the server gave it an id. Changed on the UI thread only.
+    /// Messages of a text channel.
     /// </summary>
-    public class TChannelText : ViewModelBase
+    public class TChannelText : TMsgList
     {
         /// <summary>
         /// The one instance that holds what all text channels share: the reply being written and
@@ -27,14 +24,6 @@ namespace Voco.Models
         /// Puts an @-mention of (uid, nick) into the open text view's input.
         /// </summary>
         public Action<long, string> InsertAtUserNameAction { get; set; }
-
-        private ObservableCollection<TRoomMsg> _vTextMsg = new ObservableCollection<TRoomMsg>();
-        public ObservableCollection<TRoomMsg> vTextMsg
-        {
-            get => _vTextMsg;
-            set => SetProperty(ref _vTextMsg, value);
-        }
-        public Dictionary<long, TRoomMsg> MapTextMsg { get; set; } = new Dictionary<long, TRoomMsg>();
 
         /// <summary>
         /// bInitReq: the first page was asked for. bMsgIsEnd: no older messages. lIncreameId: the
@@ -70,12 +59,7 @@ namespace Voco.Models
 
                     UIHelper.InvokeOnUIAsync(() =>
                     {
-                        // Messages pushed before the page came keep their place after it.
-                        foreach (TRoomMsg msg in vPage.Where(x => !MapTextMsg.ContainsKey(x.lMsgId)).Reverse())
-                        {
-                            MapTextMsg.Add(msg.lMsgId, msg);
-                            vTextMsg.Insert(0, msg);
-                        }
+                        InsertPage(vPage);
                         vm.DataVM.NewMsgAction?.Invoke(-1);
                     });
                     if (vPage.Count > 0)
@@ -113,13 +97,7 @@ namespace Voco.Models
 
                     UIHelper.InvokeOnUIAsync(() =>
                     {
-                        int count = 0;
-                        foreach (TRoomMsg msg in vPage.Where(x => !MapTextMsg.ContainsKey(x.lMsgId)))
-                        {
-                            MapTextMsg.Add(msg.lMsgId, msg);
-                            vTextMsg.Insert(count++, msg);
-                        }
-                        vm.DataVM.NewMsgAction?.Invoke(count);
+                        vm.DataVM.NewMsgAction?.Invoke(InsertPage(vPage));
                     });
                 }, lIncreameId, 20);
             }
@@ -141,22 +119,7 @@ namespace Voco.Models
             {
                 msg.SetReply(TRoomMsg.Make(notice.tReplyMsg, notice.sReplyNickname, "", null));
             }
-            MapTextMsg.Add(msg.lMsgId, msg);
-            vTextMsg.Add(msg);
-            return msg;
-        }
-
-        public void RemoveMsg(TRoomMsg msg)
-        {
-            try
-            {
-                if (msg == null)
-                    return;
-                vTextMsg.Remove(msg);
-                if (MapTextMsg.TryGetValue(msg.lMsgId, out TRoomMsg held) && held == msg)
-                    MapTextMsg.Remove(msg.lMsgId);
-            }
-            catch { }
+            return Append(msg);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LORREVIA;
@@ -13,7 +12,7 @@ namespace Voco.Models
     /// A voice channel: who is in it, and its temporary chat (not kept by the server). The user is
     /// in at most one voice channel at a time, held by VoiceServiceInstance.
     /// </summary>
-    public class TChannelVoice : ViewModelBase
+    public class TChannelVoice : TMsgList
     {
         public static TVoiceService VoiceServiceInstance { get; } = new TVoiceService();
 
@@ -23,14 +22,6 @@ namespace Voco.Models
             get => _vMediaUsers;
             set => SetProperty(ref _vMediaUsers, value);
         }
-
-        private ObservableCollection<TRoomMsg> _vTextMsg = new ObservableCollection<TRoomMsg>();
-        public ObservableCollection<TRoomMsg> vTextMsg
-        {
-            get => _vTextMsg;
-            set => SetProperty(ref _vTextMsg, value);
-        }
-        public Dictionary<long, TRoomMsg> MapTextMsg { get; set; } = new Dictionary<long, TRoomMsg>();
 
         public void AddUser(long uid, string nick, string avatar)
         {
@@ -59,8 +50,7 @@ namespace Voco.Models
                 TRoomMsg msg = TRoomMsg.Make(notice.tMsg, notice.sNickname, notice.sAvatar, notice.tUserInfo);
                 if (msg == null)
                     return;
-                MapTextMsg.Add(msg.lMsgId, msg);
-                vTextMsg.Add(msg);
+                Append(msg);
             }
             catch { }
         }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using LORREVIA;
-using UICore;
 using Voco.ViewModel;
 
 namespace Voco.Models
@@ -38,11 +36,9 @@ namespace Voco.Models
     }
 
     /// <summary>
-    /// Messages of a private chat, like TChannelText: vTextMsg (oldest first, as shown) and
-    /// MapTextMsg (by server message id) hold the same messages; a message the user sends is in
-    /// vTextMsg at once and in MapTextMsg once the server gave it an id. Changed on the UI thread.
+    /// Messages of a private chat.
     /// </summary>
-    public class TIMSessionMsg : ViewModelBase
+    public class TIMSessionMsg : TMsgList
     {
         private readonly TIMSession session;
 
@@ -50,10 +46,6 @@ namespace Voco.Models
         {
             session = owner;
         }
-
-        private ObservableCollection<TRoomMsg> _vTextMsg = new ObservableCollection<TRoomMsg>();
-        public ObservableCollection<TRoomMsg> vTextMsg { get => _vTextMsg; set => SetProperty(ref _vTextMsg, value); }
-        public Dictionary<long, TRoomMsg> MapTextMsg { get; } = new Dictionary<long, TRoomMsg>();
 
         /// <summary>
         /// bInitReq: the newest page was asked for. bMsgIsEnd: no older messages. lMsgCursor: the
@@ -116,12 +108,7 @@ namespace Voco.Models
                 IMVM.InvokeOnUI(() =>
                 {
                     bool bFirst = vTextMsg.Count == 0;
-                    int count = 0;
-                    foreach (TRoomMsg msg in vPage.Where(x => !MapTextMsg.ContainsKey(x.lMsgId)))
-                    {
-                        MapTextMsg.Add(msg.lMsgId, msg);
-                        vTextMsg.Insert(count++, msg);
-                    }
+                    int count = InsertPage(vPage);
                     if (vm.IMVM.CurSession == session)
                     {
                         vm.IMVM.UIActScrollIMNew?.Invoke(bFirst ? -1 : count);
@@ -141,22 +128,7 @@ namespace Voco.Models
             TRoomMsg msg = MakeMsg(vm, data);
             if (msg == null)
                 return null;
-            MapTextMsg.Add(msg.lMsgId, msg);
-            vTextMsg.Add(msg);
-            return msg;
-        }
-
-        public void RemoveMsg(TRoomMsg msg)
-        {
-            try
-            {
-                if (msg == null)
-                    return;
-                vTextMsg.Remove(msg);
-                if (MapTextMsg.TryGetValue(msg.lMsgId, out TRoomMsg held) && held == msg)
-                    MapTextMsg.Remove(msg.lMsgId);
-            }
-            catch { }
+            return Append(msg);
         }
 
         /// <summary>
