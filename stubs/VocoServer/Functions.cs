@@ -3,7 +3,8 @@
 // from the request where they share fields, with ids handed out here; rooms, channels and messages are kept
 // in memory; sending a room, temporary or IM message, withdrawing a room or IM message and asking to be friends push
 // the matching notice (IM notices only to their parties). getOssToken points uploads at this server's own file
-// storage (see Server.ServeFile); getMobileUpdateInfo offers the package given to SetUpdatePackage.
+// storage (see Server.ServeFile); getMobileUpdateInfo offers the package given to SetUpdatePackage
+// to a client whose version (in its UserId's "ua&version&channel") is lower.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -167,7 +168,8 @@ namespace VocoServer
                 ["getCollectMessage"] = On<GetCollectMessageReq, GetCollectMessageRsp>((uid, q, r) => r.vMsg = Collection(uid).ToList()),
                 ["getMobileUpdateInfo"] = On<GetMobileUpdateInfoReq, GetMobileUpdateInfoRsp>((uid, q, r) =>
                 {
-                    if (m_update == null)
+                    string[] ua = (q.tId?.sZenteRixUA ?? "").Split('&');
+                    if (m_update == null || !(ua.Length > 1 && Version.TryParse(ua[1], out var own) && own < Version.Parse(m_update.sNewVersion)))
                         return;
                     r.iIsUpdate = 1;
                     r.iIsUpdateType = 1;
@@ -190,7 +192,7 @@ namespace VocoServer
         private GetMobileUpdateInfoRsp m_update;
 
         /// <summary>
-        /// Offers the package as version sVersion to every getMobileUpdateInfo, served from the file storage.
+        /// Offers the package as version sVersion to each getMobileUpdateInfo of a lower version, served from the file storage.
         /// </summary>
         public void SetUpdatePackage(string sPath, string sVersion)
         {

@@ -97,9 +97,9 @@ namespace Voco.Tests
         }
 
         [Fact]
-        public void UncompressFileUnpacksThe7zIntoAFolder()
+        public void UncompressFileUnpacksThe7zIntoANewFolder()
         {
-            string dir = NewDir();
+            string root = NewDir(), dir = Path.Combine(root, "2.0.1");
             try
             {
                 long last = 0, total = -1;
@@ -107,7 +107,7 @@ namespace Voco.Tests
                 Assert.Equal("new version\n", File.ReadAllText(Path.Combine(dir, "client", "version.txt")));
                 Assert.Equal(total, last);
             }
-            finally { Directory.Delete(dir, true); }
+            finally { Directory.Delete(root, true); }
         }
 
         [Fact]

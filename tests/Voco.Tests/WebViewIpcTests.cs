@@ -68,6 +68,7 @@ namespace Voco.Tests
             Assert.True(_host.SendEvent(MessageType.RpcCall, call, reply => retValue = reply.RetValue));
 
             Assert.Equal("external.add:5:x", retValue);
+            Assert.Equal("return external.add(2,3,\"x\");", call.GetFunctionCode());
         }
 
         [Fact]

@@ -200,6 +200,7 @@ namespace Zenterix.UpdatePlugin.Update
                 using (SevenZipArchive archive = SevenZipArchive.Open(sArchive, null))
                 using (IReader reader = archive.ExtractAllEntries())
                 {
+                    Directory.CreateDirectory(sDstDir);
                     long lTotal = archive.TotalUncompressSize;
                     long lDone = 0;
                     while (reader.MoveToNextEntry())

@@ -65,14 +65,15 @@ namespace EvneVik.WebView.Js
 		}
 
 		/// <summary>
-		/// The script that calls the function by name with the arguments as JSON.
+		/// The script that calls the function by name with the arguments as JSON and returns its value
+		/// (wkeRunJSW runs the script as a function body).
 		/// </summary>
 		public string GetFunctionCode()
 		{
 			var args = (Args ?? new object[] { }).Select(arg => JsonConvert.SerializeObject(arg, Formatting.None, WebViewJson.Settings));
 			var name = string.IsNullOrEmpty(Caller) ? Name : Caller + "." + Name;
 
-			return $"{name}({string.Join(",", args)})";
+			return $"return {name}({string.Join(",", args)});";
 		}
 
 		public override string ToString()
