@@ -2,7 +2,13 @@
 // used by the login of 008_PelreDor. No server is asked: it signs in any non-empty account and
 // password (or mobile and code, third-party code, saved uid) with a uid it derives from them, and
 // answers failures with a reason, all through the callback the wrapper gives it.
+// It keeps in memory the password each account first signed in with: a password sign-in with another
+// password asks for verification (OnJumpUrl with the verify page's URL, Base64 of its UTF-8) instead of
+// signing in. The page belongs to the sign-in service and is not rebuilt; its address is the setting
+// VOCO_VERIFY_URL (default http://127.0.0.1/verify). The login service replays the sign-in once the page
+// has given an authId; that retry of the same account and password is accepted.
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Web;
 
@@ -19,6 +25,7 @@ namespace LoginSdk
         void OnRegisterFailed(string description, int errorCode);
         void OnSendSmsFailed(string description, int errorCode);
         void OnKickOff(string uid, int type, string tipText);
+        void OnJumpUrl(string loginType, string url);
         void OnLog(string msg);
     }
 
@@ -41,6 +48,8 @@ namespace LoginSdk
         private readonly bool m_bLog;
         private readonly object m_lock = new object();
         private string m_sUid = "";
+        private readonly Dictionary<string, string> m_mpFirstPassword = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> m_mpVerifying = new Dictionary<string, string>();
 
         public LoginProxy(ILoginSdkCallBack callBack, string sVersion, string sAppId, bool bLog)
         {
@@ -69,8 +78,31 @@ namespace LoginSdk
                 Fail(kTypePassword, "账号不能为空", kErrEmptyAccount);
             else if (string.IsNullOrEmpty(sPassword))
                 Fail(kTypePassword, "密码不能为空", kErrEmptyPassword);
+            else if (NeedsVerify(sAccount, sPassword))
+            {
+                string sUrl = (Environment.GetEnvironmentVariable("VOCO_VERIFY_URL") ?? "http://127.0.0.1/verify") + "?account=" + HttpUtility.UrlEncode(sAccount);
+                Log("verify " + sAccount);
+                m_callBack.OnJumpUrl(kTypePassword, Convert.ToBase64String(Encoding.UTF8.GetBytes(sUrl)));
+            }
             else
                 Succeed(kTypePassword, sAccount, DeriveUid(sAccount));
+        }
+
+        /// <summary>
+        /// True when the account first signed in with another password and this is not the retry that
+        /// follows the verify page; that retry ends the verification.
+        /// </summary>
+        private bool NeedsVerify(string sAccount, string sPassword)
+        {
+            lock (m_lock)
+            {
+                if (!m_mpFirstPassword.TryGetValue(sAccount, out string sFirst))
+                    m_mpFirstPassword[sAccount] = sFirst = sPassword;
+                if (sFirst == sPassword || (m_mpVerifying.TryGetValue(sAccount, out string sAsked) && sAsked == sPassword && m_mpVerifying.Remove(sAccount)))
+                    return false;
+                m_mpVerifying[sAccount] = sPassword;
+                return true;
+            }
         }
 
         public void SendMobileSMS(string sMobile)

@@ -44,6 +44,23 @@ namespace Voco.Tests
         }
 
         [Fact]
+        public void WrapperAsksForVerificationWhenThePasswordDiffersFromTheFirst()
+        {
+            var wrapper = new LoginWrapper();
+            int iSuccess = 0;
+            string sUrl = null;
+            wrapper.OnLoginSuccess += (type, action, yyid, passport, uid) => iSuccess++;
+            wrapper.OnJumpUrl += (type, url) => sUrl = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(url));
+            wrapper.InitWrapperEx("1.0.0.0", "app", "secret", true, false, true);
+
+            wrapper.SendLoginRequest("carol", "first");
+            wrapper.SendLoginRequest("carol", "other");
+
+            Assert.Equal(1, iSuccess);
+            Assert.Contains("account=carol", sUrl);
+        }
+
+        [Fact]
         public void LoginSettingSavesAccountsAndFlagsAndReadsThemBack()
         {
             string sFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "LoginSetting.json");

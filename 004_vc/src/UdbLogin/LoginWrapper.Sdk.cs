@@ -120,6 +120,10 @@ namespace UdbLogin
         {
             raise_OnKickOff(uid, type, tipText);
         }
+        void ILoginSdkCallBack.OnJumpUrl(String loginType, String url)
+        {
+            raise_OnJumpUrl(loginType, url);
+        }
         void ILoginSdkCallBack.OnLog(String msg)
         {
             raise_OnSDKLogMsg(msg);
