@@ -1,8 +1,9 @@
 // A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the functions.
 // Each function name NetworkServer sends is answered with the response struct its caller decodes, filled
 // from the request where they share fields, with ids handed out here; rooms, channels and messages are kept
-// in memory; sending a room, temporary or IM message, withdrawing a room or IM message and asking to be friends push
-// the matching notice (IM notices only to their parties). getOssToken points uploads at this server's own file
+// in memory; sending a room, temporary or IM message and withdrawing a room or IM message push the matching notice
+// (IM notices only to their parties); favourites are kept in Collections.cs, contacts and read marks in Contacts.cs,
+// voice channels, reports and feedback in Media.cs. getOssToken points uploads at this server's own file
 // storage (see Server.ServeFile); getMobileUpdateInfo offers the package given to SetUpdatePackage
 // to a client whose version (in its UserId's "ua&version&channel") is lower.
 using System;
@@ -150,11 +151,22 @@ namespace VocoServer
                 ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>(WithdrawMessage),
                 ["queryMessage"] = On<QueryMessageReq, LORREVIA.QueryMessageRsp>(QueryMessage),
                 ["getSessionList"] = On<GetSessionListReq, GetSessionListRsp>(GetSessionList),
-                ["settleUserRelation"] = On<SettleUserRelationReq, SettleUserRelationRsp>((uid, q, r) =>
+                ["markMessageRead"] = On<MarkMessageReadReq, MarkMessageReadRsp>(MarkMessageRead),
+                ["settleUserRelation"] = On<SettleUserRelationReq, SettleUserRelationRsp>(SettleUserRelation),
+                ["getFriendList"] = On<GetFriendListReq, GetFriendListRsp>((uid, q, r) => r.vFriend = FriendList(uid, q.iOnline)),
+                ["getFriendRequestList"] = On<GetFriendRequestListReq, GetFriendRequestListRsp>((uid, q, r) => r.vFriend = Of(m_mpFriendRequest, uid).ToList()),
+                ["getUserBlacklist"] = On<GetUserBlacklistReq, GetUserBlacklistRsp>((uid, q, r) =>
+                    r.vBlacklist = Of(m_mpBlack, uid).Select(x => new BlacklistUserInfo { lUid = x, sNickname = Nick(x) }).ToList()),
+                ["joinMediaChannel"] = On<JoinMediaChannelReq, JoinMediaChannelRsp>(JoinMediaChannel),
+                ["switchMediaChannel"] = On<SwitchMediaChannelReq, SwitchMediaChannelRsp>(SwitchMediaChannel),
+                ["exitMediaChannel"] = On<ExitMediaChannelReq, ExitMediaChannelRsp>(ExitMediaChannel),
+                ["onMediaChannelHeartbeat"] = On<OnMediaChannelHeartbeatReq, OnMediaChannelHeartbeatRsq>((uid, q, r) =>
                 {
-                    if (q.iSettleType == (int)ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND)
-                        Push(EVocoSecPackType.kSecPackTypeNewFriendRequestNotice, new FriendRequestNotice { lFromUid = uid, lToUid = q.lToUid, sMessage = q.sMessage, sNickname = "user" + uid }, q.lToUid);
+                    if (MediaUsers(q.lRoomId, q.lChannelId, r)?.Contains(uid) == false)
+                        Fail(r, "not in this voice channel");
                 }),
+                ["getReportReason"] = On<GetReportReasonReq, GetReportReasonRsp>((uid, q, r) => r.vReason = ReportReasons.ToList()),
+                ["reportContent"] = On<ReportContentReq, ReportContentRsp>(ReportContent),
                 ["getUserInformation"] = On<GetUserInformationReq, GetUserInformationRsp>((uid, q, r) => r.tInfo = new UserInformation { lUid = uid, sNickname = "user" + uid }),
                 ["getUserRole"] = On<GetUserRoleReq, GetUserRoleRsp>((uid, q, r) => r.iRole = RoleOf(FindRoom(q.lRoomId, r), uid)),
                 ["getRoomMemberList"] = On<GetRoomMemberListReq, GetRoomMemberListRsp>((uid, q, r) =>
@@ -513,15 +525,26 @@ namespace VocoServer
 
         private void SendMessage(long uid, SendMessageReq q, SendMessageRsp r)
         {
+            if (Of(m_mpBlack, q.lToUid).Contains(uid))
+            {
+                Fail(r, "the receiver has blacklisted you");
+                return;
+            }
             r.lSendTime = Now();
             var msg = new ChatMessageData { lSendUid = uid, lMsgId = r.lMsgId, iMsgType = q.iMsgType, vContent = q.vContent, lSendTime = r.lSendTime, lReplyMsgId = q.lReplyMsgId };
             Chat(uid, q.lToUid).Add(msg);
-            Push(EVocoSecPackType.kSecPackTypeNewChatMessageNotice, new ChatMessageNotice { lFromUid = uid, lToUid = q.lToUid, tMsg = msg }, uid, q.lToUid);
+            Push(EVocoSecPackType.kSecPackTypeNewChatMessageNotice, new ChatMessageNotice { lFromUid = uid, lToUid = q.lToUid, tMsg = msg, sFromNickname = Nick(uid) }, uid, q.lToUid);
         }
 
         private void WithdrawMessage(long uid, WithdrawMessageReq q, WithdrawMessageRsp r)
         {
-            Chat(uid, q.lToUid).RemoveAll(x => x.lMsgId == q.lMsgId);
+            var msg = Chat(uid, q.lToUid).FirstOrDefault(x => x.lMsgId == q.lMsgId);
+            if (msg == null || msg.lSendUid != uid)
+            {
+                Fail(r, msg == null ? "no such message" : "not a message of yours");
+                return;
+            }
+            Chat(uid, q.lToUid).Remove(msg);
             Push(EVocoSecPackType.kSecPackTypeMessageWithdrawNotice, new MessageWithdrawNotice { lFromUid = uid, lToUid = q.lToUid, lMsgId = q.lMsgId }, uid, q.lToUid);
         }
 
@@ -539,7 +562,8 @@ namespace VocoServer
                 var ids = item.Key.Split(':').Select(long.Parse).ToList();
                 if (ids.Contains(uid))
                 {
-                    r.vSession.Add(new SessionInfo { lUid = ids[0] == uid ? ids[1] : ids[0], tRecentMsg = item.Value[item.Value.Count - 1] });
+                    long peer = ids[0] == uid ? ids[1] : ids[0];
+                    r.vSession.Add(new SessionInfo { lUid = peer, sNickname = Nick(peer), lUnreadCount = Unread(uid, peer, item.Value), tRecentMsg = item.Value[item.Value.Count - 1] });
                 }
             }
             r.iEndFlag = 1;

@@ -136,6 +136,11 @@ namespace VocoServer
                     await ServeFile(ctx, path);
                     return;
                 }
+                if (path.StartsWith(FeedbackPath))
+                {
+                    await ServeFeedback(ctx, path);
+                    return;
+                }
                 if (ctx.Request.HttpMethod == "POST")
                 {
                     var body = new MemoryStream();
@@ -163,7 +168,8 @@ namespace VocoServer
 
         /// <summary>
         /// File storage behind the getOssToken answer: a PUT or POST of a body to
-        /// {sEndpoint}/{sBucket}/{name} stores it, and a GET of the same URL serves it back.
+        /// {sEndpoint}/{sBucket}/{name} stores it, and a GET of the same URL serves it back, or with the query
+        /// x-oss-process=video/snapshot,... a blank picture (see SnapshotPng).
         /// </summary>
         private async Task ServeFile(HttpListenerContext ctx, string path)
         {
@@ -190,7 +196,12 @@ namespace VocoServer
                 ctx.Response.Close();
                 return;
             }
-            ctx.Response.ContentType = "application/octet-stream";
+            bool bSnapshot = (ctx.Request.QueryString["x-oss-process"] ?? "").StartsWith("video/snapshot");
+            if (bSnapshot)
+            {
+                data = SnapshotPng;
+            }
+            ctx.Response.ContentType = bSnapshot ? "image/png" : "application/octet-stream";
             ctx.Response.ContentLength64 = data.Length;
             await ctx.Response.OutputStream.WriteAsync(data, 0, data.Length);
             ctx.Response.Close();

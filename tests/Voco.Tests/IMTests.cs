@@ -145,6 +145,9 @@ namespace Voco.Tests
         public void AcceptedFriendRequestChangesItsRowAfterTheServerReply()
         {
             var stranger = new TIMUser() { lUid = 70007, sNick = "eve" };
+            // eve asks first, as her own client would
+            var ask = new SettleUserRelationReq { tId = new UserId { lUid = 70007 }, lToUid = 10001, iSettleType = (int)ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND };
+            fx.Server.Dispatch(Wup.WupHelper.MakeupPacket(ask, "", "settleUserRelation"), "test");
 
             vm.IMVM.IMContact.DoAcceptStranger(stranger);
 

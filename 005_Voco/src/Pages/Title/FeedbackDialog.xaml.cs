@@ -82,7 +82,7 @@ namespace Voco.Pages.Title
                 string data = "fbType=" + Problem + "&fbDetails=" + Uri.EscapeDataString(mproblemDesc) + "&uid=" + uidString + "&appVersion=" +
                     appVersion + "&deviceType=8&appId=" + "2300" + "&anchorId=0" + "&ssid=" + Uri.EscapeDataString(qq);
 
-                string uri = "http://feedback.example/addFeedBack?" + data;
+                string uri = Log.Utils.m_sFeedbackUrl + "addFeedBack?" + data;
 
                 Log.Utils.Info("MainWindow", mproblemDesc, Log.Utils.LogCategory.YYGuanJia);
 

@@ -20,9 +20,15 @@ namespace Voco.Shared.Log
         }
 
         /// <summary>
+        /// The feedback service's address (FeedbackDialog's addFeedBack, uploadLog), scheme and final '/'
+        /// included: the VOCO_FEEDBACK_URL environment variable, or the product's.
+        /// </summary>
+        public static string m_sFeedbackUrl = Environment.GetEnvironmentVariable("VOCO_FEEDBACK_URL") ?? "http://feedback.example/";
+
+        /// <summary>
         /// Where UploadLog sends the zipped log folder, with the feedback id in the query.
         /// </summary>
-        public static string m_sUploadUri = "http://feedback.example/uploadLog";
+        public static string m_sUploadUri = m_sFeedbackUrl + "uploadLog";
 
         static Utils()
         {
