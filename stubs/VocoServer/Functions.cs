@@ -1,8 +1,12 @@
 // A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the functions.
 // Each function name NetworkServer sends is answered with the response struct its caller decodes, filled
-// from the request where they share fields, with ids handed out here; rooms, channels and messages are kept
-// in memory; sending a room, temporary or IM message, withdrawing a room or IM message and asking to be friends push
-// the matching notice (IM notices only to their parties). getOssToken points uploads at this server's own file
+// from the request where they share fields, with ids handed out here. Kept in memory: rooms, channels and
+// their passwords, messages, where each user has read in each channel (its unread count), 8-character share
+// codes, and each community channel's posts, comments and likes (Community.cs); the room labels are a fixed
+// list, and a nickname is "user" and the uid. Changes to rooms and channels, and community posts, comments,
+// likes and deletions, push their notices to the room's members; sending a room, temporary or IM message,
+// withdrawing a room or IM message and asking to be friends push the matching notice (IM notices only to
+// their parties). getOssToken points uploads at this server's own file
 // storage (see Server.ServeFile); getMobileUpdateInfo offers the package given to SetUpdatePackage
 // to a client whose version (in its UserId's "ua&version&channel") is lower.
 using System;
@@ -18,13 +22,17 @@ using ZENTERIX;
 
 namespace VocoServer
 {
-    public class Room
+    public partial class Room
     {
         public RoomBaseInfo Info;
         public List<ChannelBaseInfo> vChannel = new List<ChannelBaseInfo>();
         public Dictionary<long, string> mpPassword = new Dictionary<long, string>();
         public HashSet<long> vMember = new HashSet<long>();
         public Dictionary<long, List<MessageData>> mpMsg = new Dictionary<long, List<MessageData>>();
+        /// <summary>
+        /// (channel, uid) to the id of the last message that user has read there.
+        /// </summary>
+        public Dictionary<(long lChannelId, long uid), long> mpRead = new Dictionary<(long, long), long>();
     }
 
     public partial class Server
@@ -123,7 +131,14 @@ namespace VocoServer
             {
                 ["createRoom"] = On<CreateRoomReq, CreateRoomRsp>(CreateRoom),
                 ["editRoom"] = On<EditRoomReq, LORREVIA.EditRoomRsp>(EditRoom),
-                ["dismissRoom"] = On<DismissRoomReq, DismissRoomRsp>((uid, q, r) => { if (FindRoom(q.lRoomId, r) != null) m_mpRoom.Remove(q.lRoomId); }),
+                ["dismissRoom"] = On<DismissRoomReq, DismissRoomRsp>((uid, q, r) =>
+                {
+                    var room = FindRoom(q.lRoomId, r);
+                    if (room == null)
+                        return;
+                    PushMembers(room, EVocoSecPackType.kSecPackTypeDismissRoomNotice, new DismissRoomNotice { lRoomId = q.lRoomId, lOperateUid = uid, sRoomName = room.Info.sRoomName });
+                    m_mpRoom.Remove(q.lRoomId);
+                }),
                 ["joinRoom"] = On<JoinRoomReq, JoinRoomRsp>((uid, q, r) => FindRoom(q.lRoomId, r)?.vMember.Add(uid)),
                 ["exitRoom"] = On<ExitRoomReq, ExitRoomRsp>((uid, q, r) => FindRoom(q.lRoomId, r)?.vMember.Remove(uid)),
                 ["getRoomBaseInfo"] = On<GetRoomBaseInfoReq, GetRoomBaseInfoRsp>((uid, q, r) => r.tInfo = FindRoom(q.lRoomId, r)?.Info),
@@ -132,19 +147,36 @@ namespace VocoServer
                 ["getRoomList"] = On<GetRoomListReq, LORREVIA.GetRoomListRsp>((uid, q, r) => r.vRoom = RoomDetails(x => true)),
                 ["searchRoom"] = On<SearchRoomReq, SearchRoomRsp>((uid, q, r) => r.vRoom = RoomDetails(x => x.Info.sRoomName.Contains(q.sSearch ?? ""))),
                 ["createChannel"] = On<CreateChannelReq, LORREVIA.CreateChannelRsp>(CreateChannel),
-                ["deleteChannel"] = On<DeleteChannelReq, DeleteChannelRsp>((uid, q, r) => FindRoom(q.lRoomId, r)?.vChannel.RemoveAll(x => x.lChannelId == q.lChannelId)),
+                ["deleteChannel"] = On<DeleteChannelReq, DeleteChannelRsp>(DeleteChannel),
                 ["editChannel"] = On<EditChannelReq, EditChannelRsp>(EditChannel),
-                ["setDefaultChannel"] = On<SetDefaultChannelReq, SetDefaultChannelRsp>((uid, q, r) => { var room = FindRoom(q.lRoomId, r); if (room != null) room.Info.lDefaultChannelId = q.lChannelId; }),
+                ["setDefaultChannel"] = On<SetDefaultChannelReq, SetDefaultChannelRsp>((uid, q, r) =>
+                {
+                    var room = FindRoom(q.lRoomId, r);
+                    if (FindChannel(room, q.lChannelId, r) != null)
+                        SetDefaultChannel(room, q.lChannelId);
+                }),
                 ["getChannelBaseInfo"] = On<GetChannelBaseInfoReq, GetChannelBaseInfoRsp>((uid, q, r) => r.tInfo = FindRoom(q.lRoomId, r)?.vChannel.FirstOrDefault(x => x.lChannelId == q.lChannelId)),
                 ["getChannelList"] = On<GetChannelListReq, GetChannelListRsp>((uid, q, r) =>
-                    r.vChannel = FindRoom(q.lRoomId, r)?.vChannel.Select(x => new UserChannelInfo { tBaseInfo = x, tMsgInfo = new ChannelMsgInfo() }).ToList() ?? new List<UserChannelInfo>()),
+                {
+                    var room = FindRoom(q.lRoomId, r);
+                    r.vChannel = room?.vChannel.Select(x => new UserChannelInfo { tBaseInfo = x, tMsgInfo = MsgInfo(room, x.lChannelId, uid) }).ToList() ?? new List<UserChannelInfo>();
+                }),
                 ["checkChannelPassword"] = On<CheckChannelPasswordReq, CheckChannelPasswordRsp>(CheckChannelPassword),
                 ["getRoomTicket"] = On<GetRoomTicketReq, GetRoomTicketRsp>(GetRoomTicket),
+                ["getRoomLabelList"] = On<GetRoomLabelListReq, GetRoomLabelListRsp>((uid, q, r) => r.vLabel = RoomLabels.ToList()),
                 ["getRoomTicketByShareCode"] = On<GetRoomTicketByShareCodeReq, GetRoomTicketByShareCodeRsp>((uid, q, r) =>
                     r.tTicketInfo = m_mpShareCode.TryGetValue(q.sShareCode ?? "", out var t) ? Ticket(q.sShareCode, t.lRoomId, t.lChannelId) : null),
                 ["sendRoomMessage"] = On<SendRoomMessageReq, SendRoomMessageRsp>(SendRoomMessage),
                 ["withdrawRoomMessage"] = On<WithdrawRoomMessageReq, WithdrawRoomMessageRsp>(WithdrawRoomMessage),
                 ["queryRoomMessage"] = On<QueryRoomMessageReq, QueryRoomMessageRsp>(QueryRoomMessage),
+                ["markRoomMessageRead"] = On<MarkRoomMessageReadReq, MarkRoomMessageReadRsp>(MarkRoomMessageRead),
+                ["sendPost"] = On<SendPostReq, SendPostRsp>(SendPost),
+                ["queryPost"] = On<QueryPostReq, QueryPostRsp>(QueryPost),
+                ["deletePost"] = On<DeletePostReq, DeletePostRsp>(DeletePost),
+                ["sendComment"] = On<SendCommentReq, SendCommentRsp>(SendComment),
+                ["queryComment"] = On<QueryCommentReq, QueryCommentRsp>(QueryComment),
+                ["deleteComment"] = On<DeleteCommentReq, DeleteCommentRsp>(DeleteComment),
+                ["sendLike"] = On<SendLikeReq, SendLikeRsp>(SendLike),
                 ["sendTemporaryMessage"] = On<SendTemporaryMessageReq, SendTemporaryMessageRsp>(SendTemporaryMessage),
                 ["sendMessage"] = On<SendMessageReq, SendMessageRsp>(SendMessage),
                 ["withdrawMessage"] = On<WithdrawMessageReq, WithdrawMessageRsp>(WithdrawMessage),
@@ -155,12 +187,13 @@ namespace VocoServer
                     if (q.iSettleType == (int)ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND)
                         Push(EVocoSecPackType.kSecPackTypeNewFriendRequestNotice, new FriendRequestNotice { lFromUid = uid, lToUid = q.lToUid, sMessage = q.sMessage, sNickname = "user" + uid }, q.lToUid);
                 }),
-                ["getUserInformation"] = On<GetUserInformationReq, GetUserInformationRsp>((uid, q, r) => r.tInfo = new UserInformation { lUid = uid, sNickname = "user" + uid }),
+                ["getUserInformation"] = On<GetUserInformationReq, GetUserInformationRsp>((uid, q, r) => r.tInfo = new UserInformation { lUid = uid, sNickname = Nickname(uid) }),
+                ["getUserCardInfo"] = On<GetUserCardInfoReq, GetUserCardInfoRsp>((uid, q, r) => r.tCardInfo = new UserCardInfo { lUid = q.lUid, sNickname = Nickname(q.lUid) }),
                 ["getUserRole"] = On<GetUserRoleReq, GetUserRoleRsp>((uid, q, r) => r.iRole = RoleOf(FindRoom(q.lRoomId, r), uid)),
                 ["getRoomMemberList"] = On<GetRoomMemberListReq, GetRoomMemberListRsp>((uid, q, r) =>
                 {
                     var room = FindRoom(q.lRoomId, r);
-                    r.vMember = room?.vMember.Select(x => new RoomMemberInfo { lUid = x, iRole = RoleOf(room, x), sNickname = "user" + x }).ToList() ?? new List<RoomMemberInfo>();
+                    r.vMember = room?.vMember.Select(x => new RoomMemberInfo { lUid = x, iRole = RoleOf(room, x), sNickname = Nickname(x) }).ToList() ?? new List<RoomMemberInfo>();
                     r.iEndFlag = 1;
                 }),
                 ["collectMessage"] = On<CollectMessageReq, CollectMessageRsp>(CollectMessage),
@@ -292,6 +325,14 @@ namespace VocoServer
             return DateTimeOffset.Now.ToUnixTimeSeconds();
         }
 
+        /// <summary>
+        /// A user's nickname, as getUserInformation gives it: the stand-in keeps no profiles.
+        /// </summary>
+        private static string Nickname(long uid)
+        {
+            return "user" + uid;
+        }
+
         #region rooms and channels
 
         private Room FindRoom(long lRoomId, JceStruct rsp)
@@ -302,6 +343,62 @@ namespace VocoServer
             }
             Fail(rsp, "no such room");
             return null;
+        }
+
+        /// <summary>
+        /// The room's channel; null (refused) when the room has no such channel, or the room is null
+        /// (refused by FindRoom).
+        /// </summary>
+        private static ChannelBaseInfo FindChannel(Room room, long lChannelId, JceStruct rsp)
+        {
+            var channel = room?.vChannel.FirstOrDefault(x => x.lChannelId == lChannelId);
+            if (room != null && channel == null)
+            {
+                Fail(rsp, "no such channel");
+            }
+            return channel;
+        }
+
+        /// <summary>
+        /// Pushes a notice to the room's members.
+        /// </summary>
+        private void PushMembers(Room room, EVocoSecPackType type, JceStruct notice)
+        {
+            if (room.vMember.Count > 0)
+            {
+                Push(type, notice, room.vMember.ToArray());
+            }
+        }
+
+        private void SetDefaultChannel(Room room, long lChannelId)
+        {
+            room.Info.lDefaultChannelId = lChannelId;
+            PushMembers(room, EVocoSecPackType.kSecPackTypeUpdateRoomNotice, new UpdateRoomNotice { tRoomInfo = room.Info });
+        }
+
+        /// <summary>
+        /// The room categories; all but ROOM_LABEL_ALL can be given to a new room (iCreateType 1).
+        /// </summary>
+        private static readonly List<RoomLabel> RoomLabels = new List<RoomLabel>
+        {
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_ALL, sDesc = "全部" },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_GAME, sDesc = "游戏", iCreateType = 1 },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_PRESENTER, sDesc = "主播", iCreateType = 1 },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_FILM, sDesc = "影视", iCreateType = 1 },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_ENTERTAINMENT, sDesc = "娱乐", iCreateType = 1 },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_SPORT, sDesc = "体育", iCreateType = 1 },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_GUILD, sDesc = "公会", iCreateType = 1 },
+            new RoomLabel { iType = (int)ERoomLabelType.ROOM_LABEL_OTHER, sDesc = "其他", iCreateType = 1 },
+        };
+
+        /// <summary>
+        /// The user's read mark in the channel and how many messages of others came after it.
+        /// </summary>
+        private static ChannelMsgInfo MsgInfo(Room room, long lChannelId, long uid)
+        {
+            room.mpRead.TryGetValue((lChannelId, uid), out long lRead);
+            room.mpMsg.TryGetValue(lChannelId, out var v);
+            return new ChannelMsgInfo { lReadMsgId = lRead, lUnreadMsgCount = v?.Count(x => x.lMsgId > lRead && x.lSendUid != uid) ?? 0 };
         }
 
         private static int RoleOf(Room room, long uid)
@@ -352,6 +449,7 @@ namespace VocoServer
             room.Info.sRoomImage = q.sRoomImage;
             room.Info.sBackgroundImage = q.sBackgroundImage;
             room.Info.sDesc = q.sDesc;
+            PushMembers(room, EVocoSecPackType.kSecPackTypeUpdateRoomNotice, new UpdateRoomNotice { tRoomInfo = room.Info });
         }
 
         private void CreateChannel(long uid, CreateChannelReq q, LORREVIA.CreateChannelRsp r)
@@ -361,26 +459,52 @@ namespace VocoServer
             {
                 return;
             }
-            room.vChannel.Add(new ChannelBaseInfo
+            var channel = new ChannelBaseInfo
             {
                 lChannelId = r.lChannelId,
                 iChannelType = q.iChannelType,
                 sChannelName = q.sChannelName,
                 iNeedPassword = string.IsNullOrEmpty(q.sPassword) ? 0 : 1
-            });
+            };
+            room.vChannel.Add(channel);
             room.mpPassword[r.lChannelId] = q.sPassword ?? "";
+            PushMembers(room, EVocoSecPackType.kSecPackTypeCreateChannelNotice, new CreateChannelNotice { lRoomId = q.lRoomId, tChannelInfo = channel });
         }
 
         private void EditChannel(long uid, EditChannelReq q, EditChannelRsp r)
         {
-            var channel = FindRoom(q.lRoomId, r)?.vChannel.FirstOrDefault(x => x.lChannelId == q.lChannelId);
+            var room = FindRoom(q.lRoomId, r);
+            var channel = FindChannel(room, q.lChannelId, r);
             if (channel == null)
             {
-                Fail(r, "no such channel");
                 return;
             }
             channel.sChannelName = q.sChannelName;
             channel.iChatForbidden = q.iChatForbidden;
+            if (q.iUpdatePassword == 1)
+            {
+                room.mpPassword[q.lChannelId] = q.sPassword ?? "";
+                channel.iNeedPassword = string.IsNullOrEmpty(q.sPassword) ? 0 : 1;
+            }
+            PushMembers(room, EVocoSecPackType.kSecPackTypeUpdateChannelNotice, new UpdateChannelNotice { lRoomId = q.lRoomId, tChannelInfo = channel });
+        }
+
+        /// <summary>
+        /// A deleted default channel hands the room's default to the first channel left (0 when none is).
+        /// </summary>
+        private void DeleteChannel(long uid, DeleteChannelReq q, DeleteChannelRsp r)
+        {
+            var room = FindRoom(q.lRoomId, r);
+            if (FindChannel(room, q.lChannelId, r) == null)
+            {
+                return;
+            }
+            room.vChannel.RemoveAll(x => x.lChannelId == q.lChannelId);
+            PushMembers(room, EVocoSecPackType.kSecPackTypeDeleteChannelNotice, new DeleteChannelNotice { lRoomId = q.lRoomId, lChannelId = q.lChannelId });
+            if (room.Info.lDefaultChannelId == q.lChannelId)
+            {
+                SetDefaultChannel(room, room.vChannel.FirstOrDefault()?.lChannelId ?? 0);
+            }
         }
 
         private void CheckChannelPassword(long uid, CheckChannelPasswordReq q, CheckChannelPasswordRsp r)
@@ -406,13 +530,23 @@ namespace VocoServer
             };
         }
 
+        private const string ShareCodeChars = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
+
+        /// <summary>
+        /// Hands out a new share code: 8 letters or digits, none given before.
+        /// </summary>
         private void GetRoomTicket(long uid, GetRoomTicketReq q, GetRoomTicketRsp r)
         {
             if (FindRoom(q.lRoomId, r) == null)
             {
                 return;
             }
-            string code = NextId().ToString();
+            string code;
+            do
+            {
+                code = new string(Random.Shared.GetItems<char>(ShareCodeChars, 8));
+            }
+            while (m_mpShareCode.ContainsKey(code));
             m_mpShareCode[code] = (q.lRoomId, q.lChannelId);
             r.tTicketInfo = Ticket(code, q.lRoomId, q.lChannelId);
         }
@@ -424,7 +558,7 @@ namespace VocoServer
         private List<MessageData> RoomMessages(long lRoomId, long lChannelId, JceStruct rsp)
         {
             var room = FindRoom(lRoomId, rsp);
-            if (room == null)
+            if (FindChannel(room, lChannelId, rsp) == null)
             {
                 return null;
             }
@@ -445,13 +579,16 @@ namespace VocoServer
             r.lSendTime = Now();
             var msg = new MessageData { lMsgId = r.lMsgId, iMsgType = q.iMsgType, vContent = q.vContent, lSendUid = uid, lSendTime = r.lSendTime, lReplyMsgId = q.lReplyMsgId };
             v.Add(msg);
+            var reply = v.FirstOrDefault(x => x.lMsgId == q.lReplyMsgId && q.lReplyMsgId != 0);
             Push(EVocoSecPackType.kSecPackTypeNewRoomMessageNotice, new RoomMessageNotice
             {
                 lRoomId = q.lRoomId,
                 lChannelId = q.lChannelId,
                 tMsg = msg,
                 vMentionUid = q.vMentionUid,
-                tReplyMsg = v.FirstOrDefault(x => x.lMsgId == q.lReplyMsgId && q.lReplyMsgId != 0)
+                sNickname = Nickname(uid),
+                tReplyMsg = reply,
+                sReplyNickname = reply != null ? Nickname(reply.lSendUid) : ""
             });
         }
 
@@ -483,7 +620,32 @@ namespace VocoServer
             r.vMsg = Page(v, x => x.lMsgId, q.lMsgCursor, q.lPageCount, out long cursor, out int end);
             r.lMsgCursor = cursor;
             r.iEndFlag = end;
-            r.tMsgInfo = new ChannelMsgInfo { lReadMsgId = v.Count > 0 ? v[v.Count - 1].lMsgId : 0 };
+            r.tMsgInfo = MsgInfo(m_mpRoom[q.lRoomId], q.lChannelId, uid);
+            foreach (var msg in r.vMsg)
+            {
+                r.mpNickname[msg.lSendUid] = Nickname(msg.lSendUid);
+                var reply = v.FirstOrDefault(x => x.lMsgId == msg.lReplyMsgId && msg.lReplyMsgId != 0);
+                if (reply != null)
+                {
+                    r.mpReplyMsg[reply.lMsgId] = reply;
+                    r.mpNickname[reply.lSendUid] = Nickname(reply.lSendUid);
+                }
+            }
+        }
+
+        private void MarkRoomMessageRead(long uid, MarkRoomMessageReadReq q, MarkRoomMessageReadRsp r)
+        {
+            var v = RoomMessages(q.lRoomId, q.lChannelId, r);
+            if (v == null)
+            {
+                return;
+            }
+            if (!v.Any(x => x.lMsgId == q.lMsgId))
+            {
+                Fail(r, "no such message");
+                return;
+            }
+            m_mpRoom[q.lRoomId].mpRead[(q.lChannelId, uid)] = q.lMsgId;
         }
 
         private void SendTemporaryMessage(long uid, SendTemporaryMessageReq q, SendTemporaryMessageRsp r)

@@ -168,6 +168,22 @@ namespace Voco.Tests
         }
 
         [Fact]
+        public void SentPostIsListedWithItsSender()
+        {
+            fx.EnsureWs();
+            var room = Call<CreateRoomRsp>(cb => fx.Net.CreateRoom(0, 1, "Forum", "", cb));
+            var channel = Call<CreateChannelRsp>(cb => fx.Net.CreateChannel(room.lRoomId, (int)EChannelType.CHANNEL_TYPE_COMMUNITY, "posts", "", cb));
+
+            var sent = Call<SendPostRsp>(cb => fx.Net.SendPost(room.lRoomId, channel.lChannelId, "first post", null, null, cb));
+            var list = Call<QueryPostRsp>(cb => fx.Net.QueryPost(room.lRoomId, channel.lChannelId, 0, 20, cb));
+
+            var post = Assert.Single(list.vPost);
+            Assert.Equal(sent.lPostId, post.lPostId);
+            Assert.Equal("first post", Encoding.Default.GetString(post.vContent.ToArray()));
+            Assert.Equal("user10001", list.mpNickname[post.lSendUid]);
+        }
+
+        [Fact]
         public void FriendRequestReachesOnlyTheUserAsked()
         {
             fx.EnsureWs();
