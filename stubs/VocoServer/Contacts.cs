@@ -27,14 +27,6 @@ namespace VocoServer
             return v;
         }
 
-        /// <summary>
-        /// A user's nickname, as getUserInformation gives it.
-        /// </summary>
-        private static string Nick(long uid)
-        {
-            return "user" + uid;
-        }
-
         private FriendInfo Friend(long uid)
         {
             bool bOnline;
@@ -42,7 +34,7 @@ namespace VocoServer
             {
                 bOnline = m_vClients.Any(x => x.lUid == uid);
             }
-            return new FriendInfo { lUid = uid, sNickname = Nick(uid), iOnlineStatus = bOnline ? 1 : 0 };
+            return new FriendInfo { lUid = uid, sNickname = Nickname(uid), iOnlineStatus = bOnline ? 1 : 0 };
         }
 
         /// <summary>
@@ -84,8 +76,8 @@ namespace VocoServer
             {
                 case ESettleUserRelationType.SETTLE_RELATION_ADD_FRIEND:
                     Of(m_mpFriendRequest, q.lToUid).RemoveAll(x => x.lUid == uid);
-                    Of(m_mpFriendRequest, q.lToUid).Add(new FriendRequestInfo { lUid = uid, sNickname = Nick(uid), lTime = Now(), sMessage = q.sMessage });
-                    Push(EVocoSecPackType.kSecPackTypeNewFriendRequestNotice, new FriendRequestNotice { lFromUid = uid, lToUid = q.lToUid, sMessage = q.sMessage, sNickname = Nick(uid) }, q.lToUid);
+                    Of(m_mpFriendRequest, q.lToUid).Add(new FriendRequestInfo { lUid = uid, sNickname = Nickname(uid), lTime = Now(), sMessage = q.sMessage });
+                    Push(EVocoSecPackType.kSecPackTypeNewFriendRequestNotice, new FriendRequestNotice { lFromUid = uid, lToUid = q.lToUid, sMessage = q.sMessage, sNickname = Nickname(uid) }, q.lToUid);
                     return;
                 case ESettleUserRelationType.SETTLE_RELATION_ACCEPT_FRIEND:
                 case ESettleUserRelationType.SETTLE_RELATION_REFUSE_FRIEND:

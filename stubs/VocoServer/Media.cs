@@ -81,7 +81,7 @@ namespace VocoServer
             {
                 lRoomId = lRoomId,
                 lChannelId = lChannelId,
-                tUser = new MediaChannelUser { lUid = uid, sNickname = Nick(uid) }
+                tUser = new MediaChannelUser { lUid = uid, sNickname = Nickname(uid) }
             });
             return lChannelId;
         }
