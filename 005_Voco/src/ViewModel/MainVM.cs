@@ -22,7 +22,12 @@ namespace Voco.ViewModel
     {
         public DalraTra.NetworkServer NetworkServer { get; private set; }
         public SquareVM SquareVM { get; } = new SquareVM();
-        public UpdateVM UpdateVM { get; private set; }
+        /// <summary>
+        /// Made in Init, after the main window has taken this as its DataContext, so the title's
+        /// red points bound through it are told of it.
+        /// </summary>
+        private UpdateVM _UpdateVM;
+        public UpdateVM UpdateVM { get => _UpdateVM; private set => SetProperty(ref _UpdateVM, value); }
         public SharedServer SharedServer { get; } = new SharedServer();
         public AppSetting appSetting { get; private set; }
         public Window MainWnd { get; set; }

@@ -28,7 +28,13 @@ namespace Voco.Pages.IM
     /// </summary>
     public partial class ChatView : UserControl
     {
-        private ScrollViewer scrollViewer;
+        /// <summary>
+        /// The list's ScrollViewer (its template's Border holds it), looked up when first used: the
+        /// list has no template while the IM host is still collapsed.
+        /// </summary>
+        private ScrollViewer scrollViewer => _scrollViewer ??= VisualTreeHelper.GetChildrenCount(imChatListBox) > 0
+            ? (VisualTreeHelper.GetChild(imChatListBox, 0) as Border)?.Child as ScrollViewer : null;
+        private ScrollViewer _scrollViewer;
         private Regex PlaneRegex = new Regex("^[a-zA-Z0-9]{8}$");
         private MainVM vm;
         private SpeakFrequencyChecker speakChecker = null;
@@ -73,15 +79,6 @@ namespace Voco.Pages.IM
 
                     bCanScroll = true;
                 };
-
-                if (scrollViewer == null)
-                {
-                    var border = VisualTreeHelper.GetChild(imChatListBox, 0) as Border;
-                    if (border != null)
-                    {
-                        scrollViewer = VisualTreeHelper.GetChild(border, 0) as ScrollViewer;
-                    }
-                }
             }
             catch
             {

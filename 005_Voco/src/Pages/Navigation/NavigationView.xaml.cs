@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Voco.Models;
+using Voco.Shared.UIComponent;
 using Voco.ViewModel;
 using VocoOss;
 using LORREVIA;
@@ -42,7 +43,7 @@ namespace Voco.Pages.Navigation
         {
             try
             {
-                Button b = sender as Button;
+                VNavButton b = sender as VNavButton;
                 if (b == null)
                 {
                     return;
@@ -74,7 +75,7 @@ namespace Voco.Pages.Navigation
         {
             try
             {
-                Button b = sender as Button;
+                VNavButton b = sender as VNavButton;
                 var roomData = b.DataContext as TRoomData;
 
                 this.vm.DataVM.EnterRoom(
