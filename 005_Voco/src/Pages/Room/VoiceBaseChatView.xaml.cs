@@ -25,7 +25,13 @@ namespace Voco.Pages.Room
     /// </summary>
     public partial class VoiceBaseChatView : UserControl
     {
-        private ScrollViewer scrollViewer;
+        /// <summary>
+        /// The list's ScrollViewer (its template's Border holds it), looked up when first used: the
+        /// list has no template while the room host is still collapsed.
+        /// </summary>
+        private ScrollViewer scrollViewer => _scrollViewer ??= VisualTreeHelper.GetChildrenCount(chatListBox) > 0
+            ? (VisualTreeHelper.GetChild(chatListBox, 0) as Border)?.Child as ScrollViewer : null;
+        private ScrollViewer _scrollViewer;
         private MainVM vm;
         private SpeakFrequencyChecker speakChecker;
         public Action<object, RoutedEventArgs> ActionShowPopup { get; set; }
@@ -45,18 +51,6 @@ namespace Voco.Pages.Room
         {
             try
             {
-                if (scrollViewer == null)
-                {
-                    // The ListBox template's first visual child is a Border holding the
-                    // ScrollViewer. This is only available after Loaded, which is why it is looked
-                    // up here and not in the constructor.
-                    var border = VisualTreeHelper.GetChild(chatListBox, 0) as Border;
-                    if (border != null)
-                    {
-                        scrollViewer = VisualTreeHelper.GetChild(border, 0) as ScrollViewer;
-                    }
-                }
-
                 if (vm == null)
                 {
                     // The view model is taken from the inherited DataContext once. Every handler

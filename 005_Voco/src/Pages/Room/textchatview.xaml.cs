@@ -26,7 +26,13 @@ namespace Voco.Pages.Room
     {
         private const string sRoomPlaneUrl = "https://rooms.example/plane/";
         public bool bScrollToEnd { set; get; } = true;
-        private ScrollViewer scrollViewer = null;
+        /// <summary>
+        /// The list's ScrollViewer (its template's Border holds it), looked up when first used: the
+        /// list has no template while the room host is still collapsed.
+        /// </summary>
+        private ScrollViewer scrollViewer => _scrollViewer ??= VisualTreeHelper.GetChildrenCount(chatListBox) > 0
+            ? (VisualTreeHelper.GetChild(chatListBox, 0) as Border)?.Child as ScrollViewer : null;
+        private ScrollViewer _scrollViewer;
         private MainVM vm = null;
         private SpeakFrequencyChecker speakChecker;
         public Action<object, RoutedEventArgs> ActionShowPopup { set; get; }
@@ -44,18 +50,6 @@ namespace Voco.Pages.Room
         {
             try
             {
-                if (scrollViewer == null)
-                {
-                    // Reaches the ListBox's ScrollViewer through its template: the first child is
-                    // a Border holding the ScrollViewer. If the template has another shape,
-                    // scrollViewer stays null and scrolling is skipped.
-                    Border childBorder = VisualTreeHelper.GetChild(chatListBox, 0) as Border;
-                    if (childBorder != null)
-                    {
-                        scrollViewer = VisualTreeHelper.GetChild(childBorder, 0) as ScrollViewer;
-                    }
-                }
-
                 vm = this.DataContext as MainVM;
                 // The view model calls back here for new messages and scroll requests. Each load
                 // replaces the previous handlers.
