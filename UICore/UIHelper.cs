@@ -1,5 +1,7 @@
 using System;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace UICore
 {
@@ -12,6 +14,15 @@ namespace UICore
         public static void InvokeOnUIAsync(Action action)
         {
             Application.Current?.Dispatcher.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// The list's ScrollViewer (its template's Border holds it); null while the list has no template
+        /// yet, as in a host that is still collapsed, so callers look it up when they first use it.
+        /// </summary>
+        public static ScrollViewer GetScrollViewer(ListBox list)
+        {
+            return VisualTreeHelper.GetChildrenCount(list) > 0 ? (VisualTreeHelper.GetChild(list, 0) as Border)?.Child as ScrollViewer : null;
         }
     }
 }

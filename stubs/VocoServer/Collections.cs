@@ -11,11 +11,7 @@ namespace VocoServer
 
         private List<CollectionMessage> Collection(long uid)
         {
-            if (!m_mpCollection.TryGetValue(uid, out var v))
-            {
-                m_mpCollection[uid] = v = new List<CollectionMessage>();
-            }
-            return v;
+            return Of(m_mpCollection, uid);
         }
 
         private void CollectMessage(long uid, CollectMessageReq q, CollectMessageRsp r)

@@ -32,11 +32,7 @@ namespace VocoServer
             {
                 return null;
             }
-            if (!room.mpPost.TryGetValue(lChannelId, out var v))
-            {
-                room.mpPost[lChannelId] = v = new List<PostData>();
-            }
-            return v;
+            return Of(room.mpPost, lChannelId);
         }
 
         private PostData FindPost(long lRoomId, long lChannelId, long lPostId, JceStruct rsp, out Room room)
@@ -48,15 +44,6 @@ namespace VocoServer
                 Fail(rsp, "no such post");
             }
             return post;
-        }
-
-        private static List<CommentData> Comments(Room room, long lPostId)
-        {
-            if (!room.mpComment.TryGetValue(lPostId, out var v))
-            {
-                room.mpComment[lPostId] = v = new List<CommentData>();
-            }
-            return v;
         }
 
         /// <summary>
@@ -123,7 +110,7 @@ namespace VocoServer
             }
             r.lSendTime = Now();
             var comment = new CommentData { lCommentId = r.lCommentId, lSendUid = uid, vContent = q.vContent, lSendTime = r.lSendTime, lReplyUid = q.lReplyUid };
-            Comments(room, q.lPostId).Add(comment);
+            Of(room.mpComment, q.lPostId).Add(comment);
             post.iCommentCount++;
             PushMembers(room, EVocoSecPackType.kSecPackTypeNewCommentNotice, new CommunityCommentNotice
             {
@@ -145,7 +132,7 @@ namespace VocoServer
             {
                 return;
             }
-            var v = Comments(room, q.lPostId);
+            var v = Of(room.mpComment, q.lPostId);
             var page = Page(v, x => x.lCommentId, q.lCommentCursor, q.lPageCount, out long cursor, out int end);
             r.lCommentCursor = cursor;
             r.iEndFlag = end;
@@ -170,7 +157,7 @@ namespace VocoServer
             {
                 return;
             }
-            if (Comments(room, q.lPostId).RemoveAll(x => x.lCommentId == q.lCommentId) == 0)
+            if (Of(room.mpComment, q.lPostId).RemoveAll(x => x.lCommentId == q.lCommentId) == 0)
             {
                 Fail(r, "no such comment");
                 return;
@@ -190,7 +177,7 @@ namespace VocoServer
             {
                 return;
             }
-            var comment = Comments(room, q.lPostId).FirstOrDefault(x => x.lCommentId == q.lCommentId);
+            var comment = Of(room.mpComment, q.lPostId).FirstOrDefault(x => x.lCommentId == q.lCommentId);
             if (q.lCommentId != 0 && comment == null)
             {
                 Fail(r, "no such comment");

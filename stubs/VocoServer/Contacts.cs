@@ -18,15 +18,6 @@ namespace VocoServer
         /// </summary>
         private readonly Dictionary<(long, long), long> m_mpRead = new Dictionary<(long, long), long>();
 
-        private static T Of<T>(Dictionary<long, T> mp, long uid) where T : new()
-        {
-            if (!mp.TryGetValue(uid, out var v))
-            {
-                mp[uid] = v = new T();
-            }
-            return v;
-        }
-
         private FriendInfo Friend(long uid)
         {
             bool bOnline;

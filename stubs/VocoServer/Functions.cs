@@ -338,6 +338,18 @@ namespace VocoServer
         }
 
         /// <summary>
+        /// The value kept under the key, made empty on first use.
+        /// </summary>
+        private static T Of<K, T>(Dictionary<K, T> mp, K key) where T : new()
+        {
+            if (!mp.TryGetValue(key, out var v))
+            {
+                mp[key] = v = new T();
+            }
+            return v;
+        }
+
+        /// <summary>
         /// A user's nickname, as getUserInformation gives it: the stand-in keeps no profiles.
         /// </summary>
         private static string Nickname(long uid)
@@ -574,11 +586,7 @@ namespace VocoServer
             {
                 return null;
             }
-            if (!room.mpMsg.TryGetValue(lChannelId, out var v))
-            {
-                room.mpMsg[lChannelId] = v = new List<MessageData>();
-            }
-            return v;
+            return Of(room.mpMsg, lChannelId);
         }
 
         private void SendRoomMessage(long uid, SendRoomMessageReq q, SendRoomMessageRsp r)
@@ -677,12 +685,7 @@ namespace VocoServer
 
         private List<ChatMessageData> Chat(long uid, long lToUid)
         {
-            string key = Math.Min(uid, lToUid) + ":" + Math.Max(uid, lToUid);
-            if (!m_mpChat.TryGetValue(key, out var v))
-            {
-                m_mpChat[key] = v = new List<ChatMessageData>();
-            }
-            return v;
+            return Of(m_mpChat, Math.Min(uid, lToUid) + ":" + Math.Max(uid, lToUid));
         }
 
         private void SendMessage(long uid, SendMessageReq q, SendMessageRsp r)

@@ -29,11 +29,9 @@ namespace Voco.Pages.IM
     public partial class ChatView : UserControl
     {
         /// <summary>
-        /// The list's ScrollViewer (its template's Border holds it), looked up when first used: the
-        /// list has no template while the IM host is still collapsed.
+        /// Looked up when first used: the list has no template while the IM host is still collapsed.
         /// </summary>
-        private ScrollViewer scrollViewer => _scrollViewer ??= VisualTreeHelper.GetChildrenCount(imChatListBox) > 0
-            ? (VisualTreeHelper.GetChild(imChatListBox, 0) as Border)?.Child as ScrollViewer : null;
+        private ScrollViewer scrollViewer => _scrollViewer ??= UIHelper.GetScrollViewer(imChatListBox);
         private ScrollViewer _scrollViewer;
         private Regex PlaneRegex = new Regex("^[a-zA-Z0-9]{8}$");
         private MainVM vm;

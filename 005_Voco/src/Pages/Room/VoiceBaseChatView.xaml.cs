@@ -26,11 +26,9 @@ namespace Voco.Pages.Room
     public partial class VoiceBaseChatView : UserControl
     {
         /// <summary>
-        /// The list's ScrollViewer (its template's Border holds it), looked up when first used: the
-        /// list has no template while the room host is still collapsed.
+        /// Looked up when first used: the list has no template while the room host is still collapsed.
         /// </summary>
-        private ScrollViewer scrollViewer => _scrollViewer ??= VisualTreeHelper.GetChildrenCount(chatListBox) > 0
-            ? (VisualTreeHelper.GetChild(chatListBox, 0) as Border)?.Child as ScrollViewer : null;
+        private ScrollViewer scrollViewer => _scrollViewer ??= UIHelper.GetScrollViewer(chatListBox);
         private ScrollViewer _scrollViewer;
         private MainVM vm;
         private SpeakFrequencyChecker speakChecker;

@@ -27,11 +27,9 @@ namespace Voco.Pages.Room
         private const string sRoomPlaneUrl = "https://rooms.example/plane/";
         public bool bScrollToEnd { set; get; } = true;
         /// <summary>
-        /// The list's ScrollViewer (its template's Border holds it), looked up when first used: the
-        /// list has no template while the room host is still collapsed.
+        /// Looked up when first used: the list has no template while the room host is still collapsed.
         /// </summary>
-        private ScrollViewer scrollViewer => _scrollViewer ??= VisualTreeHelper.GetChildrenCount(chatListBox) > 0
-            ? (VisualTreeHelper.GetChild(chatListBox, 0) as Border)?.Child as ScrollViewer : null;
+        private ScrollViewer scrollViewer => _scrollViewer ??= UIHelper.GetScrollViewer(chatListBox);
         private ScrollViewer _scrollViewer;
         private MainVM vm = null;
         private SpeakFrequencyChecker speakChecker;
