@@ -46,6 +46,18 @@ namespace Voco
             vm.DataVM.JumpRoomChannel(((TChannelData)((FrameworkElement)sender).DataContext).lChannelId);
         }
 
+        /// <summary>
+        /// Wheel down at the end of the community post list (newest first) asks the channel for older posts.
+        /// </summary>
+        private void SocietyList_PreviewMouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)
+        {
+            var scrollViewer = UIHelper.GetScrollViewer(SocietyList);
+            if (scrollViewer != null && e.Delta < 0 && scrollViewer.VerticalOffset >= scrollViewer.ScrollableHeight)
+            {
+                vm.DataVM.CurRoom.CurChannel.TCSociety?.IncreameMsg(vm, vm.DataVM.lCurRoomId, vm.DataVM.CurRoom.lCurChannelId);
+            }
+        }
+
         private void MainWindow_StateChanged(object sender, EventArgs e)
         {
             if (WindowState == WindowState.Minimized && vm.appSetting?.MinShowMode == 1)
