@@ -41,12 +41,12 @@ namespace DalraTra
                 {
                     sUri = vIPs[0];
                 }
-                ByteArrayContent content = new ByteArrayContent(pack.Encode());
+                using ByteArrayContent content = new ByteArrayContent(pack.Encode());
 
                 // A new client is created for every request.
-                HttpClient httpClient = new HttpClient();
+                using HttpClient httpClient = new HttpClient();
                 Trace.WriteLine("wup: ReqAsync url=" + sUri + "  ..... ");
-                HttpResponseMessage message = await httpClient.PostAsync(sUri, content);
+                using HttpResponseMessage message = await httpClient.PostAsync(sUri, content);
 
                 if (message.IsSuccessStatusCode)
                 {

@@ -22,12 +22,12 @@ namespace DalraTra.Network
             UniPacket retPack = null;
             try
             {
-                var content = new ByteArrayContent(pack.Encode());
+                using var content = new ByteArrayContent(pack.Encode());
                 // A new HttpClient is made for every call, with the default 100 s timeout.
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
 
                 #region packet
-                HttpResponseMessage response = await httpClient.PostAsync(sReqUri,content);
+                using HttpResponseMessage response = await httpClient.PostAsync(sReqUri,content);
 
                 if (response.IsSuccessStatusCode)
                 {
