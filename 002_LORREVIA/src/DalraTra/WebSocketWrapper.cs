@@ -27,14 +27,15 @@ namespace DalraTra
         public List<string> vIPs { get; set; } = new List<string>();
         public List<string> vGroups { get; set; } = new List<string>();
         /// <summary>
-        /// A single shared 2 MB receive buffer. Each message must fit in one receive, because the
-        /// listener parses the whole array and does not check result.Count or EndOfMessage.
+        /// A single shared 2 MB receive buffer. The listener copies result.Count bytes out of it on
+        /// each receive and parses a message only once EndOfMessage is reached.
         /// </summary>
         private ArraySegment<byte> m_buffer = new ArraySegment<byte>(new byte[1024 * 1024 * 2]);
         public Action<bool> OnCallWsConnected { get; set; }
         public Action<UniPacket> OnCallRsp { get; set; }
         public Action<WSPushMessage> OnCallPush { get; set; }
         private object _objLock = new object();
+        private SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
         public Action<string, int> LogFunc { get; set; }
 
         public WebSocketWrapper()
@@ -205,10 +206,15 @@ namespace DalraTra
                          {
                              if (_ws != null && _ws.State == System.Net.WebSockets.WebSocketState.Open)
                              {
-                                 var result = await _ws.ReceiveAsync(m_buffer, CancellationToken.None);
-                                 // Parses from the start of the whole buffer. Bytes left over from
-                                 // a longer earlier message lie past the current message's end.
-                                 var rec = new JceInputStream(m_buffer.Array);
+                                 var ms = new System.IO.MemoryStream();
+                                 WebSocketReceiveResult result;
+                                 do
+                                 {
+                                     result = await _ws.ReceiveAsync(m_buffer, CancellationToken.None);
+                                     ms.Write(m_buffer.Array, m_buffer.Offset, result.Count);
+                                 } while (!result.EndOfMessage);
+                                 // Parses only the bytes of the complete current message.
+                                 var rec = new JceInputStream(ms.ToArray());
                                  WebSocketCommand imp = new WebSocketCommand();
                                  imp.ReadFrom(rec);
                                  var msgType = imp.iCmdType;
@@ -419,7 +425,15 @@ namespace DalraTra
                     JceOutputStream stream = new JceOutputStream();
                     cmdReq.WriteTo(stream);
                     ArraySegment<byte> dd = new ArraySegment<byte>(stream.toByteArray());
-                    await _ws.SendAsync(dd, WebSocketMessageType.Binary, true, CancellationToken.None);
+                    await _sendLock.WaitAsync();
+                    try
+                    {
+                        await _ws.SendAsync(dd, WebSocketMessageType.Binary, true, CancellationToken.None);
+                    }
+                    finally
+                    {
+                        _sendLock.Release();
+                    }
                 }
             }
             catch
@@ -477,7 +491,15 @@ namespace DalraTra
                     JceOutputStream stream = new JceOutputStream();
                     cmdReq.WriteTo(stream);
                     ArraySegment<byte> dd = new ArraySegment<byte>(stream.toByteArray());
-                    await _ws.SendAsync(dd, WebSocketMessageType.Binary, true, CancellationToken.None);
+                    await _sendLock.WaitAsync();
+                    try
+                    {
+                        await _ws.SendAsync(dd, WebSocketMessageType.Binary, true, CancellationToken.None);
+                    }
+                    finally
+                    {
+                        _sendLock.Release();
+                    }
                 }
             }
             catch
