@@ -70,15 +70,26 @@ namespace SelbeVel.H5SDK
                 var methodParameters = method.GetParameters();
                 // A second parameter receives the JSON text deserialized to its type; with one
                 // parameter the text is ignored.
-                if (methodParameters.Length > 1)
+                try
                 {
-                    var deserialize = JsonSerializer.Deserialize(functionParams, methodParameters[1].ParameterType);
-                    p.Add(deserialize);
-                }
+                    if (methodParameters.Length > 1)
+                    {
+                        var deserialize = JsonSerializer.Deserialize(functionParams, methodParameters[1].ParameterType);
+                        p.Add(deserialize);
+                    }
 
-                // Exceptions from deserializing or from the handler escape without a reply to the
-                // page.
-                method.Invoke(sdk, p.ToArray());
+                    // Exceptions from deserializing or from the handler are answered with an error
+                    // reply to the page.
+                    method.Invoke(sdk, p.ToArray());
+                }
+                catch (Exception e)
+                {
+                    var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                    Logging.Error("Invoke Api failed! api=>" + functionName + " error=>" + cause.Message);
+                    if (!newApiInvoke.Handled)
+                        newApiInvoke.Error((int) H5SdkException.ErrorCode.InvalidMethod, cause.Message, functionName);
+                    break;
+                }
 
                 // 如果API实例没有继续中转处理，则直接结束回调，否则继续等待API实例完成调用
                 if (newApiInvoke.Handled)
