@@ -63,7 +63,14 @@ namespace SelbeVel.UI.FloatControls
                     _mouseDown = true;
                     // DragMove blocks until the button is released, and throws if the button is
                     // not pressed. That is why the state is checked first.
-                    this.DragMove();
+                    try
+                    {
+                        this.DragMove();
+                    }
+                    finally
+                    {
+                        _mouseDown = false;
+                    }
                 }
             }
             catch (Exception ex)

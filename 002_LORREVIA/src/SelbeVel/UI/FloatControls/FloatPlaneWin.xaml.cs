@@ -95,7 +95,14 @@ namespace SelbeVel.UI.FloatControls
                 {
                     _mouseDown = true;
                     // DragMove blocks until release, and throws unless the left button is pressed.
-                    this.DragMove();
+                    try
+                    {
+                        this.DragMove();
+                    }
+                    finally
+                    {
+                        _mouseDown = false;
+                    }
                 }
             }
             catch (Exception ex)
