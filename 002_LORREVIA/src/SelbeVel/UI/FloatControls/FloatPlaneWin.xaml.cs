@@ -26,7 +26,7 @@ namespace SelbeVel.UI.FloatControls
         ~FloatPlaneWin()
         {
             // The finalizer runs on the finalizer thread, not the UI thread.
-            if (_panle != null && ParentGrid != null)
+            if (_panle != null && ParentGrid != null && CheckAccess())
             {
                 ParentGrid.Children.Remove(_panle);
             }
