@@ -232,6 +232,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
 
                 Thread.Sleep(1000);
                 finish(0);
+                return false;
             
             }
             this.NewVersion = _param.vPackeageDate.sNewVersion;
@@ -462,7 +463,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
                         this.iUncompressPos = this.iUncompressPos == 0 ? 1 : this.iUncompressPos;
                     }, true);
 
-                    if(File.Exists(_param.sSavePath + "\\Repair\\dotnet.7z"))
+                    if(sCode == 0 && File.Exists(_param.sSavePath + "\\Repair\\dotnet.7z"))
                     {
                         sCode = (int)tools.uncompressFile(_param.sSavePath + "\\Repair\\dotnet.7z", _param.sSavePath, (long step, long allstep) =>
                          {
