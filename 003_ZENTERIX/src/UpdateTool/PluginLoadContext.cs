@@ -26,7 +26,7 @@ namespace Zenterix.UpdateTool
         /// </summary>
         public Assembly Load()
         {
-            var assemblyStream = new FileStream(_sPluginPath, FileMode.Open);
+            var assemblyStream = new FileStream(_sPluginPath, FileMode.Open, FileAccess.Read, FileShare.Read);
             var assess         = LoadFromStream(assemblyStream);
             assemblyStream.Close();
             return assess;
