@@ -197,6 +197,11 @@ namespace Voco.Pages.Room
                         msg.ImageMsg.sThumb = result.result.Url + "?x-oss-process=image/resize,w_320/quality,q_100";
                         msg.ImageMsg.sPicture = result.result.Url;
                     }
+                    else
+                    {
+                        msg.sErrMsg = "上传失败";
+                        ScrollToEndAsync(20);
+                    }
                 }, (index, maxIndex, percentDone, incrementTransferred, transferredBytes, totalBytes) =>
                 {
                     msg.ImageMsg.iProgress = percentDone;
@@ -301,6 +306,11 @@ namespace Voco.Pages.Room
                         msg.VideoMsg.sVideo = result.result.Url;
                         ScrollToEndAsync(20);
 
+                    }
+                    else
+                    {
+                        msg.sErrMsg = "上传失败";
+                        ScrollToEndAsync(20);
                     }
                 }, (index, maxIndex, percentDone, incrementTransferred, transferredBytes, totalBytes) =>
                 {

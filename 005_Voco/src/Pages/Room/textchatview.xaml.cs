@@ -217,6 +217,11 @@ namespace Voco.Pages.Room
                         // sThumb keeps the local path for display.
                         msg.ImageMsg.sPicture = result.result.Url;
                     }
+                    else
+                    {
+                        msg.sErrMsg = "上传失败";
+                        ScrollToEndAsync(20);
+                    }
                 },
                 (int index, int maxIndex, int percentDone, long incrementTransferred, long transferredBytes, long totalBytes) =>
                 {
@@ -310,6 +315,11 @@ namespace Voco.Pages.Room
                         msg.VideoMsg.sThumb = result.result.Url + "?x-oss-process=video/snapshot,t_1,f_jpg,w_320,m_fast,ar_auto";
                         msg.VideoMsg.sVideo = result.result.Url;
                         ScrollToEndAsync(200);
+                    }
+                    else
+                    {
+                        msg.sErrMsg = "上传失败";
+                        ScrollToEndAsync(20);
                     }
                 },
                 (int index, int maxIndex, int percentDone, long incrementTransferred, long transferredBytes, long totalBytes) =>
