@@ -119,7 +119,7 @@ namespace Voco.Pages.Title
                             if (!string.IsNullOrEmpty(feedbackurl))
                             {
                                 // HttpPost returns "" on any failure, and every later parse then
-                                // yields "", which ShowResultToast reports as success.
+                                // yields "", which ShowResultToast reports as failure.
                                 string sReceive = FeedbackDialog.HttpPost(feedbackurl, "");
                                 Log.Utils.Info("MainWindow", string.Format("fbid: {0}", sReceive), Log.Utils.LogCategory.YYGuanJia);
 
@@ -161,8 +161,8 @@ namespace Voco.Pages.Title
         }
 
         /// <summary>
-        /// Marshals to the UI thread because this is called from the pool thread. Only "0" is
-        /// treated as failure; empty, "1" and any other value all show a success text.
+        /// Marshals to the UI thread because this is called from the pool thread. Empty and "0"
+        /// are treated as failure; "1" and any other value show a success text.
         /// </summary>
         private void ShowResultToast(string result)
         {
@@ -175,7 +175,7 @@ namespace Voco.Pages.Title
     
                         if (string.IsNullOrEmpty(result))
                         {
-                            vm.SharedServer.MessageBox("提交反馈成功", "提示");
+                            vm.SharedServer.MessageBox("提交反馈失败", "提示");
                         }
                         else if (result == "0")
                         {
