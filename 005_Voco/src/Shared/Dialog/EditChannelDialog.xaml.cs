@@ -194,7 +194,7 @@ namespace Voco.Shared.Dialog
             bool ret = false;
             try
             {
-                if (editData.sChannelName != roomName.Text)
+                if (!string.IsNullOrEmpty(roomName.Text) && editData.sChannelName != roomName.Text)
                 {
                     editData.sChannelName = roomName.Text;
                     ret = true;
