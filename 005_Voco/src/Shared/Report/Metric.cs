@@ -270,7 +270,7 @@ namespace Voco.Shared.Report
 					}
 				}
 
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+				using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				if (response == null) {
 					return ret;
 				}
