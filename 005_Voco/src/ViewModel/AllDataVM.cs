@@ -734,6 +734,10 @@ namespace Voco.ViewModel
                             }
                             UIHelper.InvokeOnUIAsync(() =>
                             {
+                                foreach (TRoomData tData in MapRoomData.Values)
+                                {
+                                    tData.UnregisterRoom();
+                                }
                                 MapRoomData.Clear();
                                 vMyRoomData.Clear();
 
