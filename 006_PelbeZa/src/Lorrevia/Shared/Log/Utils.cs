@@ -240,14 +240,14 @@ namespace Lorrevia.Shared.Log
                 catch { }
             }
 
-            public async void LogAsync(string sLog)
+            public void LogAsync(string sLog)
             {
                 try
                 {
                     var vTemp = new List<string>() { sLog };
                     // Each call appends one line plus a line break and creates the file if needed.
-                    // The caller does not wait, and errors stop here.
-                    await File.AppendAllLinesAsync(m_sFile, vTemp);
+                    // The append finishes before this returns, and errors stop here.
+                    File.AppendAllLines(m_sFile, vTemp);
                 }
                 catch { }
             }
