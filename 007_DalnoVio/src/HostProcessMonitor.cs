@@ -25,8 +25,16 @@ namespace DalnoVio
         private void CheckHostProcess()
         {
             // This throws if no process has that id, for example when the host is already gone.
-            // The catch below then logs it and the exit event is not raised.
-            Process hostProcess = Process.GetProcessById(hostProcessId);
+            // That case is treated as the host having exited.
+            Process hostProcess;
+            try
+            {
+                hostProcess = Process.GetProcessById(hostProcessId);
+            }
+            catch (ArgumentException)
+            {
+                return;
+            }
             hostProcess.WaitForExit();
             // There is a two second delay after the host ends before the exit event is raised.
             Thread.Sleep(2000);

@@ -54,6 +54,13 @@ namespace Voco.Tests
             Assert.False(exited.Wait(500));
             Assert.True(exited.Wait(10000));
             Assert.True(watched.HasExited);
+
+            // A host that is gone before the monitor looks it up counts as ended as well.
+            using var goneBefore = new ManualResetEventSlim();
+            var lateMonitor = new HostProcessMonitor(watched.Id);
+            lateMonitor.OnHostProcessExit += (sender, e) => goneBefore.Set();
+            lateMonitor.Start();
+            Assert.True(goneBefore.Wait(10000));
         }
 
     }
