@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using DalnoVio.Core;
 using DalnoVio.Util;
@@ -16,6 +17,7 @@ namespace DalnoVio.UI
         public IntPtr _wkeView;
         private wkeTitleChangedCallback _wkeTitleChangedCallback;
         private wkeCreateViewCallback _wkeCreateViewCallback;
+        private readonly List<PopupWebWindow> _popupWebWindows = new List<PopupWebWindow>();
 
         public bool Create(IntPtr hWndParent, int width, int height)
         {
@@ -40,9 +42,10 @@ namespace DalnoVio.UI
             _wkeCreateViewCallback = (webView, param, navigationType, url, windowFeatures) =>
             {
                 PopupWebWindow popupWebWindow = new PopupWebWindow();
+                _popupWebWindows.Add(popupWebWindow);
                 popupWebWindow.Create(IntPtr.Zero, WindowDefaultAttributes.DefaultWindowWidth,
                         WindowDefaultAttributes.DefaultWindowHeight);
-                return webView;
+                return popupWebWindow._wkeView;
             };
 
             MBApi.wkeOnCreateView(_wkeView, _wkeCreateViewCallback, IntPtr.Zero);

@@ -30,6 +30,7 @@ namespace DalnoVio.UI
         private wkeNetResponseCallback _wkeNetResponseCallback;
         private wkeConsoleCallback _wkeConsoleCallback;
         private wkeDidCreateScriptContextCallback _wkeDidCreateScriptContextCallback;
+        private readonly List<PopupWebWindow> _popupWebWindows = new List<PopupWebWindow>();
 
         protected WebViewBaseHost _browserHost;
         protected DebugConfigSetter _debugConfigSetter;

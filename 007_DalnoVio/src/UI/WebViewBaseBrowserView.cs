@@ -36,6 +36,7 @@ namespace DalnoVio.UI
         {
             CreateViewEventArgs args = new CreateViewEventArgs(webView, navigationType, url, windowFeatures);
             PopupWebWindow popupWebWindow = new PopupWebWindow();
+            _popupWebWindows.Add(popupWebWindow);
             if (popupWebWindow.Create(IntPtr.Zero, WindowDefaultAttributes.DefaultWindowWidth,
                     WindowDefaultAttributes.DefaultWindowHeight))
             {
