@@ -78,10 +78,6 @@ namespace DalnoVio.UI
             _pipe.EventPipeConnect += OnHandlePipeConnected;
             _pipe.EventPipeClosed += OnHandlePipeClosed;
             _messenger.Pipe = _pipe;
-            // Connect runs before the handlers are registered, so any message that arrives in
-            // between has no handler yet.
-            _pipe.Connect();
-
             _messenger.Handler
                 .OnHandle<NavigateToUrlArgs>(MessageType.NavigateToUrl, OnHandleNavigate)
                 .OnHandle(MessageType.CloseWindow, OnHandleClose)
@@ -90,6 +86,9 @@ namespace DalnoVio.UI
                 .OnHandle(MessageType.ReloadUrl, OnHandleReloadUrl)
                 .OnHandle<FireResizeToMbArgs>(MessageType.FireResizeEventToMb, OnHandleFireResizeEventToMb)
                 ;
+            // Connect runs after the handlers are registered, so every incoming message has a
+            // handler.
+            _pipe.Connect();
         }
 
         protected virtual void UninitMessenger()
@@ -259,8 +258,11 @@ namespace DalnoVio.UI
                 args,
                 (ar) =>
                 {
-                    // A null reply would throw here, because ar is used without a check.
-                    rtn = ar.PropertyInfo;
+                    // With a null reply, rtn stays undefined.
+                    if (ar != null)
+                    {
+                        rtn = ar.PropertyInfo;
+                    }
                 }
             );
 
