@@ -9,7 +9,7 @@ namespace PelreDor.H5
     /// page's interface.
     /// </summary>
     [ComVisible(true)]
-    class VerifyWndJsCallBack
+    public class VerifyWndJsCallBack
     {
         public Action EventPageClose;
         public Action<int, int> EventPageSizeChange;
