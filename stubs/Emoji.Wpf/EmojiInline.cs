@@ -1,4 +1,4 @@
-// A stand-in for Emoji.Wpf's EmojiInline, read by 005_Voco's textchatview when it rebuilds a message from
+// A stand-in for Emoji.Wpf's EmojiInline, read by Voco's textchatview when it rebuilds a message from
 // the input's document: one emoji inside the text, drawn as its character.
 using System.Windows.Controls;
 using System.Windows.Documents;

@@ -1,4 +1,4 @@
-// A stand-in for Emoji.Wpf's Picker, used by 005_Voco's chat views: a button that opens a panel of emoji;
+// A stand-in for Emoji.Wpf's Picker, used by Voco's chat views: a button that opens a panel of emoji;
 // clicking one closes the panel and raises Picked with its characters.
 using System;
 using System.Windows;

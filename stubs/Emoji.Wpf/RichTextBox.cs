@@ -1,4 +1,4 @@
-// A stand-in for Emoji.Wpf's RichTextBox, used by 005_Voco's chat views (ChatView, textchatview,
+// A stand-in for Emoji.Wpf's RichTextBox, used by Voco's chat views (ChatView, textchatview,
 // VoiceBaseChatView, RichTextBoxKeyEventHelper): a WPF RichTextBox whose Text reads and writes the
 // document as plain text. Emoji stay characters of their runs; they are not drawn as pictures.
 using System.Text;

@@ -1,5 +1,5 @@
 // Stand-in for the Windows Script Host COM interop library IWshRuntimeLibrary (WshShell, IWshShortcut),
-// used by 001_NorleVio's ZenterixShortcut. A shortcut is kept as a small text file at its path: one
+// used by NorleVio's ZenterixShortcut. A shortcut is kept as a small text file at its path: one
 // "Name=value" line per property, written by Save and read back by a later CreateShortcut of that path.
 using System.Collections.Generic;
 using System.IO;

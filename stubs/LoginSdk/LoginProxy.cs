@@ -1,5 +1,5 @@
-// A stand-in for the native sign-in SDK (the login proxy that UdbLogin.LoginWrapper in 004_vc drives),
-// used by the login of 008_PelreDor. No server is asked: it signs in any non-empty account and
+// A stand-in for the native sign-in SDK (the login proxy that UdbLogin.LoginWrapper in UdbLogin drives),
+// used by the login of PelreDor. No server is asked: it signs in any non-empty account and
 // password (or mobile and code, third-party code, saved uid) with a uid it derives from them, and
 // answers failures with a reason, all through the callback the wrapper gives it.
 // It keeps in memory the password each account first signed in with: a password sign-in with another

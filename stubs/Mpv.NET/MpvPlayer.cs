@@ -1,5 +1,5 @@
-// A stand-in for the Mpv.NET player (a wrapper of libmpv, mpv-1.dll), used by 006_PelbeZa (PlayerModule)
-// and 005_Voco (Shared/Dialog/ThumeDialog.cs). It decodes and draws nothing: it keeps the loaded file,
+// A stand-in for the Mpv.NET player (a wrapper of libmpv, mpv-1.dll), used by PelbeZa (PlayerModule)
+// and Voco (Shared/Dialog/ThumeDialog.cs). It decodes and draws nothing: it keeps the loaded file,
 // the play/pause/stop state, volume, speed and a position clock that runs while playing, and raises
 // the player events on its own thread as the real player does. The length of a file is read from an
 // mp4's movie header ('mvhd'), a local file or an http URL, without decoding; the clock stops there and

@@ -1,5 +1,5 @@
 // A stand-in for the audio engine VocoAudio.exe (the voice device: capture, playback and the voice link),
-// started by 005_Voco's Shared/Audio/AudioService with one argument, the Base64 JCE StartArgs. It connects
+// started by Voco's Shared/Audio/AudioService with one argument, the Base64 JCE StartArgs. It connects
 // to the client's pipe VocoAudioService{lProcessId}, keeps the room and the settings it is sent, and answers
 // as the engine does: login states for a room login or logout, the mic level when the mic changes. No
 // sound is captured or played. It exits when the pipe closes (or no client pipe answers).

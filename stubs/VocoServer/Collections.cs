@@ -1,4 +1,4 @@
-// A stand-in for the product's backend (see Functions.cs), used by 005's FavoriteVM through NetworkServer: each user's
+// A stand-in for the product's backend (see Functions.cs), used by Voco's FavoriteVM through NetworkServer: each user's
 // collected messages, kept in memory, newest last.
 using System.Collections.Generic;
 using LORREVIA;

@@ -1,4 +1,4 @@
-// A stand-in for the product's backend (see Functions.cs), used by 005's community channels through NetworkServer:
+// A stand-in for the product's backend (see Functions.cs), used by Voco's community channels through NetworkServer:
 // each channel's posts, each post's comments and who likes which post or comment, kept in memory; posts, comments,
 // likes and deletions push their notices to the room's members.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// A stand-in for the product's backend (see Functions.cs), used by 005's IMVM and IMContactVM through NetworkServer:
+// A stand-in for the product's backend (see Functions.cs), used by Voco's IMVM and IMContactVM through NetworkServer:
 // each user's friends, friend requests (listed for their receiver until accepted or refused), blacklist and how far
 // they have read each private chat, kept in memory; each relation change pushes the notice the client handles.
 using System.Collections.Generic;

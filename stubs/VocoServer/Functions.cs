@@ -1,4 +1,4 @@
-// A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the functions.
+// A stand-in for the product's backend, used by DalraTra.NetworkServer (Lorrevia) and its tests: the functions.
 // Each function name NetworkServer sends is answered with the response struct its caller decodes, filled
 // from the request where they share fields, with ids handed out here. Kept in memory: rooms, channels and
 // their passwords, messages, where each user has read in each channel (its unread count), 8-character share

@@ -1,4 +1,4 @@
-// A stand-in for the product's backend (see Functions.cs and Server.cs), used by 005 through NetworkServer and
+// A stand-in for the product's backend (see Functions.cs and Server.cs), used by Voco through NetworkServer and
 // plain HTTP: who is in each voice channel (with the join and exit notices AllDataVM handles), the report reasons
 // it offers and each report it takes, the blank picture its file storage gives as a video's snapshot, and the
 // feedback service FeedbackDialog and Shared/Log/Utils.UploadLog post to (VOCO_FEEDBACK_URL): each feedback under

@@ -1,5 +1,5 @@
 // A stand-in for the product's backend (websocket + HTTP WUP service), used by DalraTra.NetworkServer
-// in the main client (005) and by tests/Voco.Tests/BackendTests.cs. Start: VocoServer <port> [<update package> <its version>]
+// in the main client (Voco) and by tests/Voco.Tests/BackendTests.cs. Start: VocoServer <port> [<update package> <its version>]
 using System;
 using System.Threading;
 

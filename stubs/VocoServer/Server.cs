@@ -1,4 +1,4 @@
-// A stand-in for the product's backend, used by DalraTra.NetworkServer (002) and its tests: the transport.
+// A stand-in for the product's backend, used by DalraTra.NetworkServer (Lorrevia) and its tests: the transport.
 // It speaks what DalraTra.WebSocketWrapper and DalraTra.HttpWrapper write and read: binary websocket frames
 // holding one ZENTERIX.WebSocketCommand each, and a WUP UniPacket posted over HTTP, answered in the body.
 using System;

@@ -12,7 +12,7 @@ using Xunit;
 namespace Voco.Tests
 {
     /// <summary>
-    /// 005's private chat and favourites without WPF: the view models' UI-thread work runs in
+    /// Voco's private chat and favourites without WPF: the view models' UI-thread work runs in
     /// place, the network goes to the shared VocoServer stand-in (the client signed in as 10001).
     /// </summary>
     [Collection("Network")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace Voco.Tests
 {
     /// <summary>
-    /// 005's room model without WPF: notices handled by TRoomData as AllDataVM hands them on, the
+    /// Voco's room model without WPF: notices handled by TRoomData as AllDataVM hands them on, the
     /// send limit, and the room card message.
     /// </summary>
     public class RoomModelTests

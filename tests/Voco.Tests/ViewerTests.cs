@@ -11,7 +11,7 @@ using Xunit;
 namespace Voco.Tests
 {
     /// <summary>
-    /// 006_PelbeZa without a window: the start argument, the play list rules and the pipe.
+    /// PelbeZa without a window: the start argument, the play list rules and the pipe.
     /// All tests share the PlayerModule singleton, so they stay in this one class (run one at a time).
     /// </summary>
     // Both classes set the shared log folder: never in parallel.

@@ -9,7 +9,7 @@ using Xunit;
 namespace Voco.Tests
 {
     /// <summary>
-    /// The web host's start (007): the launch argument the proxies send and the watch on the main process.
+    /// The web host's start (DalnoVio): the launch argument the proxies send and the watch on the main process.
     /// </summary>
     public class WebHostTests
     {

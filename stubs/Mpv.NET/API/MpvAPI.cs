@@ -1,4 +1,4 @@
-// A stand-in for the Mpv.NET low-level API (libmpv commands), used by 005_Voco's ThumeDialog through
+// A stand-in for the Mpv.NET low-level API (libmpv commands), used by Voco's ThumeDialog through
 // MpvPlayer.API. Nothing is drawn, so there are no overlays or other mpv state for a command to change.
 using System;
 
