@@ -27,9 +27,9 @@ namespace Zenterix.UpdateTool
         public Assembly Load()
         {
             var assemblyStream = new FileStream(_sPluginPath, FileMode.Open, FileAccess.Read, FileShare.Read);
-            var assess         = LoadFromStream(assemblyStream);
+            var assembly       = LoadFromStream(assemblyStream);
             assemblyStream.Close();
-            return assess;
+            return assembly;
         }
         protected override Assembly Load(AssemblyName assemblyName)
         {
