@@ -386,7 +386,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
                     {
                         this.iDownloadPos = 0;
                         string sFileName = System.IO.Path.GetTempFileName();
-                        if ((sCode = (int)tools.downloadFile(_param.vPackeageDate.sAppUrl, sFileName, (long step, long allstep) =>
+                        if ((sCode = tools.downloadFile(_param.vPackeageDate.sAppUrl, sFileName, (long step, long allstep) =>
                         {
                             this.iDownloadPos = (int)((float)step / allstep * 100);
                             this.iDownloadPos = this.iDownloadPos == 0 ? 1 : this.iDownloadPos;
@@ -457,7 +457,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
                     curStep = UpdateStep.UPDATE_STEP_UNCOMPRESS;
                     this.iUncompressPos = 0;
                     tools.killProcessByForder(_param.sSavePath, new List<string>() { Process.GetCurrentProcess().MainModule.FileName });
-                    sCode = (int)tools.uncompressFile(tools.getTempDirectory() + "\\" + _param.vPackeageDate.sFileMd5, _param.sSavePath, (long step, long allstep) =>
+                    sCode = tools.uncompressFile(tools.getTempDirectory() + "\\" + _param.vPackeageDate.sFileMd5, _param.sSavePath, (long step, long allstep) =>
                     {
                         this.iUncompressPos = (int)((float)step / allstep * 100);
                         this.iUncompressPos = this.iUncompressPos == 0 ? 1 : this.iUncompressPos;
@@ -465,7 +465,7 @@ namespace Zenterix.UpdatePlugin.ViewModel
 
                     if(sCode == 0 && File.Exists(_param.sSavePath + "\\Repair\\dotnet.7z"))
                     {
-                        sCode = (int)tools.uncompressFile(_param.sSavePath + "\\Repair\\dotnet.7z", _param.sSavePath, (long step, long allstep) =>
+                        sCode = tools.uncompressFile(_param.sSavePath + "\\Repair\\dotnet.7z", _param.sSavePath, (long step, long allstep) =>
                          {
                              this.iUncompressPos = (int)((float)step / allstep * 100);
                              this.iUncompressPos = this.iUncompressPos == 0 ? 1 : this.iUncompressPos;
