@@ -381,12 +381,12 @@ namespace Zenterix.UpdatePlugin.ViewModel
                         return;
                     }
                     curStep = UpdateStep.UPDATE_STEP_DOWNLOAD;
-                    int sCode;
+                    int iCode;
                     if (!hasDownLoadFile(_param.vPackeageDate.sFileMd5))
                     {
                         this.iDownloadPos = 0;
                         string sFileName = System.IO.Path.GetTempFileName();
-                        if ((sCode = tools.downloadFile(_param.vPackeageDate.sAppUrl, sFileName, (long step, long allstep) =>
+                        if ((iCode = tools.downloadFile(_param.vPackeageDate.sAppUrl, sFileName, (long step, long allstep) =>
                         {
                             this.iDownloadPos = (int)((float)step / allstep * 100);
                             this.iDownloadPos = this.iDownloadPos == 0 ? 1 : this.iDownloadPos;
@@ -457,22 +457,22 @@ namespace Zenterix.UpdatePlugin.ViewModel
                     curStep = UpdateStep.UPDATE_STEP_UNCOMPRESS;
                     this.iUncompressPos = 0;
                     tools.killProcessByForder(_param.sSavePath, new List<string>() { Process.GetCurrentProcess().MainModule.FileName });
-                    sCode = tools.uncompressFile(tools.getTempDirectory() + "\\" + _param.vPackeageDate.sFileMd5, _param.sSavePath, (long step, long allstep) =>
+                    iCode = tools.uncompressFile(tools.getTempDirectory() + "\\" + _param.vPackeageDate.sFileMd5, _param.sSavePath, (long step, long allstep) =>
                     {
                         this.iUncompressPos = (int)((float)step / allstep * 100);
                         this.iUncompressPos = this.iUncompressPos == 0 ? 1 : this.iUncompressPos;
                     }, true);
 
-                    if(sCode == 0 && File.Exists(_param.sSavePath + "\\Repair\\dotnet.7z"))
+                    if(iCode == 0 && File.Exists(_param.sSavePath + "\\Repair\\dotnet.7z"))
                     {
-                        sCode = tools.uncompressFile(_param.sSavePath + "\\Repair\\dotnet.7z", _param.sSavePath, (long step, long allstep) =>
+                        iCode = tools.uncompressFile(_param.sSavePath + "\\Repair\\dotnet.7z", _param.sSavePath, (long step, long allstep) =>
                          {
                              this.iUncompressPos = (int)((float)step / allstep * 100);
                              this.iUncompressPos = this.iUncompressPos == 0 ? 1 : this.iUncompressPos;
                          }, false);
                     }
                    
-                    if (sCode == 0)
+                    if (iCode == 0)
                     {
                         try
                         {
