@@ -149,8 +149,7 @@ namespace DalnoVio.UI
                     return bRet;
                 }
 
-                IntPtr wndHandle = hWndParent;
-                MBApi.wkeSetHandle(webView, wndHandle);
+                MBApi.wkeSetHandle(webView, hWndParent);
                 MBApi.wkeSetTransparent(webView, true);
 
                 MBApi.wkeSetDragEnable(webView, false);
@@ -213,8 +212,8 @@ namespace DalnoVio.UI
                     dirtyData = new byte[rect.w * rect.h * rgbaSize];
                     // First pixel of the dirty area in the full frame; for example, x=10, y=2 in a
                     // frame 800 wide gives 1610.
-                    int nIndex = rect.y * width + rect.x;
-                    int nIndex2 = 0;
+                    int dirtyStartPixel = rect.y * width + rect.x;
+                    int dirtyOffset = 0;
 
                     for (int i = 0; i < rect.h; i++)
                     {
@@ -222,10 +221,10 @@ namespace DalnoVio.UI
                         {
                             // Each row of the area starts width pixels below the previous one; the
                             // output is packed as rect.w by rect.h.
-                            int nIndex1 = (nIndex + width * i + j) * rgbaSize;
+                            int frameOffset = (dirtyStartPixel + width * i + j) * rgbaSize;
                             for (int k = 0; k < rgbaSize; k++)
                             {
-                                dirtyData[nIndex2++] = rgba[nIndex1 + k];
+                                dirtyData[dirtyOffset++] = rgba[frameOffset + k];
                             }
                         }
                     }
