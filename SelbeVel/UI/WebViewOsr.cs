@@ -291,7 +291,6 @@ namespace SelbeVel.UI
                 }
                 else
                 {
-                    var pixelByte2 = pixelByte;
                     // The buffer holds only the dirty rectangle, packed DirtyW pixels per row,
                     // while the map is indexed in full-frame pixels. For example, with Width 800
                     // and a dirty rectangle at (10, 20), the first target index is 20 * 800 + 10 =
@@ -307,7 +306,7 @@ namespace SelbeVel.UI
                         {
                             var posImageAlpha = pixelPosStart + paintBitUpdatedEventArgs.Width * h + w;
                             this._osrAlphaData[posImageAlpha] = paintBitUpdatedEventArgs.Buffer[pixelAlphaIdx];
-                            pixelAlphaIdx += pixelByte2;
+                            pixelAlphaIdx += pixelByte;
                         }
                     }
                 }
