@@ -320,9 +320,9 @@ namespace SelbeVel.UI
             OnHandleError(WebViewErrorType.CreateWindowFailure);
         }
 
-        private void OnHandleRpcCall(Object sender, EvneVik.WebView.Js.RpcCall jsFunctionObject)
+        private void OnHandleRpcCall(Object sender, EvneVik.WebView.Js.RpcCall rpcCall)
         {
-            _scriptingObjectInvoker.Invoke(jsFunctionObject);
+            _scriptingObjectInvoker.Invoke(rpcCall);
         }
 
         /// <summary>

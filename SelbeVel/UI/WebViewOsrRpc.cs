@@ -130,24 +130,24 @@ namespace SelbeVel.UI
         {
             // notifyType is 1 when the shared memory is initialised and 2 when it is released.
             // Handlers tell the two apart by this value.
-            var mouseArgs = new WebViewRpcMmfNotifyArgs(OnMmfNotifyEvent, this)
+            var notifyArgs = new WebViewRpcMmfNotifyArgs(OnMmfNotifyEvent, this)
             {
                 mmfGuid = mmf,
                 notifyType = 1
             };
             // This one is raised directly on the calling thread, with no UI marshalling, unlike
             // the cursor event.
-            this.RaiseEvent(mouseArgs);
+            this.RaiseEvent(notifyArgs);
         }
 
         private void OnHandleUninitMMF(object sender, string mmf)
         {
-            var mouseArgs = new WebViewRpcMmfNotifyArgs(OnMmfNotifyEvent, this)
+            var notifyArgs = new WebViewRpcMmfNotifyArgs(OnMmfNotifyEvent, this)
             {
                 mmfGuid = mmf,
                 notifyType = 2
             };
-            this.RaiseEvent(mouseArgs);
+            this.RaiseEvent(notifyArgs);
         }
 
         public void SendMouseEvent(uint message, int x, int y, uint flag)
