@@ -164,7 +164,7 @@ namespace Voco.Pages.Room
                 var userInfo = (TRoomUser)((Button)sender).DataContext;
                 // Switching the view mode to 2 before jumping to the session makes the private
                 // chat view visible.
-                vm.iViewMode = 2;
+                vm.iViewMode = (int)ViewModeType.IMView;
                 vm.IMVM.JumpToSession(userInfo);
             }
             catch

@@ -130,7 +130,7 @@ namespace Voco.Pages.Room
 
                 TRoomMsg msg = new TRoomMsg();
                 msg.ImageMsg = new TMsgImage();
-                msg.iMsgType = 2;
+                msg.iMsgType = (int)TMsgType.TextImg;
                 msg.lUid = vm.lLoginUid;
                 msg.sNick = vm.sUserNick;
                 msg.sAvatar = vm.sUserIcon;
@@ -157,7 +157,7 @@ namespace Voco.Pages.Room
                         var data = Encoding.Default.GetBytes(result.result.Url).ToList();
                         // Type 2 is image. The payload is the uploaded URL encoded with
                         // Encoding.Default, not the file bytes.
-                        vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, 2, 0, 0, (rsp) =>
+                        vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, (int)TMsgType.TextImg, 0, 0, (rsp) =>
                         {
                             if (rsp == null)
                             {
@@ -249,7 +249,7 @@ namespace Voco.Pages.Room
 
                 TRoomMsg msg = new TRoomMsg();
                 msg.VideoMsg = new TMsgVideo();
-                msg.iMsgType = 3;
+                msg.iMsgType = (int)TMsgType.TextVideo;
                 msg.lUid = vm.lLoginUid;
                 msg.sNick = vm.sUserNick;
                 msg.sAvatar = vm.sUserIcon;
@@ -273,7 +273,7 @@ namespace Voco.Pages.Room
                         var data = Encoding.Default.GetBytes(result.result.Url).ToList();
                         // Type 3 is video, and the video's duration from the local file goes in
                         // the first numeric field.
-                        vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, 3, OssHelper.getVideoFileTime(sFilePath), 0, (rsp) =>
+                        vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, (int)TMsgType.TextVideo, OssHelper.getVideoFileTime(sFilePath), 0, (rsp) =>
                         {
                             if (rsp == null)
                             {
@@ -393,7 +393,7 @@ namespace Voco.Pages.Room
 
                         var data = WupHelper.RespToBytes(codeRsp.tTicketInfo).ToList();
                         // Type 4 carries the serialized ticket info rather than text.
-                        vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, 4, 0, 0, (rsp) =>
+                        vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, (int)TMsgType.Ticket, 0, 0, (rsp) =>
                         {
                             if (rsp == null)
                             {
@@ -432,7 +432,7 @@ namespace Voco.Pages.Room
                         msg.TicketMsg.lChannelID = codeRsp.tTicketInfo.tChannelInfo.lChannelId;
                         msg.TicketMsg.iChannelType = codeRsp.tTicketInfo.tChannelInfo.iChannelType;
                         msg.TicketMsg.sChannelName = codeRsp.tTicketInfo.tChannelInfo.sChannelName;
-                        msg.iMsgType = 4;
+                        msg.iMsgType = (int)TMsgType.Ticket;
                         msg.lUid = vm.lLoginUid;
                         msg.sNick = vm.sUserNick;
                         msg.sAvatar = vm.sUserIcon;
@@ -454,7 +454,7 @@ namespace Voco.Pages.Room
                     var data = Encoding.Default.GetBytes(sMsg).ToList();
                     // Type 1 is plain text. The bubble is added straight away, without waiting for
                     // the server, and lSendTime stays 0 until a response arrives.
-                    vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, 1, 0, 0, (rsp) =>
+                    vm.NetworkServer.SendTemporaryMessage(roomid, channelid, data, (int)TMsgType.Text, 0, 0, (rsp) =>
                     {
                         if (rsp == null)
                         {
@@ -480,7 +480,7 @@ namespace Voco.Pages.Room
                     });
 
                     msg.TextMsg.sContent = sMsg;
-                    msg.iMsgType = 1;
+                    msg.iMsgType = (int)TMsgType.Text;
                     msg.lUid = vm.lLoginUid;
                     msg.lSendTime = 0;
                     msg.lReplyMsgId = 0;
@@ -565,14 +565,14 @@ namespace Voco.Pages.Room
                 }
 
                 // Role -1 means the user is not a member of the current room.
-                if (vm.DataVM.CurRoom.iRoomRole == -1)
+                if (vm.DataVM.CurRoom.iRoomRole == (int)ERoomAuth.ERA_NOTIN)
                 {
                     vm.MessageBox("请先加入当前房间", "提示");
                     return false;
                 }
                 // In a forbidden channel only role 3 is turned away, so every other role may still
                 // post.
-                if (vm.DataVM.CurRoom.CurChannel.bForbidden && vm.DataVM.CurRoom.iRoomRole == 3)
+                if (vm.DataVM.CurRoom.CurChannel.bForbidden && vm.DataVM.CurRoom.iRoomRole == (int)ERoomAuth.ERA_NORMAL)
                 {
                     vm.MessageBox("当前频道只允许管理员发言", "提示");
                     return false;

@@ -47,7 +47,7 @@ namespace Voco.Pages.Title.Search
                 
                 // The view mode is switched before entering the room; after the jump the search
                 // box is cleared so the suggestion list goes away.
-                searchVM.mainVM.iViewMode = 1;
+                searchVM.mainVM.iViewMode = (int)ViewModeType.RoomView;
                 searchVM.mainVM.DataVM.EnterRoom(roomInfo.lRoomId, roomInfo.sRoomName, roomInfo.sRoomImage, roomInfo.sBackgroundImage
                     , roomInfo.lDefaultChannelId, roomInfo.lOwnerUid, roomInfo.tLabel.iType);
                 searchVM.mainVM.DataVM.JumpRoomChannel(roomInfo.lDefaultChannelId);
