@@ -809,7 +809,7 @@ namespace Voco.Pages.IM
         /// Resends a text message by going through the full send path again, so the length and
         /// frequency checks apply and a new bubble is added. The failed bubble stays.
         /// </summary>
-        private void FXIconButton_Click(object sender, RoutedEventArgs e)
+        private void OnResendTextClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -830,7 +830,7 @@ namespace Voco.Pages.IM
             }
         }
 
-        private void FXLIconButton_Click(object sender, RoutedEventArgs e)
+        private void OnResendTicketClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -854,7 +854,7 @@ namespace Voco.Pages.IM
         /// Resends an image by adding a copy of the failed bubble. The copy carries the uploaded
         /// URL, so no new upload is needed.
         /// </summary>
-        private void FXLIconButton_Click_1(object sender, RoutedEventArgs e)
+        private void OnResendImageClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -893,7 +893,7 @@ namespace Voco.Pages.IM
         /// Video version of the image resend. The copied sVideo is the uploaded URL, which
         /// SendIMVideoMessage sends as is.
         /// </summary>
-        private void FXLIconButton_Click_2(object sender, RoutedEventArgs e)
+        private void OnResendVideoClick(object sender, RoutedEventArgs e)
         {
             try
             {

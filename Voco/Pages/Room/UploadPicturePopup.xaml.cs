@@ -190,7 +190,7 @@ namespace Voco.Pages.Room
             }
         }
 
-        private void FXLIconButton_Click_3(object sender, RoutedEventArgs e)
+        private void OnClickSetAdmin(object sender, RoutedEventArgs e)
         {
             try
             {

@@ -653,7 +653,7 @@ namespace Voco.Pages.Room
             catch { }
         }
 
-        private void Grid_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        private void ContentMouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
             try
             {

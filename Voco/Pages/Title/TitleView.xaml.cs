@@ -291,7 +291,7 @@ namespace Voco.Pages.Title
             catch { }
         }
 
-        private void SettingItemCtrl_Click(object sender, RoutedEventArgs e)
+        private void OnHelpClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -306,7 +306,7 @@ namespace Voco.Pages.Title
             }
         }
 
-        private void SettingItemCtrl_Click_1(object sender, RoutedEventArgs e)
+        private void OnAboutClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -339,7 +339,7 @@ namespace Voco.Pages.Title
             catch { }
         }
 
-        private void SettingItemCtrl_Click2(object sender, RoutedEventArgs e)
+        private void OnFeedbackClick(object sender, RoutedEventArgs e)
         {
             try
             {
