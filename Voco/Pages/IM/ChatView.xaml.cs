@@ -1079,12 +1079,12 @@ namespace Voco.Pages.IM
         }
         private void ContentMouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
-            var btn = sender as StackPanel;
-            if (btn != null)
+            var panel = sender as StackPanel;
+            if (panel != null)
             {
-                ReportPopup.Tag = btn.Tag;
-                ReportPopup.DataContext = btn.DataContext;
-                ReportPopup.PlacementTarget = btn;
+                ReportPopup.Tag = panel.Tag;
+                ReportPopup.DataContext = panel.DataContext;
+                ReportPopup.PlacementTarget = panel;
                 ReportPopup.IsOpen = true;
             }
         }

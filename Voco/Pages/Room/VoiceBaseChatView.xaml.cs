@@ -206,7 +206,7 @@ namespace Voco.Pages.Room
                 {
                     msg.ImageMsg.iProgress = percentDone;
                     // Image opacity follows upload progress directly, for example 0% gives 0 and
-                    // 45% gives 0.45. Line 286 then sets it to 1 when the server answers.
+                    // 45% gives 0.45. The server's answer then sets it to 1.
                     msg.ImageMsg.dOpacity = (double)(percentDone) / 100;
                 }, false);
             }

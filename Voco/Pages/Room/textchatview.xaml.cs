@@ -653,8 +653,7 @@ namespace Voco.Pages.Room
         private bool IsRoomTicket(string txt)
         {
             // 判断是否是频道邀请链接，且后面跟的是8位随机数字、字母混合
-            var b = Uri.IsWellFormedUriString(txt, UriKind.Absolute);
-            if (!b) return false;
+            if (!Uri.IsWellFormedUriString(txt, UriKind.Absolute)) return false;
             if (txt.Contains(sRoomPlaneUrl))
             {
                 txt = txt.Replace(sRoomPlaneUrl, "");
