@@ -183,7 +183,7 @@ namespace Voco.ViewModel
                         // below still needs it.
                         if (CurRoom.lRoomId == notice.lRoomId)
                         {
-                            vm.iViewMode = 0;
+                            vm.iViewMode = (int)ViewModeType.NoneView;
                             string name = CurRoom.sRoomName;
                             CurRoom = new TRoomData();
                             vm.MessageBox(name + "房间已解散", "提示");
@@ -479,7 +479,7 @@ namespace Voco.ViewModel
                             MapRoomData.Remove(notice.lRoomId);
                             if (CurRoom.lRoomId == notice.lRoomId)
                             {
-                                vm.iViewMode = 0;
+                                vm.iViewMode = (int)ViewModeType.NoneView;
                                 CurRoom = new TRoomData();
                                 vm.MessageBox(notice.sRoomName + "消息：您已被管理员移出房间~", "提示");
                             }

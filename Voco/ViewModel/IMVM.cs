@@ -225,7 +225,7 @@ namespace Voco.ViewModel
             {
                 if (lUid == 0 || lUid == vm.lLoginUid)
                     return;
-                vm.iViewMode = 2;
+                vm.iViewMode = (int)ViewModeType.IMView;
                 TIMSession session = FindSession(lUid);
                 if (session == null)
                 {
@@ -287,7 +287,7 @@ namespace Voco.ViewModel
                     vIMSessions.Insert(0, session);
                 UIActNavViewScrollToTop?.Invoke();
 
-                if (session == CurSession && iShowMode == 1 && vm.iViewMode == 2)
+                if (session == CurSession && iShowMode == 1 && vm.iViewMode == (int)ViewModeType.IMView)
                 {
                     UIActScrollIMNew?.Invoke(-1);
                     vm.NetworkServer.MarkIMMessage(lPeer, msg.lMsgId, (r) => { });
