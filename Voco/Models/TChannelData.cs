@@ -192,8 +192,8 @@ namespace Voco.Models
 
                     foreach (var v in rsp.vPost)
                     {
-                        // Posts with iStatus 100 are left out here and in IncreameMsg.
-                        if (v.iStatus == 100)
+                        // Deleted posts are left out here and in IncreameMsg.
+                        if (v.iStatus == (int)CommunityStatus.COMMUNITY_STATUS_DEL)
                             continue;
 
                         if (!vMapTemp.ContainsKey(v.lPostId))
@@ -245,7 +245,7 @@ namespace Voco.Models
                     ObservableCollection<TSocietyMsg> vTemp = new ObservableCollection<TSocietyMsg>();
                     foreach (var v in rsp.vPost)
                     {
-                        if (v.iStatus == 100)
+                        if (v.iStatus == (int)CommunityStatus.COMMUNITY_STATUS_DEL)
                             continue;
                         TSocietyMsg msg = MakeItem(v, rsp.mpNickname, rsp.mpAvatar, rsp.mpUserInfo);
                         vTemp.Add(msg);

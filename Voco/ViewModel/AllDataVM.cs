@@ -980,9 +980,8 @@ namespace Voco.ViewModel
                             {
                                 return;
                             }
-                            // Channel type 2 is the voice channel type here. Only then does a role
-                            // change affect voice membership.
-                            if (roomInfo.CurChannel != null && roomInfo.CurChannel.iChannelType == 2) //如果当前是语音频 
+                            // Only in a voice channel does a role change affect voice membership.
+                            if (roomInfo.CurChannel != null && roomInfo.CurChannel.iChannelType == (int)EChannelType.CHANNEL_TYPE_VOICE) //如果当前是语音频 
                             {
                                 // Voice is rejoined only when the stored role was -222, or when
                                 // the user moved from NoneRole to any real role. Other role
