@@ -67,7 +67,7 @@ namespace Voco.Models
         /// <summary>
         /// iAccessType defaults to 1, unlike the other numeric fields, which start at zero.
         /// </summary>
-        private int _iAccessType = 1;
+        private int _iAccessType = (int)LORREVIA.ERoomAccessType.ROOM_TYPE_PUBLIC;
         public int iAccessType
         {
             get => _iAccessType;

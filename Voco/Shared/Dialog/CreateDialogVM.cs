@@ -95,7 +95,7 @@ namespace Voco.Shared.Dialog
         /// <summary>
         /// Placeholder label shown until the dialog selects one from the labels it receives.
         /// </summary>
-        RoomLabelInfo _curRoomLabelInfo = new RoomLabelInfo() { iType = 0, sDesc = "全部" };
+        RoomLabelInfo _curRoomLabelInfo = new RoomLabelInfo() { iType = (int)LORREVIA.ERoomLabelType.ROOM_LABEL_ALL, sDesc = "全部" };
         public RoomLabelInfo CurRoomLabelInfo
         {
             get => _curRoomLabelInfo;

@@ -56,7 +56,7 @@ namespace Voco.Shared.Dialog
                 if (label.iCreateType != 0)
                 {
                     vm.vRoomLabels.Add(label);
-                    if (label.iType == 1)
+                    if (label.iType == (int)LORREVIA.ERoomLabelType.ROOM_LABEL_GAME)
                     {
                         vm.CurRoomLabelInfo = label;
                     } 
@@ -130,7 +130,7 @@ namespace Voco.Shared.Dialog
             // point is reached, so the caller can tell a cancel from a create.
             RoomInfo = new RoomInfo()
             {
-                iAccessType = isPrivate ? 2 : 1,
+                iAccessType = isPrivate ? (int)LORREVIA.ERoomAccessType.ROOM_TYPE_PRIVATE : (int)LORREVIA.ERoomAccessType.ROOM_TYPE_PUBLIC,
                 sRoomName = vm.sRoomName,
                 sRoomDesc = vm.sRoomDesc,
                 sRoomImage = svr,
