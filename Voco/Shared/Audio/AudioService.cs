@@ -145,19 +145,19 @@ namespace Voco.Shared.Audio
                         {
                             var data = WupHelper.ByteToResp<CommonStruct>(msg.vData.ToArray());
 
-                            bool bIgnoreMsg = false;
+                            bool bForwardMsg = false;
                             switch (data.iData)
                             {
                                 case (int)AudioLoginStatusType.TYPE_LOGIN_SUCCESS:
                                     {
                                         state.state = StateType.kInitOk;
-                                        bIgnoreMsg = true;
+                                        bForwardMsg = true;
                                     }
                                     break;
                                 case (int)AudioLoginStatusType.TYPE_LOGIN_REJECT:
                                     {
                                         state.state = StateType.kInitFailed;
-                                        bIgnoreMsg = true;
+                                        bForwardMsg = true;
                                     }
                                     break;
                             }
@@ -165,9 +165,7 @@ namespace Voco.Shared.Audio
                             string szMsg = string.Format("recv login state notice, state:{0}", data.iData);
                             Voco.Shared.Log.Utils.Info("AudioSDK", szMsg, 2);
 
-                            // The flag is true when the state should be forwarded, despite its
-                            // name.
-                            if (!bIgnoreMsg) return;
+                            if (!bForwardMsg) return;
                         }
                         break;
                     case ClientMsgType.kMicVolume:
@@ -248,8 +246,8 @@ namespace Voco.Shared.Audio
                         };
                         Send2Client(msg, PrimaryPackType.kSecPackTypeAudio);
 
-                        string sz2 = string.Format("resend login room msg, room id:{0}, session id:{1}", lastMsg.lRoomid, lastMsg.lSessionid);
-                        Voco.Shared.Log.Utils.Info("Audio", sz2, 2);
+                        string szMsg = string.Format("resend login room msg, room id:{0}, session id:{1}", lastMsg.lRoomid, lastMsg.lSessionid);
+                        Voco.Shared.Log.Utils.Info("Audio", szMsg, 2);
                     }
                 }
             }
@@ -289,8 +287,8 @@ namespace Voco.Shared.Audio
 
                 if (process != null)
                 {
-                    string sz4 = string.Format("start exe , id: {0}", process.Id);
-                    Voco.Shared.Log.Utils.Info("AudioSDK", sz4, 2);
+                    string szMsg = string.Format("start exe , id: {0}", process.Id);
+                    Voco.Shared.Log.Utils.Info("AudioSDK", szMsg, 2);
                 }
             }
             catch (Exception e)
@@ -360,8 +358,8 @@ namespace Voco.Shared.Audio
                     }
                     else
                     {
-                        string sz2 = string.Format("pipe is not connect ignore! room id:{0}, session id:{1}", data.lRoomid, data.lSessionid);
-                        Voco.Shared.Log.Utils.Info("AudioSDK", sz2, 2);
+                        string szMsg = string.Format("pipe is not connect ignore! room id:{0}, session id:{1}", data.lRoomid, data.lSessionid);
+                        Voco.Shared.Log.Utils.Info("AudioSDK", szMsg, 2);
                     }
                 }
             }
