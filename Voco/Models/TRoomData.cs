@@ -154,9 +154,9 @@ namespace Voco.Models
         }
 
         /// <summary>
-        /// Asks for the user's role. a gets the room id, and only when the user is a member.
+        /// Asks for the user's role. onMember gets the room id, and only when the user is a member.
         /// </summary>
-        public void ReqUserRole(Action<long> a)
+        public void ReqUserRole(Action<long> onMember)
         {
             try
             {
@@ -168,7 +168,7 @@ namespace Voco.Models
                     {
                         iRoomRole = rsp.iRole;
                         if (rsp.iRole != (int)UserRoomRole.NoneRole)
-                            a?.Invoke(lRoomId);
+                            onMember?.Invoke(lRoomId);
                     });
                 });
             }

@@ -755,23 +755,23 @@ namespace Voco.ViewModel
 
                                 foreach (UserRoomInfo room in rsp.vUserRoom)
                                 {
-                                    TRoomData tReminderItem = new TRoomData();
-                                    tReminderItem.Init(vm, room.tBaseInfo.lRoomId);
-                                    tReminderItem.lRoomTag = room.tBaseInfo.tLabel.iType;
-                                    tReminderItem.lRoomUid = room.tBaseInfo.lOwnerUid;
-                                    tReminderItem.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
-                                    tReminderItem.sRoomName = room.tBaseInfo.sRoomName;
-                                    tReminderItem.sRoomImage = room.tBaseInfo.sRoomImage;
-                                    tReminderItem.lRoomUnread = room.lUnreadMsgCount;
-                                    tReminderItem.bMentionedMe = room.iMention == 1;
-                                    tReminderItem.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
+                                    TRoomData roomData = new TRoomData();
+                                    roomData.Init(vm, room.tBaseInfo.lRoomId);
+                                    roomData.lRoomTag = room.tBaseInfo.tLabel.iType;
+                                    roomData.lRoomUid = room.tBaseInfo.lOwnerUid;
+                                    roomData.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
+                                    roomData.sRoomName = room.tBaseInfo.sRoomName;
+                                    roomData.sRoomImage = room.tBaseInfo.sRoomImage;
+                                    roomData.lRoomUnread = room.lUnreadMsgCount;
+                                    roomData.bMentionedMe = room.iMention == 1;
+                                    roomData.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
                                     // The server list can repeat a room id. Only the first entry
                                     // is kept and registered, so a room is never registered twice.
-                                    if (!MapRoomData.ContainsKey(tReminderItem.lRoomId))
+                                    if (!MapRoomData.ContainsKey(roomData.lRoomId))
                                     {
-                                        MapRoomData.Add(tReminderItem.lRoomId, tReminderItem);
-                                        vMyRoomData.Add(tReminderItem);
-                                        tReminderItem.RegisterRoom();
+                                        MapRoomData.Add(roomData.lRoomId, roomData);
+                                        vMyRoomData.Add(roomData);
+                                        roomData.RegisterRoom();
                                     }
                                 }
                                 // Re-entering through EnterRoom links CurRoom to the freshly built
@@ -816,21 +816,21 @@ namespace Voco.ViewModel
                     {
                         foreach (UserRoomInfo room in rsp.vUserRoom)
                         {
-                            TRoomData tReminderItem = new TRoomData();
-                            tReminderItem.Init(vm, room.tBaseInfo.lRoomId);
-                            tReminderItem.lRoomTag = room.tBaseInfo.tLabel.iType;
-                            tReminderItem.lRoomUid = room.tBaseInfo.lOwnerUid;
-                            tReminderItem.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
-                            tReminderItem.sRoomName = room.tBaseInfo.sRoomName;
-                            tReminderItem.sRoomImage = room.tBaseInfo.sRoomImage;
-                            tReminderItem.lRoomUnread = room.lUnreadMsgCount;
-                            tReminderItem.bMentionedMe = room.iMention == 1;
-                            tReminderItem.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
-                            if (!MapRoomData.ContainsKey(tReminderItem.lRoomId))
+                            TRoomData roomData = new TRoomData();
+                            roomData.Init(vm, room.tBaseInfo.lRoomId);
+                            roomData.lRoomTag = room.tBaseInfo.tLabel.iType;
+                            roomData.lRoomUid = room.tBaseInfo.lOwnerUid;
+                            roomData.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
+                            roomData.sRoomName = room.tBaseInfo.sRoomName;
+                            roomData.sRoomImage = room.tBaseInfo.sRoomImage;
+                            roomData.lRoomUnread = room.lUnreadMsgCount;
+                            roomData.bMentionedMe = room.iMention == 1;
+                            roomData.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
+                            if (!MapRoomData.ContainsKey(roomData.lRoomId))
                             {
-                                MapRoomData.Add(tReminderItem.lRoomId, tReminderItem);
-                                vMyRoomData.Add(tReminderItem);
-                                tReminderItem.RegisterRoom();
+                                MapRoomData.Add(roomData.lRoomId, roomData);
+                                vMyRoomData.Add(roomData);
+                                roomData.RegisterRoom();
                             }
                         }
                     });
