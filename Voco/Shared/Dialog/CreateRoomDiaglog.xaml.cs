@@ -63,10 +63,10 @@ namespace Voco.Shared.Dialog
                 }
             }
 
-            Loaded += CreateChannelDiaglog_Loaded;
+            Loaded += CreateRoomDiaglog_Loaded;
         }
 
-        private void CreateChannelDiaglog_Loaded(object sender, RoutedEventArgs e)
+        private void CreateRoomDiaglog_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {

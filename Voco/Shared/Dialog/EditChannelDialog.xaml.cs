@@ -51,7 +51,7 @@ namespace Voco.Shared.Dialog
                 Height = Height - 1;
 
                 //InitData
-                roomName.Text = editData.sChannelName;
+                channelName.Text = editData.sChannelName;
                 TSForbidden.IsChecked = editData.iChatForbidden == 1;
                 if(string.IsNullOrEmpty(editData.sPassword))
                     TSCheckPwd.IsChecked = false;
@@ -129,7 +129,7 @@ namespace Voco.Shared.Dialog
             {
             }
         }
-        private void RoomName_TextChanged(object sender, TextChangedEventArgs e)
+        private void ChannelName_TextChanged(object sender, TextChangedEventArgs e)
         {
             try
             {
@@ -150,7 +150,7 @@ namespace Voco.Shared.Dialog
         {
             try
             {
-                if (!string.IsNullOrEmpty(roomName.Text) && editData.sChannelName != roomName.Text)
+                if (!string.IsNullOrEmpty(channelName.Text) && editData.sChannelName != channelName.Text)
                     return true;
                 int forbidden = (TSForbidden.IsChecked == true) ? 1 : 0;
                 if (editData.iChatForbidden != forbidden)
@@ -194,9 +194,9 @@ namespace Voco.Shared.Dialog
             bool ret = false;
             try
             {
-                if (!string.IsNullOrEmpty(roomName.Text) && editData.sChannelName != roomName.Text)
+                if (!string.IsNullOrEmpty(channelName.Text) && editData.sChannelName != channelName.Text)
                 {
-                    editData.sChannelName = roomName.Text;
+                    editData.sChannelName = channelName.Text;
                     ret = true;
                 }
                 int forbidden = (TSForbidden.IsChecked == true) ? 1 : 0;
