@@ -183,7 +183,7 @@ namespace Voco.ViewModel
                         // below still needs it.
                         if (CurRoom.lRoomId == notice.lRoomId)
                         {
-                            vm.iViewMode = 0;
+                            vm.iViewMode = (int)ViewModeType.NoneView;
                             string name = CurRoom.sRoomName;
                             CurRoom = new TRoomData();
                             vm.MessageBox(name + "房间已解散", "提示");
@@ -479,7 +479,7 @@ namespace Voco.ViewModel
                             MapRoomData.Remove(notice.lRoomId);
                             if (CurRoom.lRoomId == notice.lRoomId)
                             {
-                                vm.iViewMode = 0;
+                                vm.iViewMode = (int)ViewModeType.NoneView;
                                 CurRoom = new TRoomData();
                                 vm.MessageBox(notice.sRoomName + "消息：您已被管理员移出房间~", "提示");
                             }
@@ -755,23 +755,23 @@ namespace Voco.ViewModel
 
                                 foreach (UserRoomInfo room in rsp.vUserRoom)
                                 {
-                                    TRoomData tReminderItem = new TRoomData();
-                                    tReminderItem.Init(vm, room.tBaseInfo.lRoomId);
-                                    tReminderItem.lRoomTag = room.tBaseInfo.tLabel.iType;
-                                    tReminderItem.lRoomUid = room.tBaseInfo.lOwnerUid;
-                                    tReminderItem.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
-                                    tReminderItem.sRoomName = room.tBaseInfo.sRoomName;
-                                    tReminderItem.sRoomImage = room.tBaseInfo.sRoomImage;
-                                    tReminderItem.lRoomUnread = room.lUnreadMsgCount;
-                                    tReminderItem.bMentionedMe = room.iMention == 1;
-                                    tReminderItem.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
+                                    TRoomData roomData = new TRoomData();
+                                    roomData.Init(vm, room.tBaseInfo.lRoomId);
+                                    roomData.lRoomTag = room.tBaseInfo.tLabel.iType;
+                                    roomData.lRoomUid = room.tBaseInfo.lOwnerUid;
+                                    roomData.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
+                                    roomData.sRoomName = room.tBaseInfo.sRoomName;
+                                    roomData.sRoomImage = room.tBaseInfo.sRoomImage;
+                                    roomData.lRoomUnread = room.lUnreadMsgCount;
+                                    roomData.bMentionedMe = room.iMention == 1;
+                                    roomData.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
                                     // The server list can repeat a room id. Only the first entry
                                     // is kept and registered, so a room is never registered twice.
-                                    if (!MapRoomData.ContainsKey(tReminderItem.lRoomId))
+                                    if (!MapRoomData.ContainsKey(roomData.lRoomId))
                                     {
-                                        MapRoomData.Add(tReminderItem.lRoomId, tReminderItem);
-                                        vMyRoomData.Add(tReminderItem);
-                                        tReminderItem.RegisterRoom();
+                                        MapRoomData.Add(roomData.lRoomId, roomData);
+                                        vMyRoomData.Add(roomData);
+                                        roomData.RegisterRoom();
                                     }
                                 }
                                 // Re-entering through EnterRoom links CurRoom to the freshly built
@@ -816,21 +816,21 @@ namespace Voco.ViewModel
                     {
                         foreach (UserRoomInfo room in rsp.vUserRoom)
                         {
-                            TRoomData tReminderItem = new TRoomData();
-                            tReminderItem.Init(vm, room.tBaseInfo.lRoomId);
-                            tReminderItem.lRoomTag = room.tBaseInfo.tLabel.iType;
-                            tReminderItem.lRoomUid = room.tBaseInfo.lOwnerUid;
-                            tReminderItem.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
-                            tReminderItem.sRoomName = room.tBaseInfo.sRoomName;
-                            tReminderItem.sRoomImage = room.tBaseInfo.sRoomImage;
-                            tReminderItem.lRoomUnread = room.lUnreadMsgCount;
-                            tReminderItem.bMentionedMe = room.iMention == 1;
-                            tReminderItem.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
-                            if (!MapRoomData.ContainsKey(tReminderItem.lRoomId))
+                            TRoomData roomData = new TRoomData();
+                            roomData.Init(vm, room.tBaseInfo.lRoomId);
+                            roomData.lRoomTag = room.tBaseInfo.tLabel.iType;
+                            roomData.lRoomUid = room.tBaseInfo.lOwnerUid;
+                            roomData.lDefaultChannel = room.tBaseInfo.lDefaultChannelId;
+                            roomData.sRoomName = room.tBaseInfo.sRoomName;
+                            roomData.sRoomImage = room.tBaseInfo.sRoomImage;
+                            roomData.lRoomUnread = room.lUnreadMsgCount;
+                            roomData.bMentionedMe = room.iMention == 1;
+                            roomData.sRoomBackImage = room.tBaseInfo.sBackgroundImage;
+                            if (!MapRoomData.ContainsKey(roomData.lRoomId))
                             {
-                                MapRoomData.Add(tReminderItem.lRoomId, tReminderItem);
-                                vMyRoomData.Add(tReminderItem);
-                                tReminderItem.RegisterRoom();
+                                MapRoomData.Add(roomData.lRoomId, roomData);
+                                vMyRoomData.Add(roomData);
+                                roomData.RegisterRoom();
                             }
                         }
                     });
@@ -980,9 +980,8 @@ namespace Voco.ViewModel
                             {
                                 return;
                             }
-                            // Channel type 2 is the voice channel type here. Only then does a role
-                            // change affect voice membership.
-                            if (roomInfo.CurChannel != null && roomInfo.CurChannel.iChannelType == 2) //如果当前是语音频 
+                            // Only in a voice channel does a role change affect voice membership.
+                            if (roomInfo.CurChannel != null && roomInfo.CurChannel.iChannelType == (int)EChannelType.CHANNEL_TYPE_VOICE) //如果当前是语音频 
                             {
                                 // Voice is rejoined only when the stored role was -222, or when
                                 // the user moved from NoneRole to any real role. Other role
