@@ -29,9 +29,9 @@ namespace Voco.Models
         int _iChannelType = 0;
         /// <summary>
         /// 子频道类型
-        /// 0:文字频道
-        /// 1:语音频道
-        /// 2:视频频道
+        /// 1:文字频道
+        /// 2:语音频道
+        /// 3:社区频道 (EChannelType)
         /// </summary>
         public int iChannelType
         {
