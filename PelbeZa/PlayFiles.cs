@@ -36,9 +36,8 @@ namespace PelbeZa
 
         public override void ReadFrom(JceInputStream _is)
         {
-            // The list read returns an object, so it is cast back to the concrete list type. The
-            // passed-in value only supplies the element type and default.
-            vPlayFile = (List<MediaInfo>)_is.Read(vPlayFile, 0, false);
+            // The passed-in value only supplies the element type and default.
+            vPlayFile = _is.Read(vPlayFile, 0, false);
             isAddToList = _is.Read(isAddToList, 1, false);
         }
 

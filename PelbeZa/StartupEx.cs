@@ -60,9 +60,9 @@ namespace PelbeZa
         {
             sPipeName = _is.Read(sPipeName, 0, false);
             // Stays null when tag 1 is absent.
-            vPlayFile = (List<MediaInfo>)_is.Read(vPlayFile, 1, false);
+            vPlayFile = _is.Read(vPlayFile, 1, false);
             sLogFileDir = _is.Read(sLogFileDir, 2, false);
-            wndInfo = (WndInfo)_is.Read(wndInfo, 3, false);
+            wndInfo = _is.Read(wndInfo, 3, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
