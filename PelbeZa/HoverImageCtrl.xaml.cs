@@ -86,7 +86,7 @@ namespace PelbeZa
         /// Wired to MouseLeftButtonUp on both the Image and the UserControl, so one release bubbles
         /// here twice; the 150 ms window stops the second from raising Clicked again.
         /// </summary>
-        private void ImageCtrl_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void ImageCtrl_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             TimeSpan elapsed = new System.TimeSpan(DateTime.Now.Ticks - lClickTick);
             if (elapsed.TotalMilliseconds > 150)

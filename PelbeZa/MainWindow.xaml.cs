@@ -30,7 +30,7 @@ namespace PelbeZa
             this.DataContext = PlayerModule.Instance;
             toolWin = new View.ToolWin();
             PlayerModule.Instance.toolWin = toolWin;
-            this.Initialized += (e, s) => 
+            this.Initialized += (s, e) => 
             {
                 var task = Task.Factory.StartNew(() =>
                 {

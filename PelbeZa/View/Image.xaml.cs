@@ -55,14 +55,14 @@ namespace PelbeZa.View
             showToast($"{(int)(st.ScaleX * 100)}%");
 
         }
-        public void toChangeInageScale(int toFor)
+        public void toChangeInageScale(int delta)
         {
             if (this.Visibility == Visibility.Visible)
             {
                 var pos = Mouse.GetPosition(Image);
                 var group = Image.FindResource("ImageCompareResources") as System.Windows.Media.TransformGroup;
                 // A standard wheel notch of 120 gives a 0.12 scale step.
-                double addScale = (double)toFor * 0.001;
+                double addScale = (double)delta * 0.001;
                 ZoomImage(group, pos, addScale);
             }
         }

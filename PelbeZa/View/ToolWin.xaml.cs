@@ -35,7 +35,7 @@ namespace PelbeZa.View
             this.mouseTimer.Elapsed += MouseTimerElapsed;
             // The HWND exists only after load, so the message hook is attached here; the null
             // check keeps a second Loaded event from adding it twice.
-            this.Loaded += (e, s) =>
+            this.Loaded += (s, e) =>
             {
                 try
                 {
@@ -516,7 +516,7 @@ namespace PelbeZa.View
                 {
                     _toastTimer = new System.Timers.Timer();
                     _toastTimer.Interval = TimeSpan.FromSeconds(1.5).TotalMilliseconds;
-                    _toastTimer.Elapsed += (e, s) =>
+                    _toastTimer.Elapsed += (s, e) =>
                     {
                         // One-shot by manual Stop, because AutoReset keeps its default here.
                         _toastTimer.Stop();

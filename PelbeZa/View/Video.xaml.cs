@@ -11,7 +11,7 @@ namespace PelbeZa.View
         public Video()
         {
             DataContext = module.PlayerModule.Instance;
-            Initialized += (e, s) =>
+            Initialized += (s, e) =>
             {
                 // The player needs the native handle of the WinForms panel; it is passed once the
                 // control has been initialized.
