@@ -36,7 +36,7 @@ namespace PelbeZa.Convert
         {
             try
             {
-                if ((value is MediaInfo item) && item.iType==0)
+                if ((value is MediaInfo item) && item.iType==(int)MediaType.Image)
                 {
                     return new AsyncTask(item.sUrl, item.sThumbnailUrl);
                 }
