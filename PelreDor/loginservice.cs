@@ -742,10 +742,9 @@ namespace PelreDor
                 var sMsg = string.Format("login success, type:{0}, uid:{1}", loginType, uid);
                 OnCallLogInfo?.Invoke(kNormalLogModule, sMsg);
 
-                string sUid = uid;
                 long lUid = 0;
                 // A uid that does not parse is reported as 0.
-                Int64.TryParse(sUid, out lUid);
+                Int64.TryParse(uid, out lUid);
 
                 lock (objLockLoginState)
                 {
@@ -774,13 +773,11 @@ namespace PelreDor
                 OnCallLogInfo?.Invoke(kNormalLogModule, sMsg);
 
 
-                string sLoginType = loginType;
-                string sDescription = description;
                 lock (objLockLoginState)
                 {
                     bLogin = false;
                 }
-                DoOnLoginFailed(sLoginType, sDescription, lErrorCode);
+                DoOnLoginFailed(loginType, description, lErrorCode);
             }
             catch
             {
@@ -807,10 +804,9 @@ namespace PelreDor
         {
             try
             {
-                var sDesc = desc;
                 // SMS failures are reported under the same UP_Register type as registration
                 // failures.
-                DoOnLoginFailed("UP_Register", sDesc, lErrorCode);
+                DoOnLoginFailed("UP_Register", desc, lErrorCode);
             }
             catch
             {
@@ -895,9 +891,7 @@ namespace PelreDor
 
                 // No null guard here, unlike the other wrapper calls; before Init the exception is
                 // caught and "" is returned.
-                var strUri = this.loginWrapper.GetWebTokenUrl(tar, "YOUR_WEBTOKEN_APP_ID", host);
-
-                return strUri;
+                return this.loginWrapper.GetWebTokenUrl(tar, "YOUR_WEBTOKEN_APP_ID", host);
             }
             catch
             {

@@ -107,7 +107,7 @@ namespace PelreDor.Pages
                 {
                     // Typing an account that is not saved clears the password; a saved one keeps
                     // it.
-                    int index = LoginSetting.Instance.FindUserAccountIndex(textBox.Text as string);
+                    int index = LoginSetting.Instance.FindUserAccountIndex(textBox.Text);
                     if (index < 0)
                     {
                         this.txPassword.Password = "";
