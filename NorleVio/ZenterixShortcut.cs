@@ -24,9 +24,9 @@ namespace NorleVio
             {
                 shell = new IWshRuntimeLibrary.WshShell();
                 // CreateShortcut opens the .lnk if it exists or builds one in memory if not;
-                // nothing is written to disk until Save. The result is cast through object because
-                // the interop method's return type is not IWshShortcut.
-                link = (IWshRuntimeLibrary.IWshShortcut)(object)shell.CreateShortcut(PathLink);
+                // nothing is written to disk until Save. The result is cast because the interop
+                // method's return type is not IWshShortcut.
+                link = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(PathLink);
             }
             catch
             {
