@@ -510,14 +510,14 @@ namespace DalraTra
             }
             catch { }
         }
-        public void CreateChannel(long tid, int channelType, string channelName, string password, Action<LORREVIA.CreateChannelRsp> actionRsp)
+        public void CreateChannel(long roomid, int channelType, string channelName, string password, Action<LORREVIA.CreateChannelRsp> actionRsp)
         {
             try
             {
                 CreateChannelReq req = new CreateChannelReq
                 {
                     tId = UserId,
-                    lRoomId = tid,
+                    lRoomId = roomid,
                     iChannelType = channelType,
                     sChannelName = channelName,
                     sPassword = password,
@@ -1370,7 +1370,7 @@ namespace DalraTra
                 {
                     tId = UserId,
                     lToUid = touid,
-                    iMsgType = 2, //图片类型
+                    iMsgType = (int)EMessageType.MESSAGE_TYPE_IMAGE, //图片类型
                     vContent = Encoding.Default.GetBytes(sImagePath).ToList(),
                 };
                 UniPacket pack = WupHelper.MakeupPacket(req, Voco_Ui, "sendMessage");
@@ -1390,7 +1390,7 @@ namespace DalraTra
                 {
                     tId = UserId,
                     lToUid = touid,
-                    iMsgType = 3, //视频类型
+                    iMsgType = (int)EMessageType.MESSAGE_TYPE_VIDEO, //视频类型
                     vContent = Encoding.Default.GetBytes(sVideoPath).ToList(),
                 };
                 UniPacket pack = WupHelper.MakeupPacket(req, Voco_Ui, "sendMessage");
