@@ -215,9 +215,9 @@ namespace DalraTra
                                  } while (!result.EndOfMessage);
                                  // Parses only the bytes of the complete current message.
                                  var rec = new JceInputStream(ms.ToArray());
-                                 WebSocketCommand imp = new WebSocketCommand();
-                                 imp.ReadFrom(rec);
-                                 var msgType = imp.iCmdType;
+                                 WebSocketCommand command = new WebSocketCommand();
+                                 command.ReadFrom(rec);
+                                 var msgType = command.iCmdType;
 
                                  switch (msgType)
                                  {
@@ -225,7 +225,7 @@ namespace DalraTra
                                          {
                                              {
                                                  UniPacket packFin = new UniPacket();
-                                                 packFin.Decode(imp.vData.ToArray());
+                                                 packFin.Decode(command.vData.ToArray());
                                                  OnCallRsp?.Invoke(packFin);
                                              }
                                          }
@@ -233,7 +233,7 @@ namespace DalraTra
                                      case (int)EWebSocketCommandType.EWSCmdS2C_Msg:
                                          {
                                              {
-                                                 var jj = new JceInputStream(imp.vData.ToArray());
+                                                 var jj = new JceInputStream(command.vData.ToArray());
                                                  WSPushMessage m = new WSPushMessage();
                                                  m.ReadFrom(jj);
                                                  OnCallPush?.Invoke(m);
@@ -245,7 +245,7 @@ namespace DalraTra
                                      // only one shape to handle.
                                      case (int)EWebSocketCommandType.EWSCmdS2C_MsgPush_V2:
                                          {
-                                             var jj = new JceInputStream(imp.vData.ToArray());
+                                             var jj = new JceInputStream(command.vData.ToArray());
                                              WSPushMessage_V2 m = new WSPushMessage_V2();
                                              m.ReadFrom(jj);
 
