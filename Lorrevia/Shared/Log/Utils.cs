@@ -145,7 +145,7 @@ namespace Lorrevia.Shared.Log
                                 m_vLogMap[oLogItemStruct.sModel] = oFileLog;
                             }
                         }
-                        oFileLog?.LogAsync(oLogItemStruct.sLog);
+                        oFileLog?.AppendLine(oLogItemStruct.sLog);
                         Thread.Sleep(1);
                     }
                     catch { }
@@ -229,7 +229,7 @@ namespace Lorrevia.Shared.Log
                 try
                 {
                     // A module named Player gives <dirpath>\Player.log. If this throws, m_sFile
-                    // stays empty and later appends end in the catch in LogAsync.
+                    // stays empty and later appends end in the catch in AppendLine.
                     m_sFile = $"{dirpath}\\{filename}.log";
                     if (!File.Exists(m_sFile))
                     {
@@ -240,7 +240,7 @@ namespace Lorrevia.Shared.Log
                 catch { }
             }
 
-            public void LogAsync(string sLog)
+            public void AppendLine(string sLog)
             {
                 try
                 {
