@@ -36,8 +36,8 @@ namespace DalraTra.Report
         }
 
         /// <summary>
-        /// Fire-and-forget with a 5 s timeout. The status code is read but ignored, and all
-        /// failures are dropped.
+        /// Fire-and-forget with a 5 s timeout. The status code is ignored, and all failures are
+        /// dropped.
         /// </summary>
         private async void HttpGet(string uri)
         {
@@ -47,8 +47,6 @@ namespace DalraTra.Report
                 client.Timeout = TimeSpan.FromSeconds(5);
 
                 var response = await client.GetAsync(uri);
-
-                bool ff = response.IsSuccessStatusCode;
             }
             catch
             {
