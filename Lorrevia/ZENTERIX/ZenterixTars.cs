@@ -118,7 +118,7 @@ namespace ZENTERIX
         /// <summary>
         /// IP地址类型
         /// </summary>
-        private int _iIpStack = (int)0;
+        private int _iIpStack = 0;
         public int iIpStack
         {
             get { return _iIpStack; }
@@ -128,7 +128,7 @@ namespace ZENTERIX
         /// <summary>
         /// 查询类型
         /// </summary>
-        private int _iIpType = (int)0;
+        private int _iIpType = 0;
         public int iIpType
         {
             get { return _iIpType; }
@@ -416,7 +416,7 @@ namespace OblaRa
         /// This is the only field, at tag 0. When it is absent on read, iCode stays 0, so a missing
         /// code and a zero code look the same.
         /// </summary>
-        private int _iCode = (int)0;
+        private int _iCode = 0;
         public int iCode
         {
             get { return _iCode; }
@@ -487,14 +487,14 @@ namespace OblaRa
     /// </summary>
     public sealed class SecTafReq : Wup.Jce.JceStruct
     {
-        private int _iReqId = (int)0;
+        private int _iReqId = 0;
         public int iReqId
         {
             get { return _iReqId; }
             set { _iReqId = value; }
         }
 
-        private int _iReqMode = (int)0;
+        private int _iReqMode = 0;
         public int iReqMode
         {
             get { return _iReqMode; }
@@ -545,7 +545,7 @@ namespace OblaRa
         /// iCode at tag 0 has the same type and tag as SecHeartBeat.iCode. Bytes of a heartbeat
         /// therefore decode here with vData left unset.
         /// </summary>
-        private int _iCode = (int)0;
+        private int _iCode = 0;
         public int iCode
         {
             get { return _iCode; }

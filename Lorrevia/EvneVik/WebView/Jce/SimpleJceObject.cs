@@ -25,7 +25,7 @@ namespace EvneVik.WebView.Jce
 			{
 				// The tag is optional; a failed cast or read is logged and leaves Object
 				// unchanged.
-				Object = (T)inputStream.Read(Object, 0, false);
+				Object = inputStream.Read(Object, 0, false);
 			}
 			catch (Exception e)
 			{
