@@ -59,9 +59,8 @@ namespace DOMI
 		}
 		public override void ReadFrom(JceInputStream _is)
 		{
-			// The current tId is passed into the read, and the result comes back as a general
-			// type, so it is cast to UserId.
-			this.tId = (LORREVIA.UserId)_is.Read(this.tId, 0, false);
+			// The current tId is passed into the read.
+			this.tId = _is.Read(this.tId, 0, false);
 			this.lChannelId = _is.Read(this.lChannelId, 1, false);
 			this.lRoomId = _is.Read(this.lRoomId, 2, false);
 			this.lSessionId = _is.Read(this.lSessionId, 3, false);

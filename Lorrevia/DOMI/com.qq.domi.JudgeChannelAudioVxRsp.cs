@@ -45,13 +45,13 @@ namespace DOMI
 			_os.Write(this.sGuid, 3, false);
 		}
 		/// <summary>
-		/// Each nested struct is read with its current value passed in and the result cast back;
-		/// tags 0 to 3 must match WriteTo.
+		/// Each nested struct is read with its current value passed in; tags 0 to 3 must match
+		/// WriteTo.
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.tRetCode = (CommonRetCode)_is.Read(this.tRetCode, 0, false);
-			this.tInfo = (ChannelRoomInfoVx)_is.Read(this.tInfo, 1, false);
+			this.tRetCode = _is.Read(this.tRetCode, 0, false);
+			this.tInfo = _is.Read(this.tInfo, 1, false);
 			this.lAudioSessionId = _is.Read(this.lAudioSessionId, 2, false);
 			this.sGuid = _is.Read(this.sGuid, 3, false);
 		}

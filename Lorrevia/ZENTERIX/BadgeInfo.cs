@@ -368,12 +368,12 @@ namespace ZENTERIX
             this.sVLogo = _is.Read(this.sVLogo, 13, false);
             // The nested structs are passed in as their current value, which acts as the default
             // when the tag is absent.
-            this.tChannelInfo = (PresenterChannelInfo)_is.Read<PresenterChannelInfo>(this.tChannelInfo, 14, false);
+            this.tChannelInfo = _is.Read<PresenterChannelInfo>(this.tChannelInfo, 14, false);
             this.sPresenterLogo = _is.Read(this.sPresenterLogo, 15, false);
             this.lVExpiredTS = _is.Read(this.lVExpiredTS, 16, false);
             this.iBadgeType = _is.Read(this.iBadgeType, 17, false);
-            this.tFaithInfo = (FaithInfo)_is.Read<FaithInfo>(this.tFaithInfo, 18, false);
-            this.tSuperFansInfo = (SuperFansInfo)_is.Read<SuperFansInfo>(this.tSuperFansInfo, 19, false);
+            this.tFaithInfo = _is.Read<FaithInfo>(this.tFaithInfo, 18, false);
+            this.tSuperFansInfo = _is.Read<SuperFansInfo>(this.tSuperFansInfo, 19, false);
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace ZENTERIX
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tUserId = (LORREVIA.UserId)_is.Read<LORREVIA.UserId>(this.tUserId, 0, false);
+            this.tUserId = _is.Read<LORREVIA.UserId>(this.tUserId, 0, false);
             this.lToUid = _is.Read(this.lToUid, 1, false);
         }
 

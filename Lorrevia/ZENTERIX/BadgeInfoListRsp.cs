@@ -64,7 +64,7 @@ namespace ZENTERIX
         {
             // The list is passed as the prototype for element decoding. A null list may leave the
             // reader unable to infer the element type, so callers usually set it before ReadFrom.
-            this.vBadgeInfo = (List<BadgeInfo>)_is.Read(this.vBadgeInfo, 0, false);
+            this.vBadgeInfo = _is.Read(this.vBadgeInfo, 0, false);
             this.lUsingBadgeId = _is.Read(this.lUsingBadgeId, 1, false);
             this.lUid = _is.Read(this.lUid, 2, false);
         }

@@ -42,9 +42,9 @@ namespace ZENTERIX
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.sFaithName = (string)_is.Read(this.sFaithName, 0, false);
+            this.sFaithName = _is.Read(this.sFaithName, 0, false);
             // When tag 1 is missing, vPresenter keeps its prior value and may still be null.
-            this.vPresenter = (List<FaithPresenter>)_is.Read<List<FaithPresenter>>(this.vPresenter, 1, false);
+            this.vPresenter = _is.Read<List<FaithPresenter>>(this.vPresenter, 1, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

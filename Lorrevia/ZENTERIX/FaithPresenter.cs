@@ -52,7 +52,7 @@ namespace ZENTERIX
         public override void ReadFrom(JceInputStream _is)
         {
             this.lPid = _is.Read(this.lPid, 0, false);
-            this.sLogo = (string)_is.Read(this.sLogo, 1, false);
+            this.sLogo = _is.Read(this.sLogo, 1, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

@@ -17,7 +17,7 @@ namespace ZENTERIX
 
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tId = (LORREVIA.UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
         }
 
         public override void Display(System.Text.StringBuilder _os, int _level)

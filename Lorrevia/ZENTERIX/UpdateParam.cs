@@ -47,13 +47,13 @@ namespace Zenterix.Update
             sGuid      = _is.Read(sGuid, 4, false);
             sZenterixUA    = _is.Read(sZenterixUA, 5, false);
             iMaxVersionCount = _is.Read(iMaxVersionCount, 6, false);
-            vStartModule            = (List<string>)_is.Read(vStartModule, 7, false);
-            vPackeageDate           = (GetMobileUpdateInfoRsp)_is.Read(vPackeageDate, 8, false);
+            vStartModule            = _is.Read(vStartModule, 7, false);
+            vPackeageDate           = _is.Read(vPackeageDate, 8, false);
             sProjectName            = _is.Read(sProjectName, 9, false);
             bIsUserClick            = _is.Read(bIsUserClick, 10, false);
             lUid                    = _is.Read(lUid, 11, false);
             sProjectCode            = _is.Read(sProjectCode, 12, false);
-            vWillExitContentForder  = (List<string>)_is.Read(vWillExitContentForder, 13, false);
+            vWillExitContentForder  = _is.Read(vWillExitContentForder, 13, false);
             sSetupPath              = _is.Read(sSetupPath, 14, false);
         }
 

@@ -119,16 +119,15 @@ namespace ZENTERIX
         public override void ReadFrom(JceInputStream _is)
         {
             sMetricName = _is.Read(sMetricName, 0, true);
-            vDimension = (List<Dimension>)_is.Read(vDimension, 1, false);
+            vDimension = _is.Read(vDimension, 1, false);
             iTS = _is.Read(iTS, 2, false);
             iSuccess = _is.Read(iSuccess, 3, false);
             iRetCode = _is.Read(iRetCode, 4, false);
             fValue = _is.Read(fValue, 5, false);
             eUnit = _is.Read(eUnit, 6, false);
-            // The casts are needed because Read for structs and lists returns object.
-            tStatsSet = (StatsSet)_is.Read(tStatsSet, 7, false);
+            tStatsSet = _is.Read(tStatsSet, 7, false);
             sExtDesc = _is.Read(sExtDesc, 8, false);
-            vExLog = (List<Dimension>)_is.Read(vExLog, 9, false);
+            vExLog = _is.Read(vExLog, 9, false);
         }
 
         /// <summary>
@@ -214,9 +213,9 @@ namespace ZENTERIX
         {
             sMetricName = _is.Read(sMetricName, 0, true);
             iTS = _is.Read(iTS, 1, false);
-            vDimension = (List<Dimension>)_is.Read(vDimension, 2, false);
-            vFiled = (List<Field>)_is.Read(vFiled, 3, false);
-            vExLog = (List<Dimension>)_is.Read(vExLog, 4, false);
+            vDimension = _is.Read(vDimension, 2, false);
+            vFiled = _is.Read(vFiled, 3, false);
+            vExLog = _is.Read(vExLog, 4, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -260,8 +259,8 @@ namespace ZENTERIX
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, true);
-            vMetricDetail = (List<MetricDetail>)_is.Read(vMetricDetail, 1, true);
+            tId = _is.Read(tId, 0, true);
+            vMetricDetail = _is.Read(vMetricDetail, 1, true);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -330,7 +329,7 @@ namespace ZENTERIX
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             iRuleId = _is.Read(iRuleId, 1, false);
             iType = _is.Read(iType, 2, false);
             sSystemMobileInfo = _is.Read(sSystemMobileInfo, 3, false);
@@ -467,8 +466,8 @@ namespace ZENTERIX
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
-            tUpdateInfoRsp = (GetMobileUpdateInfoRsp)_is.Read(tUpdateInfoRsp, 1, false);
+            tId = _is.Read(tId, 0, false);
+            tUpdateInfoRsp = _is.Read(tUpdateInfoRsp, 1, false);
             iTestMode = _is.Read(iTestMode, 2, false);
         }
 

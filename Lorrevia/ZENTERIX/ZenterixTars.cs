@@ -46,9 +46,9 @@ namespace ZENTERIX
         /// </summary>
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.vIp = (System.Collections.Generic.List<System.String>)_is.Read(this.vIp, 0, false);
+            this.vIp = _is.Read(this.vIp, 0, false);
             this.iExpireTime = _is.Read(this.iExpireTime, 1, false);
-            this.vIpv6 = (System.Collections.Generic.List<System.String>)_is.Read(this.vIpv6, 2, false);
+            this.vIpv6 = _is.Read(this.vIpv6, 2, false);
         }
         #endregion
 
@@ -159,7 +159,7 @@ namespace ZENTERIX
         {
             this.lUid = _is.Read(this.lUid, 0, false);
             this.sUA = _is.Read(this.sUA, 1, false);
-            this.vDomain = (System.Collections.Generic.List<System.String>)_is.Read(this.vDomain, 2, false);
+            this.vDomain = _is.Read(this.vDomain, 2, false);
             this.sAppSrc = _is.Read(this.sAppSrc, 3, false);
             this.sClientIp = _is.Read(this.sClientIp, 4, false);
             this.iIpStack = _is.Read(this.iIpStack, 5, false);
@@ -204,7 +204,7 @@ namespace ZENTERIX
         {
             // If tag 0 is absent, mDomain2Ip keeps its previous value. On a new instance that
             // value is null, since the property has no initializer.
-            this.mDomain2Ip = (System.Collections.Generic.Dictionary<System.String, ZENTERIX.HttpDnsItem>)_is.Read(this.mDomain2Ip, 0, false);
+            this.mDomain2Ip = _is.Read(this.mDomain2Ip, 0, false);
         }
         #endregion
 
@@ -261,7 +261,7 @@ namespace ZENTERIX
         {
             this.iUri = _is.Read(this.iUri, 0, false);
             // The body is carried as raw bytes, and nothing in this struct decodes it.
-            this.sMsg = (System.Collections.Generic.List<byte>)_is.Read(this.sMsg, 1, false);
+            this.sMsg = _is.Read(this.sMsg, 1, false);
             this.lMsgId = _is.Read(this.lMsgId, 2, false);
         }
         #endregion
@@ -311,7 +311,7 @@ namespace ZENTERIX
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
             this.sGroupId = _is.Read(this.sGroupId, 0, false);
-            this.vMsgItem = (System.Collections.Generic.List<ZENTERIX.WSMsgItem>)_is.Read(this.vMsgItem, 1, false);
+            this.vMsgItem = _is.Read(this.vMsgItem, 1, false);
         }
         #endregion
 
@@ -354,7 +354,7 @@ namespace OblaRa
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
             this.lUri = _is.Read(this.lUri, 0, false);
-            this.vData = (System.Collections.Generic.List<byte>)_is.Read(this.vData, 1, false);
+            this.vData = _is.Read(this.vData, 1, false);
         }
         #endregion
 
@@ -395,7 +395,7 @@ namespace OblaRa
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
             this.lUri = _is.Read(this.lUri, 0, false);
-            this.vData = (System.Collections.Generic.List<byte>)_is.Read(this.vData, 1, false);
+            this.vData = _is.Read(this.vData, 1, false);
         }
         #endregion
 
@@ -470,7 +470,7 @@ namespace OblaRa
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
             this.lUri = _is.Read(this.lUri, 0, false);
-            this.vData = (System.Collections.Generic.List<byte>)_is.Read(this.vData, 1, false);
+            this.vData = _is.Read(this.vData, 1, false);
         }
         #endregion
 
@@ -523,7 +523,7 @@ namespace OblaRa
         {
             this.iReqId = _is.Read(this.iReqId, 0, false);
             this.iReqMode = _is.Read(this.iReqMode, 1, false);
-            this.vData = (System.Collections.Generic.List<byte>)_is.Read(this.vData, 2, false);
+            this.vData = _is.Read(this.vData, 2, false);
         }
         #endregion
 
@@ -567,7 +567,7 @@ namespace OblaRa
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
             this.iCode = _is.Read(this.iCode, 0, false);
-            this.vData = (System.Collections.Generic.List<byte>)_is.Read(this.vData, 1, false);
+            this.vData = _is.Read(this.vData, 1, false);
         }
         #endregion
 

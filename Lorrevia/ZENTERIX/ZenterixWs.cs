@@ -67,7 +67,7 @@ namespace ZENTERIX
         {
             this.iCmdType = _is.Read(this.iCmdType, 0, false);
             this.lRequestId = _is.Read(this.lRequestId, 1, false);
-            this.vData = (System.Collections.Generic.List<byte>)_is.Read(this.vData, 2, false);
+            this.vData = _is.Read(this.vData, 2, false);
         }
         #endregion
 
@@ -122,7 +122,7 @@ namespace ZENTERIX
         {
             this.iUri = _is.Read(this.iUri, 0, false);
             this.lMsgId = _is.Read(this.lMsgId, 1, false);
-            this.sMsg = (System.Collections.Generic.List<byte>)_is.Read(this.sMsg, 2, false);
+            this.sMsg = _is.Read(this.sMsg, 2, false);
         }
         #endregion
 
@@ -243,7 +243,7 @@ namespace ZENTERIX
 
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tDeviceInfo = (ZENTERIX.WSDeviceInfo)_is.Read(this.tDeviceInfo, 0, false);
+            this.tDeviceInfo = _is.Read(this.tDeviceInfo, 0, false);
             this.sUA = _is.Read(this.sUA, 1, false);
             this.sGuid = _is.Read(this.sGuid, 2, false);
         }
@@ -303,8 +303,8 @@ namespace ZENTERIX
 
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tId = (LORREVIA.UserId)_is.Read(this.tId, 0, false);
-            this.mpVariable = (System.Collections.Generic.Dictionary<string, string>)_is.Read(this.mpVariable, 1, false);
+            this.tId = _is.Read(this.tId, 0, false);
+            this.mpVariable = _is.Read(this.mpVariable, 1, false);
         }
         #endregion
 

@@ -25,7 +25,7 @@ namespace DalraTra.Pipe.Audio
         {
             this.iUrl = _is.Read(this.iUrl, 0, false);
             this.sSecPck = _is.Read(this.sSecPck, 1, false);
-            this.vData = (List<byte>)_is.Read(this.vData, 2, false);
+            this.vData = _is.Read(this.vData, 2, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -55,7 +55,7 @@ namespace DalraTra.Pipe.Audio
         public override void ReadFrom(JceInputStream _is)
         {
             this.iMsgType = _is.Read(this.iMsgType, 0, false);
-            this.vData = (List<byte>)_is.Read(this.vData, 1, false);
+            this.vData = _is.Read(this.vData, 1, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
