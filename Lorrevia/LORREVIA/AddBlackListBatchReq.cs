@@ -93,9 +93,9 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.iBlackType = _is.Read(this.iBlackType, 1, false);
-            this.vUid = (System.Collections.Generic.List<long>)_is.Read(this.vUid, 2, false);
+            this.vUid = _is.Read(this.vUid, 2, false);
             this.lRoomId = _is.Read(this.lRoomId, 3, false);
             this.sReason = _is.Read(this.sReason, 4, false);
             this.lValidTime = _is.Read(this.lValidTime, 5, false);

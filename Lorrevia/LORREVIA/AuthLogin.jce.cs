@@ -57,7 +57,7 @@ namespace LORREVIA
             // The stream is handed the current tUserInfo as a template for the type to read. When
             // tag 6 is absent, the property keeps whatever it held before the read, which may be
             // null on a fresh instance.
-            tUserInfo = (UserInfo)_is.Read(tUserInfo, 6, false);
+            tUserInfo = _is.Read(tUserInfo, 6, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -139,8 +139,8 @@ namespace LORREVIA
         {
             sShareCode = _is.Read(sShareCode, 0, false);
             iStatus = _is.Read(iStatus, 1, false);
-            tRoomInfo = (RoomDetailInfo)_is.Read(tRoomInfo, 2, false);
-            tChannelInfo = (ChannelBaseInfo)_is.Read(tChannelInfo, 3, false);
+            tRoomInfo = _is.Read(tRoomInfo, 2, false);
+            tChannelInfo = _is.Read(tChannelInfo, 3, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -175,7 +175,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             sSearch = _is.Read(sSearch, 1, false);
             iLabelType = _is.Read(iLabelType, 2, false);
         }
@@ -200,16 +200,13 @@ namespace LORREVIA
         public override void WriteTo(JceOutputStream _os)
         {
             // The cast to object routes the list through the stream's general write overload
-            // rather than a typed one. ReadFrom recovers it by casting the result back to
-            // List<RoomDetailInfo>.
+            // rather than a typed one. ReadFrom reads it back as List<RoomDetailInfo>.
             _os.Write((object)vRoom, 0);
         }
 
         public override void ReadFrom(JceInputStream _is)
         {
-            // The cast assumes the stream returns a List<RoomDetailInfo> when given vRoom as the
-            // template. A null template gives the stream no element type to go on.
-            vRoom = (List<RoomDetailInfo>)_is.Read(vRoom, 0, false);
+            vRoom = _is.Read(vRoom, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -253,11 +250,11 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             lRoomId = _is.Read(lRoomId, 1, false);
             lChannelId = _is.Read(lChannelId, 2, false);
             lPostId = _is.Read(lPostId, 3, false);
-            vContent = (List<byte>)_is.Read(vContent, 4, false);
+            vContent = _is.Read(vContent, 4, false);
             lReplyUid = _is.Read(lReplyUid, 5, false);
         }
 
@@ -346,7 +343,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             lRoomId = _is.Read(lRoomId, 1, false);
             lChannelId = _is.Read(lChannelId, 2, false);
             lPostId = _is.Read(lPostId, 3, false);
@@ -422,7 +419,7 @@ namespace LORREVIA
             _os.Write(lChannelId, 2);
             _os.Write(vContent, 3);
             // The lists go out as object and the map as IDictionary, so the stream picks its
-            // container encoding. On read they are cast back to the concrete generic types, so
+            // container encoding. On read they come back as the concrete generic types, so
             // element types must stay string, string and long.
             _os.Write((object)vImage, 4);
             _os.Write((object)vVideo, 5);
@@ -433,13 +430,13 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             lRoomId = _is.Read(lRoomId, 1, false);
             lChannelId = _is.Read(lChannelId, 2, false);
-            vContent = (List<byte>)_is.Read(vContent, 3, false);
-            vImage = (List<string>)_is.Read(vImage, 4, false);
-            vVideo = (List<string>)_is.Read(vVideo, 5, false);
-            mpVideoPlayTime = (Dictionary<string, long>)_is.Read(mpVideoPlayTime, 6, false);
+            vContent = _is.Read(vContent, 3, false);
+            vImage = _is.Read(vImage, 4, false);
+            vVideo = _is.Read(vVideo, 5, false);
+            mpVideoPlayTime = _is.Read(mpVideoPlayTime, 6, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -487,7 +484,7 @@ namespace LORREVIA
             sErrMsg = _is.Read(sErrMsg, 1, false);
             lPostId = _is.Read(lPostId, 2, false);
             lSendTime = _is.Read(lSendTime, 3, false);
-            tUserInfo = (UserInfo)_is.Read(tUserInfo, 4, false);
+            tUserInfo = _is.Read(tUserInfo, 4, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -531,11 +528,11 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             lRoomId = _is.Read(lRoomId, 1, false);
             lChannelId = _is.Read(lChannelId, 2, false);
             iMsgType = _is.Read(iMsgType, 3, false);
-            vContent = (List<byte>)_is.Read(vContent, 4, false);
+            vContent = _is.Read(vContent, 4, false);
             lVideoPlayTime = _is.Read(lVideoPlayTime, 5, false);
         }
 
@@ -582,7 +579,7 @@ namespace LORREVIA
             sErrMsg = _is.Read(sErrMsg, 1, false);
             lMsgId = _is.Read(lMsgId, 2, false);
             lSendTime = _is.Read(lSendTime, 3, false);
-            tUserInfo = (UserInfo)_is.Read(tUserInfo, 4, false);
+            tUserInfo = _is.Read(tUserInfo, 4, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -618,7 +615,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             iSettingType = _is.Read(iSettingType, 1, false);
             lSettingValue = _is.Read(lSettingValue, 2, false);
         }
@@ -691,7 +688,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            tId = (UserId)_is.Read(tId, 0, false);
+            tId = _is.Read(tId, 0, false);
             lRoomId = _is.Read(lRoomId, 1, false);
             lChannelId = _is.Read(lChannelId, 2, false);
             lFromRoomId = _is.Read(lFromRoomId, 3, false);
@@ -781,10 +778,10 @@ namespace LORREVIA
         {
             lRoomId = _is.Read(lRoomId, 0, false);
             lChannelId = _is.Read(lChannelId, 1, false);
-            tMsg = (MessageData)_is.Read(tMsg, 2, false);
+            tMsg = _is.Read(tMsg, 2, false);
             sNickname = _is.Read(sNickname, 3, false);
             sAvatar = _is.Read(sAvatar, 4, false);
-            tUserInfo = (UserInfo)_is.Read(tUserInfo, 5, false);
+            tUserInfo = _is.Read(tUserInfo, 5, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

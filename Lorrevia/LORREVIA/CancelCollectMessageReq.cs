@@ -39,7 +39,7 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lCollectionId = _is.Read(this.lCollectionId, 1, false);
         }
 

@@ -124,7 +124,7 @@ namespace LORREVIA
             this.iNeedPassword = _is.Read(this.iNeedPassword, 4, false);
             // When tag 5 is missing the map keeps its current value; on a fresh instance that is
             // null, not an empty map.
-            this.mpExtraData = (Dictionary<string, string>)_is.Read<Dictionary<string, string>>(this.mpExtraData, 5, false);
+            this.mpExtraData = _is.Read<Dictionary<string, string>>(this.mpExtraData, 5, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

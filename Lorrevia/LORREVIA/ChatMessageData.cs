@@ -138,7 +138,7 @@ namespace LORREVIA
             this.lMsgId = _is.Read(this.lMsgId, 1, false);
             this.iMsgType = _is.Read(this.iMsgType, 2, false);
             // A missing tag 3 leaves vContent unchanged, null on a fresh instance.
-            this.vContent = (List<byte>)_is.Read<List<byte>>(this.vContent, 3, false);
+            this.vContent = _is.Read<List<byte>>(this.vContent, 3, false);
             this.lSendTime = _is.Read(this.lSendTime, 4, false);
             this.lReplyMsgId = _is.Read(this.lReplyMsgId, 5, false);
             this.iStatus = _is.Read(this.iStatus, 6, false);

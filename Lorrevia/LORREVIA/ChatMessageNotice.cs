@@ -84,7 +84,7 @@ namespace LORREVIA
         {
             this.lFromUid = _is.Read(this.lFromUid, 0, false);
             this.lToUid = _is.Read(this.lToUid, 1, false);
-            this.tMsg = (ChatMessageData)_is.Read(this.tMsg, 2, false);
+            this.tMsg = _is.Read(this.tMsg, 2, false);
             this.sFromNickname = _is.Read(this.sFromNickname, 3, false);
             this.sFromAvatar = _is.Read(this.sFromAvatar, 4, false);
         }

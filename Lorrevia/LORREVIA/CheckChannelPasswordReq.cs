@@ -68,7 +68,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.lChannelId = _is.Read(this.lChannelId, 2, false);
             this.sPassword = _is.Read(this.sPassword, 3, false);

@@ -94,13 +94,13 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lSendUid = _is.Read(this.lSendUid, 1, false);
             this.lSendTime = _is.Read(this.lSendTime, 2, false);
-            this.vContent = (System.Collections.Generic.List<byte>)_is.Read(this.vContent, 3, false);
-            this.vImage = (System.Collections.Generic.List<string>)_is.Read(this.vImage, 4, false);
+            this.vContent = _is.Read(this.vContent, 3, false);
+            this.vImage = _is.Read(this.vImage, 4, false);
             this.sExtraInfo = _is.Read(this.sExtraInfo, 6, false);
-            this.vVideo = (System.Collections.Generic.List<VideoData>)_is.Read(this.vVideo, 7, false);
+            this.vVideo = _is.Read(this.vVideo, 7, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

@@ -141,10 +141,10 @@ namespace LORREVIA
             this.sNickName = _is.Read(this.sNickName, 2, false);
             this.lSendTime = _is.Read(this.lSendTime, 3, false);
             this.lCollectTime = _is.Read(this.lCollectTime, 4, false);
-            this.vContent = (System.Collections.Generic.List<byte>)_is.Read(this.vContent, 5, false);
-            this.vImage = (System.Collections.Generic.List<string>)_is.Read(this.vImage, 6, false);
+            this.vContent = _is.Read(this.vContent, 5, false);
+            this.vImage = _is.Read(this.vImage, 6, false);
             this.sExtraInfo = _is.Read(this.sExtraInfo, 8, false);
-            this.vVideo = (System.Collections.Generic.List<VideoData>)_is.Read(this.vVideo, 9, false);
+            this.vVideo = _is.Read(this.vVideo, 9, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

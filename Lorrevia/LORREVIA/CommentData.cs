@@ -139,7 +139,7 @@ namespace LORREVIA
         {
             this.lCommentId = _is.Read(this.lCommentId, 0, false);
             this.lSendUid = _is.Read(this.lSendUid, 1, false);
-            this.vContent = (System.Collections.Generic.List<byte>)_is.Read(this.vContent, 2, false);
+            this.vContent = _is.Read(this.vContent, 2, false);
             this.lSendTime = _is.Read(this.lSendTime, 3, false);
             this.lReplyUid = _is.Read(this.lReplyUid, 4, false);
             this.iStatus = _is.Read(this.iStatus, 5, false);

@@ -121,7 +121,7 @@ namespace LORREVIA
             this.lRoomId = _is.Read(this.lRoomId, 0, false);
             this.lChannelId = _is.Read(this.lChannelId, 1, false);
             this.lPostId = _is.Read(this.lPostId, 2, false);
-            this.tComment = (CommentData)_is.Read(this.tComment, 3, false);
+            this.tComment = _is.Read(this.tComment, 3, false);
             this.sNickname = _is.Read(this.sNickname, 4, false);
             this.sAvatar = _is.Read(this.sAvatar, 5, false);
             this.sReplyNickname = _is.Read(this.sReplyNickname, 6, false);

@@ -94,10 +94,10 @@ namespace LORREVIA
         {
             this.lRoomId = _is.Read(this.lRoomId, 0, false);
             this.lChannelId = _is.Read(this.lChannelId, 1, false);
-            this.tPost = (PostData)_is.Read(this.tPost, 2, false);
+            this.tPost = _is.Read(this.tPost, 2, false);
             this.sNickname = _is.Read(this.sNickname, 3, false);
             this.sAvatar = _is.Read(this.sAvatar, 4, false);
-            this.tUserInfo = (UserInfo)_is.Read(this.tUserInfo, 5, false);
+            this.tUserInfo = _is.Read(this.tUserInfo, 5, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

@@ -40,7 +40,7 @@ namespace LORREVIA
         public override void ReadFrom(JceInputStream _is)
         {
             this.lRoomId = _is.Read(this.lRoomId, 0, false);
-            this.tChannelInfo = (ChannelBaseInfo)_is.Read(this.tChannelInfo, 1, false);
+            this.tChannelInfo = _is.Read(this.tChannelInfo, 1, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

@@ -100,7 +100,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
+            this.tId = _is.Read<UserId>(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.iChannelType = _is.Read(this.iChannelType, 2, false);
             this.sChannelName = _is.Read(this.sChannelName, 3, false);

@@ -122,7 +122,7 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
+            this.tId = _is.Read<UserId>(this.tId, 0, false);
             this.sRoomName = _is.Read(this.sRoomName, 1, false);
             this.sRoomImage = _is.Read(this.sRoomImage, 2, false);
             this.iAccessType = _is.Read(this.iAccessType, 3, false);

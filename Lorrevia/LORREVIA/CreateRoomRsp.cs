@@ -86,9 +86,8 @@ namespace LORREVIA
 			iRetCode = _is.Read(iRetCode, 0, false);
 			sErrMsg = _is.Read(sErrMsg, 1, false);
 			lRoomId = _is.Read(lRoomId, 2, false);
-			// The read result must be cast back to the list type; vChannel stays null when tag 3
-			// is absent, so check for null before use.
-			vChannel = (List<ChannelBaseInfo>)_is.Read(vChannel, 3, false);
+			// vChannel stays null when tag 3 is absent, so check for null before use.
+			vChannel = _is.Read(vChannel, 3, false);
 			lDefaultChannelId = _is.Read(lDefaultChannelId, 4, false);
 		}
 

@@ -86,7 +86,7 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.lChannelId = _is.Read(this.lChannelId, 2, false);
             this.lPostId = _is.Read(this.lPostId, 3, false);

@@ -109,7 +109,7 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			tId = (UserId)_is.Read(tId, 0, false);
+			tId = _is.Read(tId, 0, false);
 			lRoomId = _is.Read(lRoomId, 1, false);
 			lChannelId = _is.Read(lChannelId, 2, false);
 			sChannelName = _is.Read(sChannelName, 3, false);
@@ -118,7 +118,7 @@ namespace LORREVIA
 			iUpdatePassword = _is.Read(iUpdatePassword, 6, false);
 			// When tag 7 is absent the map stays null; callers must check for null before looking
 			// up keys.
-			mpExtraData = (Dictionary<string, string>)_is.Read(mpExtraData, 7, false);
+			mpExtraData = _is.Read(mpExtraData, 7, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

@@ -32,7 +32,7 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is)
 		{
 			// The list is null when absent.
-			vChannel = (List<UserChannelInfo>)_is.Read(vChannel, 0, false);
+			vChannel = _is.Read(vChannel, 0, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

@@ -56,7 +56,7 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is)
 		{
-			tId = (UserId)_is.Read(tId, 0, false);
+			tId = _is.Read(tId, 0, false);
 			lRoomId = _is.Read(lRoomId, 1, false);
 			lChannelId = _is.Read(lChannelId, 2, false);
 		}

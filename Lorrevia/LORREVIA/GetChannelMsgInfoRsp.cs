@@ -31,7 +31,7 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is)
 		{
 			// It stays null when absent.
-			tMsgInfo = (ChannelMsgInfo)_is.Read(tMsgInfo, 0, false);
+			tMsgInfo = _is.Read(tMsgInfo, 0, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

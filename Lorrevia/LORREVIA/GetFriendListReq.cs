@@ -45,7 +45,7 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is)
 		{
-			tId = (UserId)_is.Read(tId, 0, false);
+			tId = _is.Read(tId, 0, false);
 			iOnline = _is.Read(iOnline, 1, false);
 		}
 

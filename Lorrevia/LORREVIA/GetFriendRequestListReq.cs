@@ -31,7 +31,7 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is)
 		{
 			// tId stays null when absent.
-			tId = (UserId)_is.Read(tId, 0, false);
+			tId = _is.Read(tId, 0, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

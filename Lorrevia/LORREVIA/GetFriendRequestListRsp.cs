@@ -32,7 +32,7 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is)
 		{
 			// The list is null when absent.
-			vFriend = (List<FriendRequestInfo>)_is.Read(vFriend, 0, false);
+			vFriend = _is.Read(vFriend, 0, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

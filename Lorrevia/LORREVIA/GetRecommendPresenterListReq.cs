@@ -29,8 +29,8 @@ namespace LORREVIA
         {
             // Every field is read as optional, so a missing tag leaves the current value
             // unchanged.
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
-            this.iGameId = (int)_is.Read(this.iGameId, 1, false);
+            this.tId = _is.Read(this.tId, 0, false);
+            this.iGameId = _is.Read(this.iGameId, 1, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -21,7 +21,7 @@ namespace LORREVIA
         {
             // Because the field is optional, a missing tag leaves the property as it was, which
             // may be null.
-            this.vRecommendList = (List<RecommendPresenterInfo>)_is.Read(this.vRecommendList, 0, false);
+            this.vRecommendList = _is.Read(this.vRecommendList, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

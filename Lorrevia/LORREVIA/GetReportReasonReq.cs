@@ -13,7 +13,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -16,7 +16,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.vReason = (List<ReportReason>)_is.Read(this.vReason, 0, false);
+            this.vReason = _is.Read(this.vReason, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

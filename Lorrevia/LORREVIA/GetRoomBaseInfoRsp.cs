@@ -31,7 +31,7 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is)
 		{
 			// It stays null when absent.
-			tInfo = (RoomBaseInfo)_is.Read(tInfo, 0, false);
+			tInfo = _is.Read(tInfo, 0, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

@@ -19,7 +19,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.vBlacklist = (List<RoomBlackListUser>)_is.Read(this.vBlacklist, 0, false);
+            this.vBlacklist = _is.Read(this.vBlacklist, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -34,8 +34,8 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
-            this.sShareCode = (string)_is.Read(this.sShareCode, 1, false);
+            this.tId = _is.Read(this.tId, 0, false);
+            this.sShareCode = _is.Read(this.sShareCode, 1, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -18,7 +18,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.vLabel = (List<RoomLabel>)_is.Read(this.vLabel, 0, false);
+            this.vLabel = _is.Read(this.vLabel, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

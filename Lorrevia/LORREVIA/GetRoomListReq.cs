@@ -46,7 +46,7 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			tId = (UserId)_is.Read(tId, 0, false);
+			tId = _is.Read(tId, 0, false);
 			iLabelType = _is.Read(iLabelType, 1, false);
 		}
 

@@ -32,7 +32,7 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is)
 		{
 			// The list is null when absent.
-			vRoom = (List<RoomDetailInfo>)_is.Read(vRoom, 0, false);
+			vRoom = _is.Read(vRoom, 0, false);
 		}
 
 		public override void Display(StringBuilder _os, int _level)

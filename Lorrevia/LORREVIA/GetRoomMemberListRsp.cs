@@ -67,7 +67,7 @@ namespace LORREVIA
 		{
 			// vMember is null when absent, and the other fields default to 0, so a missing
 			// iEndFlag reads as "not finished".
-			vMember = (List<RoomMemberInfo>)_is.Read(vMember, 0, false);
+			vMember = _is.Read(vMember, 0, false);
 			lTotalCount = _is.Read(lTotalCount, 1, false);
 			lPageCursor = _is.Read(lPageCursor, 2, false);
 			iEndFlag = _is.Read(iEndFlag, 3, false);

@@ -33,8 +33,8 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
-            this.lRoomId = (long)_is.Read(this.lRoomId, 1, false);
+            this.tId = _is.Read(this.tId, 0, false);
+            this.lRoomId = _is.Read(this.lRoomId, 1, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

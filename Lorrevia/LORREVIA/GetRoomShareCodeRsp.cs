@@ -50,8 +50,8 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.sShareCode = (string)_is.Read(this.sShareCode, 0, false);
-            this.lExpireSecond = (long)_is.Read(this.lExpireSecond, 1, false);
+            this.sShareCode = _is.Read(this.sShareCode, 0, false);
+            this.lExpireSecond = _is.Read(this.lExpireSecond, 1, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

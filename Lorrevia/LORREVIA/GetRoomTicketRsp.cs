@@ -17,7 +17,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tTicketInfo = (RoomTicketInfo)_is.Read(this.tTicketInfo, 0, false);
+            this.tTicketInfo = _is.Read(this.tTicketInfo, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

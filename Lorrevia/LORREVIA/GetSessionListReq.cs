@@ -56,7 +56,7 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			tId = (UserId)_is.Read(tId, 0, false);
+			tId = _is.Read(tId, 0, false);
 			lPageCursor = _is.Read(lPageCursor, 1, false);
 			lPageCount = _is.Read(lPageCount, 2, false);
 		}

@@ -56,7 +56,7 @@ namespace LORREVIA
 		{
 			// A missing end flag stays 0, "not finished", so guard against repeating the same
 			// cursor.
-			vSession = (List<SessionInfo>)_is.Read(vSession, 0, false);
+			vSession = _is.Read(vSession, 0, false);
 			lPageCursor = _is.Read(lPageCursor, 1, false);
 			iEndFlag = _is.Read(iEndFlag, 2, false);
 		}

@@ -25,7 +25,7 @@ namespace LORREVIA
 		{
 			// The field is optional. The current value is passed in as the fallback to use when
 			// tag 0 is absent.
-			this.vBlacklist = (List<BlacklistUserInfo>)_is.Read(this.vBlacklist, 0, false);
+			this.vBlacklist = _is.Read(this.vBlacklist, 0, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

@@ -17,7 +17,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tCardInfo = (UserCardInfo)_is.Read(this.tCardInfo, 0, false);
+            this.tCardInfo = _is.Read(this.tCardInfo, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -14,7 +14,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.tInfo = (UserInformation)_is.Read(this.tInfo, 0, false);
+            this.tInfo = _is.Read(this.tInfo, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

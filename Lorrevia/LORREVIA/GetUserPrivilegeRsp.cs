@@ -29,7 +29,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.iSuperManager = (int)_is.Read(this.iSuperManager, 0, false);
+            this.iSuperManager = _is.Read(this.iSuperManager, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

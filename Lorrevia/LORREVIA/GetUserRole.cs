@@ -30,8 +30,8 @@ namespace LORREVIA
 		{
 			// Both reads pass false, so a missing tag leaves the current value in place instead of
 			// failing.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -98,10 +98,10 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRole = (int)_is.Read(this._iRole, 0, false);
-			this._iRoomLevel = (int)_is.Read(this._iRoomLevel, 1, false);
-			this._lCurrentExp = (long)_is.Read(this._lCurrentExp, 2, false);
-			this._lLevelExp = (long)_is.Read(this._lLevelExp, 3, false);
+			this._iRole = _is.Read(this._iRole, 0, false);
+			this._iRoomLevel = _is.Read(this._iRoomLevel, 1, false);
+			this._lCurrentExp = _is.Read(this._lCurrentExp, 2, false);
+			this._lLevelExp = _is.Read(this._lLevelExp, 3, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

@@ -17,7 +17,7 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
+			this.tId = _is.Read(this.tId, 0, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -46,7 +46,7 @@ namespace LORREVIA
 		{
 			// This reads tag 1 to match WriteTo. If the tag is absent, vUserRoom keeps its current
 			// value, which may be null.
-			this.vUserRoom = (List<UserRoomInfo>)_is.Read(this.vUserRoom, 1, false);
+			this.vUserRoom = _is.Read(this.vUserRoom, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

@@ -19,7 +19,7 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.mpSetting = (Dictionary <int, int>)_is.Read(this.mpSetting, 0, false);
+            this.mpSetting = _is.Read(this.mpSetting, 0, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -44,9 +44,9 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.lRoomId = (long)_is.Read(this.lRoomId, 0, false);
-            this.lChannelId = (long)_is.Read(this.lChannelId, 1, false);
-            this.tUser = (MediaChannelUser)_is.Read(this.tUser, 2, false);
+            this.lRoomId = _is.Read(this.lRoomId, 0, false);
+            this.lChannelId = _is.Read(this.lChannelId, 1, false);
+            this.tUser = _is.Read(this.tUser, 2, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -71,9 +71,9 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sErrMsg = (string)_is.Read(this.sErrMsg, 1, false);
-            this.lSessionId = (long)_is.Read(this.lSessionId, 2, false);
+            this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sErrMsg = _is.Read(this.sErrMsg, 1, false);
+            this.lSessionId = _is.Read(this.lSessionId, 2, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -28,8 +28,8 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -76,9 +76,9 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
 			// If the reply carries no message, the current value, initially empty, is kept.
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

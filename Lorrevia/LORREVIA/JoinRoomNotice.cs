@@ -30,8 +30,8 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.lRoomId = (long)_is.Read(this.lRoomId, 0, false);
-            this.tMember = (RoomMemberInfo)_is.Read(this.tMember, 1, false);
+            this.lRoomId = _is.Read(this.lRoomId, 0, false);
+            this.tMember = _is.Read(this.tMember, 1, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -147,9 +147,8 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            // The result of Read is cast back to UserId. The value passed in also serves as the
-            // fallback when tag 0 is absent.
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            // The value passed in serves as the fallback when tag 0 is absent.
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.lChannelId = _is.Read(this.lChannelId, 2, false);
             this.lPostId = _is.Read(this.lPostId, 3, false);
@@ -273,7 +272,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
         }
 
@@ -372,7 +371,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.sRoomName = _is.Read(this.sRoomName, 2, false);
             this.sRoomImage = _is.Read(this.sRoomImage, 3, false);
@@ -522,7 +521,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.lChannelId = _is.Read(this.lChannelId, 2, false);
         }
@@ -663,8 +662,8 @@ namespace LORREVIA
         public override void ReadFrom(JceInputStream _is)
         {
             this.iType = _is.Read(this.iType, 0, false);
-            this.tFromUser = (FriendInfo)_is.Read(this.tFromUser, 1, false);
-            this.tToUser = (FriendInfo)_is.Read(this.tToUser, 2, false);
+            this.tFromUser = _is.Read(this.tFromUser, 1, false);
+            this.tToUser = _is.Read(this.tToUser, 2, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -699,7 +698,7 @@ namespace LORREVIA
         public override void ReadFrom(JceInputStream _is)
         {
             this.lUid = _is.Read(this.lUid, 0, false);
-            this.tRequestInfo = (FriendRequestInfo)_is.Read(this.tRequestInfo, 1, false);
+            this.tRequestInfo = _is.Read(this.tRequestInfo, 1, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -807,7 +806,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.lChannelId = _is.Read(this.lChannelId, 2, false);
         }
@@ -836,7 +835,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tInfo = (ChannelBaseInfo)_is.Read(this.tInfo, 0, false);
+            this.tInfo = _is.Read(this.tInfo, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -859,7 +858,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -887,9 +886,8 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            // Read returns object, so it is cast back to the typed list. The current list value
-            // serves as the fallback when tag 0 is absent.
-            this.vMsg = (List<CollectionMessage>)_is.Read(this.vMsg, 0, false);
+            // The current list value serves as the fallback when tag 0 is absent.
+            this.vMsg = _is.Read(this.vMsg, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -912,7 +910,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -1029,7 +1027,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -1052,7 +1050,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.vRoomInfo = (List<RoomDetailInfo>)_is.Read(this.vRoomInfo, 0, false);
+            this.vRoomInfo = _is.Read(this.vRoomInfo, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)
@@ -1082,7 +1080,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(this.tId, 0, false);
+            this.tId = _is.Read(this.tId, 0, false);
             this.lPid = _is.Read(this.lPid, 1, false);
         }
 

@@ -51,10 +51,10 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
-			this._iType = (int)_is.Read(this._iType, 2, false);
-			this._lAdminUid = (long)_is.Read(this._lAdminUid, 3, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
+			this._iType = _is.Read(this._iType, 2, false);
+			this._lAdminUid = _is.Read(this._lAdminUid, 3, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -102,8 +102,8 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

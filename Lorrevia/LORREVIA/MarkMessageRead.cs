@@ -35,9 +35,9 @@ namespace LORREVIA
 		{
 			// All three reads are optional. Missing fields keep their prior values, and for the
 			// longs that is zero on a new object.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lToUid = (long)_is.Read(this._lToUid, 1, false);
-			this._lMsgId = (long)_is.Read(this._lMsgId, 2, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lToUid = _is.Read(this._lToUid, 1, false);
+			this._lMsgId = _is.Read(this._lMsgId, 2, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -84,8 +84,8 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

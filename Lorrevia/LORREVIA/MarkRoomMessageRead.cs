@@ -43,10 +43,10 @@ namespace LORREVIA
 		{
 			// Order and tags mirror WriteTo. Each field is optional, so partial input keeps
 			// current values.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
-			this._lChannelId = (long)_is.Read(this._lChannelId, 2, false);
-			this._lMsgId = (long)_is.Read(this._lMsgId, 3, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
+			this._lChannelId = _is.Read(this._lChannelId, 2, false);
+			this._lMsgId = _is.Read(this._lMsgId, 3, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -92,8 +92,8 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

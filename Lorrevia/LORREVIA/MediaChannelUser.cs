@@ -58,9 +58,9 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.lUid = (long)_is.Read(this.lUid, 0, false);
-            this.sNickname = (string)_is.Read(this.sNickname, 1, false);
-            this.sAvatar = (string)_is.Read(this.sAvatar, 2, false);
+            this.lUid = _is.Read(this.lUid, 0, false);
+            this.sNickname = _is.Read(this.sNickname, 1, false);
+            this.sAvatar = _is.Read(this.sAvatar, 2, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -102,15 +102,15 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._lMsgId = (long)_is.Read(this._lMsgId, 0, false);
-			this._iMsgType = (int)_is.Read(this._iMsgType, 1, false);
-			this.vContent = (List<byte>)_is.Read(this.vContent, 2, false);
-			this._lSendUid = (long)_is.Read(this._lSendUid, 3, false);
-			this._lSendTime = (long)_is.Read(this._lSendTime, 4, false);
+			this._lMsgId = _is.Read(this._lMsgId, 0, false);
+			this._iMsgType = _is.Read(this._iMsgType, 1, false);
+			this.vContent = _is.Read(this.vContent, 2, false);
+			this._lSendUid = _is.Read(this._lSendUid, 3, false);
+			this._lSendTime = _is.Read(this._lSendTime, 4, false);
 			// The reply id is read as a plain long. A message with no reply keeps whatever value
 			// the field already had.
-			this._lReplyMsgId = (long)_is.Read(this._lReplyMsgId, 5, false);
-			this._iStatus = (int)_is.Read(this._iStatus, 6, false);
+			this._lReplyMsgId = _is.Read(this._lReplyMsgId, 5, false);
+			this._iStatus = _is.Read(this._iStatus, 6, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

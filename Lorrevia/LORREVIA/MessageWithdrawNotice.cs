@@ -56,9 +56,9 @@ namespace LORREVIA
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
             // Every field is read as optional, so a missing tag keeps its current value.
-            this.lFromUid = (long)_is.Read(this.lFromUid, 0, false);
-            this.lToUid = (long)_is.Read(this.lToUid, 1, false);
-            this.lMsgId = (long)_is.Read(this.lMsgId, 2, false);
+            this.lFromUid = _is.Read(this.lFromUid, 0, false);
+            this.lToUid = _is.Read(this.lToUid, 1, false);
+            this.lMsgId = _is.Read(this.lMsgId, 2, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

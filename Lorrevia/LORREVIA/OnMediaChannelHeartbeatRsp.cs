@@ -51,8 +51,8 @@ namespace LORREVIA
         }
         public override void ReadFrom(Wup.Jce.JceInputStream _is)
         {
-            this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sErrMsg = (string)_is.Read(this.sErrMsg, 1, false);
+            this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sErrMsg = _is.Read(this.sErrMsg, 1, false);
 
         }
         public override void Display(StringBuilder _os, int _level)

@@ -42,9 +42,9 @@ namespace LORREVIA
 		{
 			// Reads follow the tags written. A missing event type leaves the prior value, which is
 			// zero on a new object.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
-			this._iEventType = (int)_is.Read(this._iEventType, 2, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
+			this._iEventType = _is.Read(this._iEventType, 2, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -92,8 +92,8 @@ namespace LORREVIA
 		
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

@@ -32,8 +32,8 @@ namespace LORREVIA
 		public override void ReadFrom(JceInputStream _is) 
 		{
 			// Both fields are optional on read, and the current values serve as fallbacks.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._iEventType = (int)_is.Read(this._iEventType, 1, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._iEventType = _is.Read(this._iEventType, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

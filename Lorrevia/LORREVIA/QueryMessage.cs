@@ -56,10 +56,10 @@ namespace LORREVIA
 		{
 			// Missing fields keep their current values, so a reused request object carries over
 			// its old cursor unless it is set again.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lToUid = (long)_is.Read(this._lToUid, 1, false);
-			this._lMsgCursor = (long)_is.Read(this._lMsgCursor, 2, false);
-			this._lPageCount = (long)_is.Read(this._lPageCount, 3, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lToUid = _is.Read(this._lToUid, 1, false);
+			this._lMsgCursor = _is.Read(this._lMsgCursor, 2, false);
+			this._lPageCount = _is.Read(this._lPageCount, 3, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -140,11 +140,11 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
-			this.vMsg = (List<ChatMessageData>)_is.Read(this.vMsg, 2, false);
-			this._lMsgCursor = (long)_is.Read(this._lMsgCursor, 3, false);
-			this._iEndFlag = (int)_is.Read(this._iEndFlag, 4, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
+			this.vMsg = _is.Read(this.vMsg, 2, false);
+			this._lMsgCursor = _is.Read(this._lMsgCursor, 3, false);
+			this._iEndFlag = _is.Read(this._iEndFlag, 4, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

@@ -54,11 +54,11 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
-			this._lChannelId = (long)_is.Read(this._lChannelId, 2, false);
-			this._lMsgCursor = (long)_is.Read(this._lMsgCursor, 3, false);
-			this._lPageCount = (long)_is.Read(this._lPageCount, 4, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
+			this._lChannelId = _is.Read(this._lChannelId, 2, false);
+			this._lMsgCursor = _is.Read(this._lMsgCursor, 3, false);
+			this._lPageCount = _is.Read(this._lPageCount, 4, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)
@@ -160,17 +160,17 @@ namespace LORREVIA
 		/// </summary>
 		public override void ReadFrom(JceInputStream _is) 
 		{
-			this._iRetCode = (int)_is.Read(this._iRetCode, 0, false);
-			this._sErrMsg = (string)_is.Read(this._sErrMsg, 1, false);
-			this.vMsg = (List<MessageData>)_is.Read(this.vMsg, 2, false);
-			this._lMsgCursor = (long)_is.Read(this._lMsgCursor, 3, false);
-			this._iEndFlag = (int)_is.Read(this._iEndFlag, 4, false);
-			this.mpNickname = (Dictionary<long, string>)_is.Read(this.mpNickname, 5, false);
-			this.mpAvatar = (Dictionary<long, string>)_is.Read(this.mpAvatar, 6, false);
+			this._iRetCode = _is.Read(this._iRetCode, 0, false);
+			this._sErrMsg = _is.Read(this._sErrMsg, 1, false);
+			this.vMsg = _is.Read(this.vMsg, 2, false);
+			this._lMsgCursor = _is.Read(this._lMsgCursor, 3, false);
+			this._iEndFlag = _is.Read(this._iEndFlag, 4, false);
+			this.mpNickname = _is.Read(this.mpNickname, 5, false);
+			this.mpAvatar = _is.Read(this.mpAvatar, 6, false);
 			// A missing tag 7 leaves tMsgInfo as it was before the read.
-			this.tMsgInfo = (ChannelMsgInfo)_is.Read(this.tMsgInfo, 7, false);
-			this.mpReplyMsg = (Dictionary<long, MessageData>)_is.Read(this.mpReplyMsg, 8, false);
-			this.mpUserInfo = (Dictionary<long, UserInfo>)_is.Read(this.mpUserInfo, 10, false);
+			this.tMsgInfo = _is.Read(this.tMsgInfo, 7, false);
+			this.mpReplyMsg = _is.Read(this.mpReplyMsg, 8, false);
+			this.mpUserInfo = _is.Read(this.mpUserInfo, 10, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

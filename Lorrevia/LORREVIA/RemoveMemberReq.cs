@@ -38,9 +38,9 @@ namespace LORREVIA
 		{
 			// Reads are optional and keep prior values when a tag is missing, so a new object
 			// keeps zero ids.
-			this.tId = (UserId)_is.Read(this.tId, 0, false);
-			this._lRoomId = (long)_is.Read(this._lRoomId, 1, false);
-			this._lRemoveUid = (long)_is.Read(this._lRemoveUid, 2, false);
+			this.tId = _is.Read(this.tId, 0, false);
+			this._lRoomId = _is.Read(this._lRoomId, 1, false);
+			this._lRemoveUid = _is.Read(this._lRemoveUid, 2, false);
 		}
 
         public override void Display(StringBuilder _os, int _level)

@@ -45,7 +45,7 @@ namespace LORREVIA
             this.lRoomId = _is.Read(this.lRoomId, 0, false);
             // The field is optional, so when tag 1 is absent the current tChannelInfo, possibly
             // null, is kept.
-            this.tChannelInfo = (ChannelBaseInfo)_is.Read<ChannelBaseInfo>(this.tChannelInfo, 1, false);
+            this.tChannelInfo = _is.Read<ChannelBaseInfo>(this.tChannelInfo, 1, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

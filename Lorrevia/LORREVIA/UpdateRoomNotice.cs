@@ -26,7 +26,7 @@ namespace LORREVIA
         {
             // Optional read: a missing tag 0 leaves tRoomInfo as it was, which is null on a fresh
             // instance.
-            this.tRoomInfo = (RoomBaseInfo)_is.Read<RoomBaseInfo>(this.tRoomInfo, 0, false);
+            this.tRoomInfo = _is.Read<RoomBaseInfo>(this.tRoomInfo, 0, false);
         }
 
         public override void Display(StringBuilder _os, int _level)

@@ -63,7 +63,7 @@ namespace LORREVIA
         {
             // tBaseInfo stays null when tag 0 is absent and the instance is new; callers must
             // check before use.
-            this.tBaseInfo = (RoomBaseInfo)_is.Read<RoomBaseInfo>(this.tBaseInfo, 0, false);
+            this.tBaseInfo = _is.Read<RoomBaseInfo>(this.tBaseInfo, 0, false);
             this.lUnreadMsgCount = _is.Read(this.lUnreadMsgCount, 1, false);
             this.iMention = _is.Read(this.iMention, 2, false);
         }

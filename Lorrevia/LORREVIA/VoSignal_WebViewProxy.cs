@@ -94,9 +94,9 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tBaseInfo = (ChannelBaseInfo)_is.Read(tBaseInfo, 0, false);
-            this.tMsgInfo = (ChannelMsgInfo)_is.Read(tMsgInfo, 1, false);
-            this.vMediaUser = (List<global::LORREVIA.MediaChannelUser>)_is.Read(vMediaUser, 2, false);
+            this.tBaseInfo = _is.Read(tBaseInfo, 0, false);
+            this.tMsgInfo = _is.Read(tMsgInfo, 1, false);
+            this.vMediaUser = _is.Read(vMediaUser, 2, false);
         }
         
         public override void Display(StringBuilder _os, int _level)
@@ -290,7 +290,7 @@ namespace LORREVIA
         /// </summary>
         public override void ReadFrom(JceInputStream _is)
         {
-            this.vGroupId = (List<string>)_is.Read(vGroupId, 0, false);
+            this.vGroupId = _is.Read(vGroupId, 0, false);
             this.sToken = _is.Read(sToken, (System.Byte)1, false);
         }
         
@@ -333,7 +333,7 @@ namespace LORREVIA
         public override void ReadFrom(JceInputStream _is)
         {
             this.iResCode = _is.Read(iResCode, (System.Byte)0, false);
-            this.vSupportP2PGroupId = (List<string>)_is.Read(vSupportP2PGroupId, 1, false);
+            this.vSupportP2PGroupId = _is.Read(vSupportP2PGroupId, 1, false);
         }
         
         public override void Display(StringBuilder _os, int _level)
@@ -358,7 +358,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.vGroupId = (List<string>)_is.Read(vGroupId, 0, false);
+            this.vGroupId = _is.Read(vGroupId, 0, false);
         }
         
         public override void Display(StringBuilder _os, int _level)
@@ -418,7 +418,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(tId, 0, false);
+            this.tId = _is.Read(tId, 0, false);
         }
         
         public override void Display(StringBuilder _os, int _level)
@@ -494,7 +494,7 @@ namespace LORREVIA
 
         public override void ReadFrom(JceInputStream _is)
         {
-            this.tId = (UserId)_is.Read(tId, 0, false);
+            this.tId = _is.Read(tId, 0, false);
             this.bAutoRegisterUid = _is.Read(bAutoRegisterUid, (System.Byte)1, false);
         }
         

@@ -36,10 +36,10 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			// The cast is needed because Read returns object; the current value is passed both as
-			// the type hint and as the fallback when tag 0 is absent.
-			this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sErrMsg = (string)_is.Read(this.sErrMsg, 1, false);
+			// The current value is passed both as the type hint and as the fallback when tag 0 is
+			// absent.
+			this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sErrMsg = _is.Read(this.sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -161,24 +161,24 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.lPostId = (long)_is.Read(this.lPostId, 0, false);
-            this.lSendUid = (long)_is.Read(this.lSendUid, 1, false);
+			this.lPostId = _is.Read(this.lPostId, 0, false);
+            this.lSendUid = _is.Read(this.lSendUid, 1, false);
             // Every read passes the current property value as the default and isRequire false, so
             // a missing tag leaves the previous value in place; reusing one instance for several
             // reads can carry stale data from an earlier message.
-            this.vContent = (List<byte>)_is.Read(this.vContent, 2, false);
+            this.vContent = _is.Read(this.vContent, 2, false);
             // Tags 4 and 5 must match the writes in WriteTo; reading a tag with a different wire
             // type than was written fails or misreads, so tags are a contract with the peer, not
             // an ordering detail.
-            this.vImage = (List<string>)_is.Read(this.vImage, 4, false);
-            this.vVideo = (List<string>)_is.Read(this.vVideo, 5, false);
-            this.lSendTime = (long)_is.Read(this.lSendTime, 6, false);
-            this.iStatus = (int)_is.Read(this.iStatus, 7, false);
-            this.iShareCount = (int)_is.Read(this.iShareCount, 8, false);
-            this.iCommentCount = (int)_is.Read(this.iCommentCount, 9, false);
-            this.iLikeCount = (int)_is.Read(this.iLikeCount, 10, false);
-            this.iMyLike = (int)_is.Read(this.iMyLike, 11, false);
-            this.sCover = (string)_is.Read(this.sCover, 12, false);
+            this.vImage = _is.Read(this.vImage, 4, false);
+            this.vVideo = _is.Read(this.vVideo, 5, false);
+            this.lSendTime = _is.Read(this.lSendTime, 6, false);
+            this.iStatus = _is.Read(this.iStatus, 7, false);
+            this.iShareCount = _is.Read(this.iShareCount, 8, false);
+            this.iCommentCount = _is.Read(this.iCommentCount, 9, false);
+            this.iLikeCount = _is.Read(this.iLikeCount, 10, false);
+            this.iMyLike = _is.Read(this.iMyLike, 11, false);
+            this.sCover = _is.Read(this.sCover, 12, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -261,14 +261,14 @@ namespace LORREVIA
 		{
 			// Read<UserId> needs a prototype instance; a null tId may leave nothing to decode
 			// into, so tag 0 should be filled before reading.
-			this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
-            this.lRoomId = (long)_is.Read(this.lRoomId, 1, false);
-            this.lChannelId = (long)_is.Read(this.lChannelId, 2, false);
-            this.lPostId = (long)_is.Read(this.lPostId, 3, false);
+			this.tId = _is.Read<UserId>(this.tId, 0, false);
+            this.lRoomId = _is.Read(this.lRoomId, 1, false);
+            this.lChannelId = _is.Read(this.lChannelId, 2, false);
+            this.lPostId = _is.Read(this.lPostId, 3, false);
             // Cursor from the last response; 0 here normally starts from the beginning of the
             // list.
-            this.lCommentCursor = (long)_is.Read(this.lCommentCursor, 4, false);
-            this.lPageCount = (long)_is.Read(this.lPageCount, 5, false);
+            this.lCommentCursor = _is.Read(this.lCommentCursor, 4, false);
+            this.lPageCount = _is.Read(this.lPageCount, 5, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -354,14 +354,14 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sErrMsg = (string)_is.Read(this.sErrMsg, 1, false);
-            this.vComment = (List<CommentData>)_is.Read(this.vComment, 2, false);
-            this.lCommentCursor = (long)_is.Read(this.lCommentCursor, 3, false);
-            this.iEndFlag = (int)_is.Read(this.iEndFlag, 4, false);
-            this.mpNickname = (Dictionary<long, string>)_is.Read(this.mpNickname, 5, false);
-            this.mpAvatar = (Dictionary<long, string>)_is.Read(this.mpAvatar, 6, false);
-            this.lCommentCount = (long)_is.Read(this.lCommentCount, 7, false);
+			this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sErrMsg = _is.Read(this.sErrMsg, 1, false);
+            this.vComment = _is.Read(this.vComment, 2, false);
+            this.lCommentCursor = _is.Read(this.lCommentCursor, 3, false);
+            this.iEndFlag = _is.Read(this.iEndFlag, 4, false);
+            this.mpNickname = _is.Read(this.mpNickname, 5, false);
+            this.mpAvatar = _is.Read(this.mpAvatar, 6, false);
+            this.lCommentCount = _is.Read(this.lCommentCount, 7, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -428,11 +428,11 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
-            this.lRoomId = (long)_is.Read(this.lRoomId, 1, false);
-            this.lChannelId = (long)_is.Read(this.lChannelId, 2, false);
-            this.lPostCursor = (long)_is.Read(this.lPostCursor, 3, false);
-            this.lPageCount = (long)_is.Read(this.lPageCount, 4, false);
+			this.tId = _is.Read<UserId>(this.tId, 0, false);
+            this.lRoomId = _is.Read(this.lRoomId, 1, false);
+            this.lChannelId = _is.Read(this.lChannelId, 2, false);
+            this.lPostCursor = _is.Read(this.lPostCursor, 3, false);
+            this.lPageCount = _is.Read(this.lPageCount, 4, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -511,14 +511,14 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sErrMsg = (string)_is.Read(this.sErrMsg, 1, false);
-            this.vPost = (List<PostData>)_is.Read(this.vPost, 2, false);
-            this.lPostCursor = (long)_is.Read(this.lPostCursor, 3, false);
-            this.iEndFlag = (int)_is.Read(this.iEndFlag, 4, false);
-            this.mpNickname = (Dictionary<long, string>)_is.Read(this.mpNickname, 5, false);
-            this.mpAvatar = (Dictionary<long, string>)_is.Read(this.mpAvatar, 6, false);
-            this.mpUserInfo = (Dictionary<long, UserInfo>)_is.Read(this.mpUserInfo, 7, false);
+			this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sErrMsg = _is.Read(this.sErrMsg, 1, false);
+            this.vPost = _is.Read(this.vPost, 2, false);
+            this.lPostCursor = _is.Read(this.lPostCursor, 3, false);
+            this.iEndFlag = _is.Read(this.iEndFlag, 4, false);
+            this.mpNickname = _is.Read(this.mpNickname, 5, false);
+            this.mpAvatar = _is.Read(this.mpAvatar, 6, false);
+            this.mpUserInfo = _is.Read(this.mpUserInfo, 7, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -582,10 +582,10 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.lPid = (long)_is.Read(this.lPid, 0, false);
-            this.sNickName = (string)_is.Read(this.sNickName, 1, false);
-            this.sAvatar = (string)_is.Read(this.sAvatar, 2, false);
-            this.lRoomScore = (long)_is.Read(this.lRoomScore, 3, false);
+			this.lPid = _is.Read(this.lPid, 0, false);
+            this.sNickName = _is.Read(this.sNickName, 1, false);
+            this.sAvatar = _is.Read(this.sAvatar, 2, false);
+            this.lRoomScore = _is.Read(this.lRoomScore, 3, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -634,10 +634,10 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
-            this.iBlackType = (int)_is.Read(this.iBlackType, 1, false);
-            this.vUid = (List<long>)_is.Read(this.vUid, 2, false);
-            this.lRoomId = (long)_is.Read(this.lRoomId, 3, false);
+			this.tId = _is.Read<UserId>(this.tId, 0, false);
+            this.iBlackType = _is.Read(this.iBlackType, 1, false);
+            this.vUid = _is.Read(this.vUid, 2, false);
+            this.lRoomId = _is.Read(this.lRoomId, 3, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -678,8 +678,8 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sErrMsg = (string)_is.Read(this.sErrMsg, 1, false);
+			this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sErrMsg = _is.Read(this.sErrMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -810,19 +810,19 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
-            this.lRoomId = (long)_is.Read(this.lRoomId, 1, false);
-            this.lChannelId = (long)_is.Read(this.lChannelId, 2, false);
-            this.lMsgId = (long)_is.Read(this.lMsgId, 3, false);
-            this.lPostId = (long)_is.Read(this.lPostId, 4, false);
-            this.lCommentId = (long)_is.Read(this.lCommentId, 5, false);
-            this.sContent = (string)_is.Read(this.sContent, 6, false);
-            this.iReportType = (int)_is.Read(this.iReportType, 7, false);
-            this.iReportReason = (int)_is.Read(this.iReportReason, 8, false);
-            this.mpVideoPlayTime = (Dictionary<string, long>)_is.Read(this.mpVideoPlayTime, 9, false);
-            this.lUid = (long)_is.Read(this.lUid, 10, false);
-            this.iMsgType = (int)_is.Read(this.iMsgType, 11, false);
-            this.vContent = (List<byte>)_is.Read(this.vContent, 12, false);
+			this.tId = _is.Read<UserId>(this.tId, 0, false);
+            this.lRoomId = _is.Read(this.lRoomId, 1, false);
+            this.lChannelId = _is.Read(this.lChannelId, 2, false);
+            this.lMsgId = _is.Read(this.lMsgId, 3, false);
+            this.lPostId = _is.Read(this.lPostId, 4, false);
+            this.lCommentId = _is.Read(this.lCommentId, 5, false);
+            this.sContent = _is.Read(this.sContent, 6, false);
+            this.iReportType = _is.Read(this.iReportType, 7, false);
+            this.iReportReason = _is.Read(this.iReportReason, 8, false);
+            this.mpVideoPlayTime = _is.Read(this.mpVideoPlayTime, 9, false);
+            this.lUid = _is.Read(this.lUid, 10, false);
+            this.iMsgType = _is.Read(this.iMsgType, 11, false);
+            this.vContent = _is.Read(this.vContent, 12, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -872,8 +872,8 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.iRetCode = (int)_is.Read(this.iRetCode, 0, false);
-            this.sMsg = (string)_is.Read(this.sMsg, 1, false);
+			this.iRetCode = _is.Read(this.iRetCode, 0, false);
+            this.sMsg = _is.Read(this.sMsg, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -917,8 +917,8 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.iReportReason = (int)_is.Read(this.iReportReason, 0, false);
-            this.sReasonDesc = (string)_is.Read(this.sReasonDesc, 1, false);
+			this.iReportReason = _is.Read(this.iReportReason, 0, false);
+            this.sReasonDesc = _is.Read(this.sReasonDesc, 1, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -966,9 +966,9 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.lUid = (long)_is.Read(this.lUid, 0, false);
-            this.sNickname = (string)_is.Read(this.sNickname, 1, false);
-            this.sAvatar = (string)_is.Read(this.sAvatar, 2, false);
+			this.lUid = _is.Read(this.lUid, 0, false);
+            this.sNickname = _is.Read(this.sNickname, 1, false);
+            this.sAvatar = _is.Read(this.sAvatar, 2, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -1018,9 +1018,9 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.iType = (int)_is.Read(this.iType, 0, false);
-            this.sDesc = (string)_is.Read(this.sDesc, 1, false);
-            this.iCreateType = (int)_is.Read(this.iCreateType, 2, false);
+			this.iType = _is.Read(this.iType, 0, false);
+            this.sDesc = _is.Read(this.sDesc, 1, false);
+            this.iCreateType = _is.Read(this.iCreateType, 2, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 
@@ -1096,14 +1096,14 @@ namespace LORREVIA
 
 		public override void ReadFrom(JceInputStream _is)
 		{
-			this.lRoomId = (long)_is.Read(this.lRoomId, 0, false);
-            this.lUid = (long)_is.Read(this.lUid, 1, false);
-            this.iRole = (int)_is.Read(this.iRole, 2, false);
-            this.sNickname = (string)_is.Read(this.sNickname, 3, false);
-            this.sAvatar = (string)_is.Read(this.sAvatar, 4, false);
+			this.lRoomId = _is.Read(this.lRoomId, 0, false);
+            this.lUid = _is.Read(this.lUid, 1, false);
+            this.iRole = _is.Read(this.iRole, 2, false);
+            this.sNickname = _is.Read(this.sNickname, 3, false);
+            this.sAvatar = _is.Read(this.sAvatar, 4, false);
             // As with tId elsewhere, Read<UserInfo> decodes into the current instance, so a
             // prototype should be present before reading.
-            this.tUserInfo = (UserInfo)_is.Read<UserInfo>(this.tUserInfo, 5, false);
+            this.tUserInfo = _is.Read<UserInfo>(this.tUserInfo, 5, false);
 		}
 
         public override void Display(StringBuilder _os, int _level) 

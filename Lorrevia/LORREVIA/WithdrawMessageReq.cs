@@ -63,7 +63,7 @@ namespace LORREVIA
         public override void ReadFrom(JceInputStream _is)
         {
             // Optional read: a missing tag 0 leaves tId unchanged.
-            this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
+            this.tId = _is.Read<UserId>(this.tId, 0, false);
             this.lToUid = _is.Read(this.lToUid, 1, false);
             this.lMsgId = _is.Read(this.lMsgId, 2, false);
         }

@@ -81,7 +81,7 @@ namespace LORREVIA
         public override void ReadFrom(JceInputStream _is)
         {
             // Each read is optional, so absent ids come back as 0 on a fresh instance.
-            this.tId = (UserId)_is.Read<UserId>(this.tId, 0, false);
+            this.tId = _is.Read<UserId>(this.tId, 0, false);
             this.lRoomId = _is.Read(this.lRoomId, 1, false);
             this.lChannelId = _is.Read(this.lChannelId, 2, false);
             this.lMsgId = _is.Read(this.lMsgId, 3, false);
