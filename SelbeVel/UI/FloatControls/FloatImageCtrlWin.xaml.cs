@@ -15,7 +15,7 @@ namespace SelbeVel.UI.FloatControls
 
         private FloatImageCtrl parentCtrl;
         /// <summary>
-        /// The flag is set on mouse-down before DragMove and cleared on mouse-up. While it is set,
+        /// The flag is set on mouse-down before DragMove and cleared when DragMove returns. While set,
         /// the follower logic reverses direction.
         /// </summary>
         private bool _mouseDown;
