@@ -95,14 +95,14 @@ namespace SelbeVel
 			// unset.
 			if (null == item) return;
 
-			// 获取映射的函数
-			var function = GetScriptMethod(item.GetType(), rpcCall.Name);
-			// Lookup is by name alone; an overloaded name makes GetMethod throw
-			// AmbiguousMatchException, and that throw is outside the try.
-			if (null == function) return;
-
 			try
 			{
+				// 获取映射的函数
+				var function = GetScriptMethod(item.GetType(), rpcCall.Name);
+				// Lookup is by name alone; an overloaded name makes GetMethod throw
+				// AmbiguousMatchException, which is reported as the call's exception below.
+				if (null == function) return;
+
 				// 尝试获取参数对应关系
 				var args = TranslateParameters(function.GetParameters(), rpcCall.Args);
 
@@ -223,7 +223,17 @@ namespace SelbeVel
 			var property = objectType.GetProperty(propertyName);
 			if (null != property) return JsObjectPropertyInfo.OfProperty(property.GetValue(scriptingObject));
 
-			var method = GetScriptMethod(objectType, propertyName);
+			MethodInfo method;
+			try
+			{
+				method = GetScriptMethod(objectType, propertyName);
+			}
+			catch (AmbiguousMatchException)
+			{
+				// An overloaded name is still a function; calling it reports the ambiguity as
+				// the call's exception.
+				return JsObjectPropertyInfo.OfFunction(propertyName);
+			}
 			if (method != null) return JsObjectPropertyInfo.OfFunction(method.Name);
 
 			var propertyField = objectType.GetField(propertyName);

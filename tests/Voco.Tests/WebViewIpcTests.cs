@@ -71,6 +71,31 @@ namespace Voco.Tests
             Assert.Equal("return external.add(2,3,\"x\");", call.GetFunctionCode());
         }
 
+        public class ScriptTarget
+        {
+            public int Add(int a, int b) => a + b;
+            public int Add(int a, int b, int c) => a + b + c;
+        }
+
+        [Fact]
+        public void OverloadedScriptMethodComesBackAsTheCallsError()
+        {
+            // As WebViewBase joins them: the page's call goes to the script object through the invoker
+            var invoker = new SelbeVel.ScriptingObjectInvoker();
+            invoker.CreateScriptObject("external", new ScriptTarget());
+            _main.Handler.OnHandle<RpcCall>(MessageType.RpcCall, invoker.Invoke)
+                .OnHandle<GetJsObjectPropertyArgs>(MessageType.ScriptGetProperty, args => args.PropertyInfo = invoker.GetPropertyInfo(args.ObjectName, args.PropertyName));
+            GetJsObjectPropertyArgs property = null;
+            RpcCall reply = null;
+
+            Assert.True(_host.SendEvent(MessageType.ScriptGetProperty, new GetJsObjectPropertyArgs { ObjectName = "external", PropertyName = "Add" }, r => property = r));
+            Assert.Equal(JsObjectPropertyType.Function, property.PropertyInfo.PropertyType);
+            Assert.True(_host.SendEvent(MessageType.RpcCall, new RpcCall { Caller = "external", Name = "Add", Args = new object[] { 2, 3 } }, r => reply = r));
+
+            Assert.Null(reply.RetValue);
+            Assert.Contains("Ambiguous", reply.Exception);
+        }
+
         [Fact]
         public void RequestWithoutHandlerGetsNullReply()
         {
