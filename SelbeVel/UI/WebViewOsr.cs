@@ -311,11 +311,6 @@ namespace SelbeVel.UI
                     }
                 }
 
-                // The paint index is recorded before the pixel copy. The timer compares it with
-                // the last drawn index to decide whether a redraw is needed.
-                _curDrawIndex = paintBitUpdatedEventArgs.PaintIndex;
-                Trace.WriteLine(string.Format("CurDrawIndex:{0}", _curDrawIndex));
-
                 this._imageAlphaData.Width = paintBitUpdatedEventArgs.Width;
                 this._imageAlphaData.Height = paintBitUpdatedEventArgs.Height;
                 // The hit test reads this map, so transparency follows the latest painted frame
@@ -325,6 +320,12 @@ namespace SelbeVel.UI
                 // This call takes _lockWriteMemory, which GenerateImage also takes, so a frame is
                 // never read while it is half written.
                 OnPaintBitToGlobalMemory(paintBitUpdatedEventArgs);
+
+                // The paint index is recorded after the pixel copy, so a render in between never
+                // marks this index as drawn with the old pixels. The timer compares it with the
+                // last drawn index to decide whether a redraw is needed.
+                _curDrawIndex = paintBitUpdatedEventArgs.PaintIndex;
+                Trace.WriteLine(string.Format("CurDrawIndex:{0}", _curDrawIndex));
             }
             catch (Exception ex)
             {
