@@ -90,9 +90,9 @@ namespace DalnoVio.UI
 
         private void InitMMF()
         {
-            // The mapping is named after the communicator id with a fixed size of 5,000,000 bytes;
-            // a full 1280 by 720 frame uses 3,686,400 bytes.
-            _mmfClient = new MemoryMappedFileClient(_communicatorId + "_WVOffScreenData", 5000000L);
+            // The mapping is named after the communicator id with a fixed size of 40,000,000 bytes;
+            // a full 3840 by 2160 frame uses 33,177,600 bytes.
+            _mmfClient = new MemoryMappedFileClient(_communicatorId + "_WVOffScreenData", 40000000L);
             _mmfClient.Start();
         }
 

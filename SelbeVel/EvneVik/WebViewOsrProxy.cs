@@ -16,7 +16,7 @@ namespace EvneVik.WebView
 		/// <summary>
 		/// The size the web host gives the shared memory.
 		/// </summary>
-		protected const long OffScreenDataCapacity = 5000000L;
+		protected const long OffScreenDataCapacity = 40000000L;
 
 		public event EventHandler<int> OnCursorChanged;
 
