@@ -178,13 +178,17 @@ namespace Voco.Pages.Jubao
             try
             {
                 // Starts the browser on a separate thread so the dialog does not wait for the
-                // shell.
+                // shell; a shell that cannot open the link is caught on that thread.
                 new System.Threading.Thread(() => {
-                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo()
+                    try
                     {
-                        FileName = "https://help.example/rules/pc/index.html#diySetTab=4",
-                        UseShellExecute = true
-                    });
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo()
+                        {
+                            FileName = "https://help.example/rules/pc/index.html#diySetTab=4",
+                            UseShellExecute = true
+                        });
+                    }
+                    catch { }
                 }).Start();
             }
             catch { }
