@@ -143,7 +143,8 @@ namespace Voco.Pages.Jubao
                   _vContent,
                       (LORREVIA.ReportContentRsp rsp) =>
                       {
-                          // A non-empty server message replaces the generic success text.
+                          // A non-empty server message replaces the generic text; no reply at all
+                          // means the report was not sent.
                           if(rsp != null && rsp.sMsg.Length > 0)
                           {
                               System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
@@ -153,7 +154,7 @@ namespace Voco.Pages.Jubao
                           }
                           else
                           {
-                              System.Windows.Application.Current.Dispatcher.InvokeAsync(() => App.Ins.g_vm.SharedServer.MessageBox("举报已提交", "提示", System.Windows.Application.Current.MainWindow));
+                              System.Windows.Application.Current.Dispatcher.InvokeAsync(() => App.Ins.g_vm.SharedServer.MessageBox(rsp == null ? "举报提交失败" : "举报已提交", "提示", System.Windows.Application.Current.MainWindow));
                           }
                       });
                 // The dialog closes as soon as the request is sent, without waiting for the
